@@ -28,7 +28,7 @@ namespace Droid.PrivaRel.Free
             // compiles but mixes up the values.
             ApplicationOptions.Current = new ApplicationOptions(enabledLanguages, AppTypes.TaldalinSport, true, 0,
                     "FACEBOOK_APP_ID", "7.00.65", "rma",
-                    "https://api.sportsfeed.example/api", "ANALYTICS_TRACKING_ID_1", "ANALYTICS_TRACKING_ID_2",
+                    System.Environment.GetEnvironmentVariable("API_URL") ?? "https://api.sportsfeed.example/api", "ANALYTICS_TRACKING_ID_1", "ANALYTICS_TRACKING_ID_2",
                     "GOOGLE_CLIENT_ID.apps.googleusercontent.com",
                     "Real Live", "PrivaRel");
         }

@@ -117,13 +117,13 @@ namespace Base.Droid
                     AnswerPoll(_item, _pollType, _poll, Answer1Id);
                     // Rebinding through the poll controller switches the row to the answered state
                     // and animates the bars.
-                    _pollController.BindData(_item, _match, isAnimated: true);
+                    _pollController.BindData(_item, _match, withAnimation: true);
                 };
 
                 _answerButton2.Click += (sender, e) =>
                 {
                     AnswerPoll(_item, _pollType, _poll, Answer2Id);
-                    _pollController.BindData(_item, _match, isAnimated: true);
+                    _pollController.BindData(_item, _match, withAnimation: true);
                 };
 
                 _isInitialized = true;

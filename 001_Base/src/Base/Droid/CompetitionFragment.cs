@@ -235,7 +235,7 @@ namespace Base.Droid
             else if (showTeamMatches)
             {
                 // Add team matches tab if at least one match was found
-                _teamMatchesFragment = SharedMatchesFragment.NewInstance(loadLiveMatchesOnly: false, seasonId: _seasonId, teamId: Settings.AppRelatedTeamId);
+                _teamMatchesFragment = SharedMatchesFragment.NewInstance(isSimple: false, seasonId: _seasonId, teamId: Settings.AppRelatedTeamId);
                 // If the team has no matches in this season, the handler rebuilds the pager
                 // without this tab.
                 _teamMatchesFragment.NoItemsFoundEvent += TeamMatchesNotFoundHandler;
@@ -243,7 +243,7 @@ namespace Base.Droid
             }
 
             // All matches tab
-            _adapter.AddFragment(SharedMatchesFragment.NewInstance(loadLiveMatchesOnly: true, seasonId: _seasonId, showRound: true), string.Empty);
+            _adapter.AddFragment(SharedMatchesFragment.NewInstance(isSimple: true, seasonId: _seasonId, allowRoundSelection: true), string.Empty);
 
             // Standings
             if (season.HasTable)
@@ -252,7 +252,7 @@ namespace Base.Droid
             }
 
             // Player stats
-            _adapter.AddFragment(SharedPlayerStatsFragment.NewInstance(_seasonId, PlayerStatisticType.Goals, groupByGoalType: true), string.Empty);
+            _adapter.AddFragment(SharedPlayerStatsFragment.NewInstance(_seasonId, PlayerStatisticType.Goals, allowTypeSelection: true), string.Empty);
 
             viewPager.OffscreenPageLimit = 1;
             viewPager.Adapter = _adapter;

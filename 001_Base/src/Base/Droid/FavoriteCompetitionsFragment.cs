@@ -114,7 +114,7 @@ namespace Base.Droid
 					var fragment = new FavoritesFragment();
 					mainActivity.ClearBackStack();
 					string fragmentTag = BaseActivity.GenerateFragmentTag(fragment);
-					mainActivity.PushFragment(fragment, fragmentTag, animated: true, backStack: false, clearBackStack: true);
+					mainActivity.PushFragment(fragment, fragmentTag, replace: true, cleanStack: true, animated: true);
 				}
 
 				return true;
@@ -219,7 +219,7 @@ namespace Base.Droid
 					// The competition id is added to the tag so that fragments for different
 					// competitions get different tags.
 					string fragmentTag = BaseActivity.GenerateFragmentTag(fragment, competition.Id.ToString());
-					mainActivity.PushFragment(fragment, fragmentTag, animated: true, backStack: false, clearBackStack: true);
+					mainActivity.PushFragment(fragment, fragmentTag, replace: true, cleanStack: false, animated: true);
 				}
 			}
 		}

@@ -112,7 +112,7 @@ namespace Base.Droid
 					string fragmentTag = BaseActivity.GenerateFragmentTag(fragment);
 					// Edit replaces this screen with the competition picker. The back stack is
 					// cleared, so Back does not return here.
-					mainActivity.PushFragment(fragment, fragmentTag, animated: false, backStack: false, clearBackStack: true);
+					mainActivity.PushFragment(fragment, fragmentTag, replace: true, cleanStack: true, animated: false);
 				}
 
 				return true;

@@ -345,7 +345,7 @@ namespace Base.Droid
                 var feedFragment = new FeedFragment(-1, -1, -1, -1, -1);
 				mainActivity.ClearBackStack();
 				string fragmentTag = BaseActivity.GenerateFragmentTag(feedFragment);
-				mainActivity.PushFragment(feedFragment, fragmentTag, animated: true, backStack: false, clearBackStack: true);
+				mainActivity.PushFragment(feedFragment, fragmentTag, replace: true, cleanStack: true, animated: true);
 			}
 		}
         

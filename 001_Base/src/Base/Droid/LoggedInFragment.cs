@@ -5,8 +5,6 @@ using Android.Views;
 using Android.Widget;
 using Square.Picasso;
 using GalneVel.Shared;
-using Base.Shared;
-using AndroidApp;
 
 namespace Base.Droid
 {
@@ -45,7 +43,7 @@ namespace Base.Droid
 				{
 					var loginFragment = new LoginFragment();
 					var tag = BaseActivity.GenerateFragmentTag(loginFragment);
-					mainActivity.PushFragment(loginFragment, tag, replace: false, allowDuplicates: false, retryIfNeeded: true);
+					mainActivity.PushFragment(loginFragment, tag, replace: false, cleanStack: false, animated: true);
 				}
 			}
 

@@ -217,7 +217,7 @@ namespace Base.Droid
             else if (chatMessageId > 0)
             {
                 fragment = new FeedFragment(chatMessageId: chatMessageId, chatRoomType: chatRoomType, chatRoomItemId: chatRoomItemId);
-                YandexMetrikaHelper.ReportEvent("chat_push_open", $"{chatRoomType}-{chatRoomItemId}-{chatMessageId}");
+                YandexMetrikaHelper.ReportEvent("chat_push_open", $"{chatRoomType}-{chatRoomItemId}-{chatMessageId}", string.Empty);
             }
             else if (ApplicationOptions.Current.AppType == AppTypes.Complex)
             {
@@ -556,7 +556,7 @@ namespace Base.Droid
                     case MenuItem.Share:
                         // Share opens a dialog instead of a fragment, so fragment stays null and
                         // nothing is pushed.
-                        var fragmentShare = ShareDialogFragment.NewInstance(ShareType.App, shareSource: "sidebar");
+                        var fragmentShare = ShareDialogFragment.NewInstance(ShareType.App, screenName: "sidebar");
                         fragmentShare.Show(SupportFragmentManager, GenerateFragmentTag(fragmentShare));
                         break;
                     case MenuItem.Settings:

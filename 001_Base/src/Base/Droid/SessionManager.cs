@@ -317,7 +317,7 @@ namespace Base.Droid
 			var session = new Session(ApplicationOptions.Current);
 			// GetSessionToken may be null here if no token was ever stored.
 			ResponseData data = await session.LogoutUserAsync(GetSessionToken(), Device.Instance.Id, Device.Instance.CloudUserId);
-			if (data.Status == Status.Success)
+			if (data != null && data.Status == ResponseStatus.Success)
 			{
 				Log.WriteLine("User logged out");
 			}

@@ -6,15 +6,13 @@ using Android.OS;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using Base.Droid.Helpers.ViewHelpers;
 using GalneVel.Shared.ComplexObjects;
 using GalneVel.Shared;
 using System.Timers;
 using Microsoft.AspNet.SignalR.Client;
-using Base.Droid.Services;
-using Base.Droid.Helpers;
 using Android.Content;
 using Android.Util;
+using Log = GalneVel.Shared.Log;
 using Android.Graphics;
 
 namespace Base.Droid
@@ -374,7 +372,7 @@ namespace Base.Droid
 
                     // With useDefaultUrl set to false, the SignalR client uses this URL as given
                     // and does not append its default "/signalr" path.
-                    _hubConnection = new HubConnection("https://api.chat-service.example/messenger", queryString, false);
+                    _hubConnection = new HubConnection(System.Environment.GetEnvironmentVariable("CHAT_URL") ?? "https://api.chat-service.example/messenger", queryString, false);
                     _chatHubProxy = _hubConnection.CreateHubProxy("ChatHub");
 
                     // handlers

@@ -12,7 +12,6 @@ using Android.Widget;
 using Base.Droid;
 using Newtonsoft.Json.Linq;
 using GalneVel.Shared;
-using ELNERIO.Droid;
 using Android.Support.V4.App;
 using Android.Graphics;
 using Android.Animation;
@@ -586,12 +585,12 @@ namespace Base.Droid
             ImageButtonRight = itemView.FindViewById<ImageButton>(Resource.Id.imageButtonRight);
             ImageButtonLeft = itemView.FindViewById<ImageButton>(Resource.Id.imageButtonLeft);
 
-			Title.SetTypeface(ELNERIO.Droid.Font.DinDisplayProMedium, TypefaceStyle.Normal);
-			TextLeft1.SetTypeface(ELNERIO.Droid.Font.RobotoRegular, TypefaceStyle.Bold);
-			TextLeft2.SetTypeface(ELNERIO.Droid.Font.RobotoRegular, TypefaceStyle.Normal);
+			Title.SetTypeface(Font.DinDisplayProMedium, TypefaceStyle.Normal);
+			TextLeft1.SetTypeface(Font.RobotoRegular, TypefaceStyle.Bold);
+			TextLeft2.SetTypeface(Font.RobotoRegular, TypefaceStyle.Normal);
 
-			TextRight1.SetTypeface(ELNERIO.Droid.Font.RobotoRegular, TypefaceStyle.Bold);
-			TextRight2.SetTypeface(ELNERIO.Droid.Font.RobotoRegular, TypefaceStyle.Normal);
+			TextRight1.SetTypeface(Font.RobotoRegular, TypefaceStyle.Bold);
+			TextRight2.SetTypeface(Font.RobotoRegular, TypefaceStyle.Normal);
         }
 
 		/// <summary>

@@ -7,6 +7,7 @@ using Android.Gms.Analytics;
 using Android.OS;
 using Android.Views;
 using GalneVel.Shared;
+using MPDroid.AdsManager;
 using Xamarin.Facebook;
 using Xamarin.Facebook.AppEvents;
 using Environment = System.Environment;
@@ -152,8 +153,13 @@ namespace Base.Droid
 			// идентификатор новости из ссылки
 			int pushCount = CheckIntentForNewsId(intent);
 
-			var extras = Intent.Extras;
+			var extras = intent.Extras;
 			var newIntent = new Intent(this, typeof(MainActivity));
+			if (extras != null)
+			{
+				newIntent.PutExtras(extras);
+			}
+
 			if (pushCount > 0)
 			{
 				newIntent.PutExtra("NewsId", pushCount);
@@ -168,15 +174,15 @@ namespace Base.Droid
 		{
 			Uri uri = intent.Data;
 			int newsId = -1;
-			// Example: path "/ru/news/123/" gives index 4 and parses "123". A path starting with
-			// "news/" has index 0 and is skipped. A tail that is not a number makes TryParse set
+			// The whole link is searched, so both "https://host/ru/news/123/" and
+			// "scheme://news/123" give "123". A tail that is not a number makes TryParse set
 			// 0, which callers ignore because they only accept values above 0.
 			if (uri != null && !string.IsNullOrEmpty(uri.Path))
 			{
-				int index = uri.Path.IndexOf("news/", StringComparison.OrdinalIgnoreCase);
+				int index = uri.ToString().IndexOf("news/", StringComparison.OrdinalIgnoreCase);
 				if (index > 0)
 				{
-					Int32.TryParse(uri.Path.TrimEnd('/').Substring(index + 5), out newsId);
+					Int32.TryParse(uri.ToString().TrimEnd('/').Substring(index + 5), out newsId);
 				}
 			}
 			return newsId;

@@ -1,0 +1,7 @@
+namespace Base.Droid
+{
+    public interface IKeyboardVisibilityListener
+    {
+        void OnKeyboardVisibilityChanged(bool keyboardVisible);
+    }
+}
