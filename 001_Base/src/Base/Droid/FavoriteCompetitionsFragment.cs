@@ -98,7 +98,7 @@ namespace Base.Droid
 				groupId: 1,
 				itemId: 1,
 				order: 1,
-				title: Resource.String.ready);
+				titleRes: Resource.String.ready);
 
 			edit.SetShowAsAction(ShowAsAction.Always | ShowAsAction.WithText);
 			edit.SetEnabled(true);

@@ -95,7 +95,7 @@ namespace Base.Droid
 				groupId: 1,
 				itemId: 1,
 				order: 1,
-				title: Resource.String.edit);
+				titleRes: Resource.String.edit);
 
 			edit.SetShowAsAction(ShowAsAction.Always | ShowAsAction.WithText);
 			edit.SetEnabled(true);
