@@ -8,7 +8,7 @@ namespace GalneVel.Shared
     /// Locale-aware date text. Month names and the "ago", "minute", "hour" and "day" words come
     /// from Localization keys. The language code only picks word order and punctuation.
     /// </summary>
-    public class DateUtility
+    public static class DateUtility
     {
         /// <summary>
         /// These are Localization keys, not display text, indexed by month minus one. The genitive
@@ -63,7 +63,7 @@ namespace GalneVel.Shared
         /// Uses the current device language. The three-argument overload holds the per-language
         /// layouts.
         /// </summary>
-        public static string Format(DateTime date, DateFormat format)
+        public static string Format(this DateTime date, DateFormat format)
         {
             return Format(date, format, Base.Droid.Device.Instance.Language);
         }
@@ -71,7 +71,7 @@ namespace GalneVel.Shared
         /// <summary>
         /// The offset comes from the device time zone at the current moment, not at the given date.
         /// </summary>
-        public static DateTime ConvertToLocalTimeZone (DateTime date)
+        public static DateTime ConvertToLocalTimeZone (this DateTime date)
         {
             var tz = Base.Droid.Device.Instance.TimeZone;
             return ConvertToLocalTimeZone (date, tz);
@@ -113,7 +113,7 @@ namespace GalneVel.Shared
                                 // before the month.
                                 return string.Format("{0}. {1} {2}, {3}", date.Day, GetGenitiveMonthName(date.Month), date.Year, date.ToString("HH:mm"));
                             case "es":
-                                return string.Format("{0} de {1}, {3}", date.Day, GetGenitiveMonthName(date.Month), date.Year, date.ToString("HH:mm"));
+                                return string.Format("{0} de {1} {2}, {3}", date.Day, GetGenitiveMonthName(date.Month), date.Year, date.ToString("HH:mm"));
                             case "it":
                                 return string.Format("{0} {1} {2}, {3}", date.Day, GetGenitiveMonthName(date.Month), date.Year, date.ToString("HH:mm"));
                             case "fr":
@@ -451,7 +451,7 @@ namespace GalneVel.Shared
             }
         }
 
-        public static bool ShouldUpdateDataFromApi (DateTime lastUpdate, TimeSpan updateFrequency)
+        public static bool ShouldUpdateDataFromApi (this DateTime lastUpdate, TimeSpan updateFrequency)
         {
             // The test is strictly greater. An age equal to updateFrequency returns false, and a
             // lastUpdate in the future never triggers an update.

@@ -361,7 +361,7 @@ namespace GalneVel.Shared
 				case "stats":
 					return Resource.String.stats;
 				case "height_one_letter":
-					return Resource.String.height;
+					return Resource.String.height_one_letter;
 				case "weight_one_letter":
 					return Resource.String.weight_one_letter;
 				case "reserve":

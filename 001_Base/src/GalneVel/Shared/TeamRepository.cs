@@ -114,12 +114,12 @@ namespace GalneVel.Shared
 			return new List<Team>();
 		}
 		/// <summary>
-		/// The parameter is not read; the aliases always come from MainSettings.FavouriteTeams,
-		/// split on ';'.
+		/// The parameter is not read; the aliases always come from Settings.FavouriteTeamsString,
+		/// split on ','.
 		/// </summary>
 		public async Task<List<int>> GetFavouriteTeamsIds(string favTeamsString)
 		{
-			var favTeamAliases = MainSettings.FavouriteTeams.Split(';').ToList().Distinct();
+			var favTeamAliases = Settings.FavouriteTeamsString.Split(',').ToList().Distinct();
 			var result = new List<int>();
 			var allTeams = await GetListByAliasesAsync(favTeamAliases.ToList());
 			// Walking the aliases rather than the query result keeps the ids in the saved

@@ -1,0 +1,10 @@
+namespace GalneVel.Shared
+{
+	public enum AdvertType
+	{
+		MoPubFullscreen,
+		MoPubFullscreenTablet,
+		MoPubNativeBig,
+		MoPubNativeSmall
+	}
+}

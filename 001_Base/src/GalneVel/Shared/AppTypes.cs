@@ -1,0 +1,10 @@
+namespace GalneVel.Shared
+{
+	public enum AppTypes
+	{
+		Club,
+		Competition,
+		Complex,
+		TaldalinSport
+	}
+}

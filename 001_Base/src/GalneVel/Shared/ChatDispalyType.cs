@@ -1,0 +1,10 @@
+namespace GalneVel.Shared
+{
+	public enum ChatDispalyType
+	{
+		Chat,
+		Comments,
+		Messages,
+		Section
+	}
+}

@@ -1,0 +1,8 @@
+namespace GalneVel.Shared
+{
+	public enum ChatRoomType
+	{
+		App,
+		News
+	}
+}

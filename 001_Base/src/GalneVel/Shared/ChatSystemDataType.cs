@@ -1,0 +1,12 @@
+namespace GalneVel.Shared
+{
+	public enum ChatSystemDataType
+	{
+		Score,
+		OwnGoal,
+		YellowCard,
+		SecondYellowCard,
+		RedCard,
+		Substitution
+	}
+}

@@ -1,0 +1,8 @@
+namespace GalneVel.Shared
+{
+	public enum DeviceTypes
+	{
+		Phone,
+		Pad
+	}
+}

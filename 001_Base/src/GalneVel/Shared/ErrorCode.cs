@@ -1,0 +1,6 @@
+namespace GalneVel.Shared
+{
+	public enum ErrorCode
+	{
+	}
+}

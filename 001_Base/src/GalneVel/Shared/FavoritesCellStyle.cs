@@ -1,0 +1,12 @@
+namespace GalneVel.Shared
+{
+	public enum FavoritesCellStyle
+	{
+		Header,
+		HeaderInitial,
+		Team,
+		TeamInitial,
+		Competition,
+		CompetitionInitial
+	}
+}

@@ -1,0 +1,10 @@
+namespace GalneVel.Shared
+{
+	public enum FavoritesPageType
+	{
+		Tabs,
+		TeamsList,
+		CompetitionsList,
+		FavoritesList
+	}
+}

@@ -1,0 +1,10 @@
+namespace GalneVel.Shared
+{
+	public enum FeedPlacement
+	{
+		Main,
+		Season,
+		Team,
+		Match
+	}
+}

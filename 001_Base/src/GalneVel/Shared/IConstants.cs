@@ -1,0 +1,8 @@
+namespace GalneVel.Shared
+{
+	public interface IConstants
+	{
+		string GetDbPath();
+		string GetRequestPayload();
+	}
+}

@@ -1,0 +1,11 @@
+namespace GalneVel.Shared
+{
+	public enum MatchCellStyle
+	{
+		Nothing,
+		Header,
+		HeaderSimple,
+		Match,
+		MatchSimple
+	}
+}

@@ -1,0 +1,12 @@
+namespace GalneVel.Shared
+{
+	public enum MatchEventCellStyle
+	{
+		None,
+		Match,
+		MatchEvent,
+		MatchInfo,
+		MatchPrediction,
+		MoPubAdvertSmall
+	}
+}

@@ -1,0 +1,10 @@
+namespace GalneVel.Shared
+{
+	public enum MatchPeriod
+	{
+		FirstHalf,
+		HalfTime,
+		SecondHalf,
+		FullTime
+	}
+}

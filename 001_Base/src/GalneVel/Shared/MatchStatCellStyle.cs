@@ -1,0 +1,9 @@
+namespace GalneVel.Shared
+{
+	public enum MatchStatCellStyle
+	{
+		Stat,
+		Divider,
+		MoPubAdvertSmall
+	}
+}

@@ -1,0 +1,9 @@
+namespace GalneVel.Shared
+{
+	public enum PollType
+	{
+		Feed,
+		Match,
+		MatchPrediction
+	}
+}

@@ -1,0 +1,8 @@
+namespace GalneVel.Shared
+{
+	public enum ResponseStatus
+	{
+		Success,
+		Error
+	}
+}

@@ -1,0 +1,7 @@
+namespace GalneVel.Shared
+{
+	public enum ShareSocialNetwork
+	{
+		All
+	}
+}

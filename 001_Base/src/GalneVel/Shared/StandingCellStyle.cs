@@ -1,0 +1,9 @@
+namespace GalneVel.Shared
+{
+	public enum StandingCellStyle
+	{
+		Unknown,
+		Header,
+		Standing
+	}
+}

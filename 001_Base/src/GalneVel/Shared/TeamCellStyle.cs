@@ -1,0 +1,9 @@
+namespace GalneVel.Shared
+{
+	public enum TeamCellStyle
+	{
+		Default,
+		Header,
+		Player
+	}
+}

@@ -1,0 +1,11 @@
+namespace GalneVel.Shared
+{
+	public enum TeamMemberType
+	{
+		Coach,
+		Goalkeeper,
+		Defender,
+		Midfielder,
+		Forward
+	}
+}

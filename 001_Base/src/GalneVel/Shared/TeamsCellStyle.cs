@@ -1,0 +1,10 @@
+namespace GalneVel.Shared
+{
+	public enum TeamsCellStyle
+	{
+		Default,
+		Empty,
+		Team,
+		TeamSelector
+	}
+}
