@@ -1,0 +1,189 @@
+// Stand-in for the Android system side: starts the app, keeps the activity stack, and records what the screen shows
+// beside the activities (dialogs, toasts, notifications, intents opened outside the app). The launcher and tests drive it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Android.Content;
+using Android.OS;
+
+namespace Android.App
+{
+	public static class AndroidHost
+	{
+		static readonly List<Activity> _stack = new List<Activity>();
+		static readonly List<string> _outside = new List<string>();
+
+		// The app's assembly (set by Start).
+		public static Assembly AppAssembly { get; private set; }
+
+		// Activities from the bottom of the stack to the top.
+		public static IReadOnlyList<Activity> Activities
+		{
+			get { lock (_stack) return _stack.ToArray(); }
+		}
+
+		public static Activity CurrentActivity
+		{
+			get { lock (_stack) return _stack.LastOrDefault(); }
+		}
+
+		// "opened outside the app: ..." entries, oldest first.
+		public static IReadOnlyList<string> OpenedOutside
+		{
+			get { lock (_outside) return _outside.ToArray(); }
+		}
+
+		// Exceptions nothing caught on the UI thread (the app would have crashed).
+		public static IReadOnlyList<Exception> Errors
+		{
+			get { lock (Looper.MainLooper.Errors) return Looper.MainLooper.Errors.ToArray(); }
+		}
+
+		// Creates the app's [Application] class (or a plain Application) and starts its MainLauncher activity,
+		// with ACTION_VIEW and the given address when one is given (a tapped link).
+		public static void Start(Assembly app, string uri = null)
+		{
+			AppAssembly = app;
+			Run(() =>
+			{
+				var type = app.GetTypes().FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && t.GetCustomAttribute<ApplicationAttribute>() != null);
+				var application = type == null ? new Application() : (Application)Activator.CreateInstance(type);
+				Application.Context = application;
+				application.OnCreate();
+				var intent = uri == null
+					? new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher)
+					: new Intent(Intent.ActionView, Android.Net.Uri.Parse(uri)).AddCategory(Intent.CategoryBrowsable);
+				intent.Component = LauncherActivity() ?? throw new InvalidOperationException("No [Activity(MainLauncher = true)] in " + app.GetName().Name);
+				Launch(intent, null, -1);
+			});
+		}
+
+		// Runs the action on the UI thread and waits for it; its exception comes back to the caller.
+		public static void Run(Action action) => Run<object>(() => { action(); return null; });
+
+		public static T Run<T>(Func<T> func)
+		{
+			if (Looper.MainLooper.IsCurrentThread)
+				return func();
+			T result = default;
+			Exception error = null;
+			using (var done = new ManualResetEventSlim())
+			{
+				Looper.MainLooper.Post(() =>
+				{
+					try { result = func(); }
+					catch (Exception ex) { error = ex; }
+					finally { done.Set(); }
+				});
+				done.Wait();
+			}
+			if (error != null)
+				throw new TargetInvocationException(error.Message, error);
+			return result;
+		}
+
+		// Waits until the UI thread has had nothing to do for settleMillis; false on timeout.
+		public static bool WaitIdle(int settleMillis = 300, int timeoutMillis = 30000) => Looper.MainLooper.WaitIdle(settleMillis, timeoutMillis);
+
+		// The back key: the top activity's OnBackPressed.
+		public static void Back() => Run(() => CurrentActivity?.OnBackPressed());
+
+		internal static ActivityAttribute Attribute(Type type) => type.GetCustomAttribute<ActivityAttribute>();
+
+		internal static Type LauncherActivity() => AppAssembly?.GetTypes().FirstOrDefault(t => Attribute(t)?.MainLauncher == true);
+
+		internal static void OpenOutside(Intent intent)
+		{
+			lock (_outside)
+				_outside.Add("opened outside the app: " + intent);
+		}
+
+		internal static Java.Lang.Object SystemService(Context context, string name)
+		{
+			return name switch
+			{
+				Context.NotificationService => NotificationManager.Instance,
+				_ => null,
+			};
+		}
+
+		// Context.StartActivity: intents for the app's activities start them on the UI queue; others go outside the app.
+		internal static void StartActivity(Context from, Intent intent, int requestCode)
+		{
+			if (intent.Component == null)
+			{
+				OpenOutside(intent);
+				return;
+			}
+			Looper.MainLooper.Post(() => Launch(intent, from as Activity, requestCode));
+		}
+
+		static void Launch(Intent intent, Activity caller, int requestCode)
+		{
+			var top = CurrentActivity;
+			var attribute = Attribute(intent.Component);
+			if (top != null && top.GetType() == intent.Component && !top.IsFinishing && attribute?.LaunchMode == Android.Content.PM.LaunchMode.SingleTop)
+			{
+				top.PerformPause();
+				top.PerformNewIntent(intent);
+				top.PerformResume();
+				return;
+			}
+			var activity = (Activity)Activator.CreateInstance(intent.Component);
+			activity.Intent = intent;
+			if (requestCode >= 0)
+			{
+				activity.ResultTo = caller;
+				activity.RequestCode = requestCode;
+			}
+			if (top?.LifecycleState == Activity.State.Resumed)
+				top.PerformPause();
+			lock (_stack)
+				_stack.Add(activity);
+			activity.PerformCreate(null);
+			if (activity.IsFinishing)
+			{
+				// Finished inside OnCreate: it never shows, and the one below comes back.
+				if (top != null)
+					top.PerformResume();
+				return;
+			}
+			activity.PerformStart();
+			activity.PerformResume();
+			if (top != null && top.LifecycleState == Activity.State.Paused)
+			{
+				top.PerformStop();
+				if (Attribute(top.GetType())?.NoHistory == true)
+					Destroy(top);
+			}
+		}
+
+		// Finish: the activity goes; when it was on top, the one below gets its result and comes back.
+		internal static void Destroy(Activity activity)
+		{
+			if (activity.LifecycleState == Activity.State.Destroyed)
+				return;
+			var wasTop = CurrentActivity == activity;
+			if (activity.LifecycleState == Activity.State.Resumed)
+				activity.PerformPause();
+			lock (_stack)
+				_stack.Remove(activity);
+			var below = CurrentActivity;
+			if (activity.ResultTo != null && activity.ResultTo.LifecycleState != Activity.State.Destroyed)
+				activity.ResultTo.PerformActivityResult(activity.RequestCode, activity.ResultCode, activity.ResultData);
+			if (wasTop && below != null && below.LifecycleState != Activity.State.Resumed)
+			{
+				if (below.LifecycleState == Activity.State.Stopped)
+					below.PerformStart();
+				below.PerformResume();
+			}
+			if (activity.LifecycleState == Activity.State.Paused || activity.LifecycleState == Activity.State.Started)
+				activity.PerformStop();
+			if (activity.LifecycleState == Activity.State.Created)
+				activity.LifecycleState = Activity.State.Stopped;
+			activity.PerformDestroy();
+		}
+	}
+}

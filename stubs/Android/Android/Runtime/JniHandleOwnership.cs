@@ -1,0 +1,10 @@
+// Stand-in for Xamarin's JniHandleOwnership (peer constructors only).
+namespace Android.Runtime
+{
+	public enum JniHandleOwnership
+	{
+		DoNotTransfer = 0,
+		TransferLocalRef = 1,
+		TransferGlobalRef = 2,
+	}
+}
