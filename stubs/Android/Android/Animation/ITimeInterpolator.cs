@@ -1,0 +1,7 @@
+// Stand-in for Android's ITimeInterpolator.
+namespace Android.Animation
+{
+	public interface ITimeInterpolator
+	{
+	}
+}

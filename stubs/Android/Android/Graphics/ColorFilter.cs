@@ -1,0 +1,7 @@
+// Stand-in for Android's ColorFilter.
+namespace Android.Graphics
+{
+	public class ColorFilter : Java.Lang.Object
+	{
+	}
+}

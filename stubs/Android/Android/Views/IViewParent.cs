@@ -1,0 +1,7 @@
+// Stand-in for Android's IViewParent: what a view's Parent is.
+namespace Android.Views
+{
+	public interface IViewParent
+	{
+	}
+}

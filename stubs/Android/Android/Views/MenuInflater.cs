@@ -1,0 +1,30 @@
+// Stand-in for Android's MenuInflater: adds the items of Resources/menu/<name>.xml (id, title, visible, enabled).
+using System;
+using System.IO;
+using System.Xml.Linq;
+using Android.Content;
+
+namespace Android.Views
+{
+	public class MenuInflater : Java.Lang.Object
+	{
+		readonly Context _context;
+
+		public MenuInflater(Context context) { _context = context; }
+
+		public void Inflate(int menuRes, IMenu menu)
+		{
+			var name = _context.Resources.GetResourceEntryName(menuRes);
+			var root = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "menu", name + ".xml")).Root;
+			XNamespace android = LayoutInflater.AndroidNs;
+			foreach (var element in root.Elements("item"))
+			{
+				var item = menu.Add(0, LayoutInflater.ResourceId(_context, (string)element.Attribute(android + "id")),
+					(int?)element.Attribute(android + "orderInCategory") ?? 0,
+					LayoutInflater.ResourceText(_context, (string)element.Attribute(android + "title")));
+				item.SetVisible((bool?)element.Attribute(android + "visible") ?? true);
+				item.SetEnabled((bool?)element.Attribute(android + "enabled") ?? true);
+			}
+		}
+	}
+}

@@ -1,0 +1,18 @@
+// Stand-in for Android's RelativeLayout: children in order, no measuring.
+using System;
+using Android.Content;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Widget
+{
+	public class RelativeLayout : ViewGroup
+	{
+		public RelativeLayout(Context context) : base(context) { }
+		public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+		public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+		public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs) { }
+		protected RelativeLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+	}
+}

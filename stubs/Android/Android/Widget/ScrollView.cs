@@ -1,0 +1,18 @@
+// Stand-in for Android's ScrollView: children in order, no measuring.
+using System;
+using Android.Content;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Widget
+{
+	public class ScrollView : FrameLayout
+	{
+		public ScrollView(Context context) : base(context) { }
+		public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+		public ScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+		public ScrollView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs) { }
+		protected ScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+	}
+}
