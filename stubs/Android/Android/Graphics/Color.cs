@@ -23,6 +23,10 @@ namespace Android.Graphics
 			return new Color(unchecked((int)(colorString.Length == 7 ? 0xFF000000 | value : value)));
 		}
 
+		public byte R => (byte)(_argb >> 16);
+		public byte G => (byte)(_argb >> 8);
+		public byte B => (byte)_argb;
+
 		public int ToArgb() => _argb;
 
 		public static implicit operator int(Color color) => color._argb;

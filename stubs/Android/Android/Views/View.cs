@@ -98,6 +98,15 @@ namespace Android.Views
 			return true;
 		}
 
+		public void ClearFocus()
+		{
+			if (HasFocus)
+			{
+				HasFocus = false;
+				FocusChange?.Invoke(this, new FocusChangeEventArgs(false));
+			}
+		}
+
 		public bool Post(Action action) => new Handler(Looper.MainLooper).Post(action);
 
 		public bool PostDelayed(Action action, long delayMillis) => new Handler(Looper.MainLooper).PostDelayed(action, delayMillis);
