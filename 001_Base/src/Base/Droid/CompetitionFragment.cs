@@ -171,7 +171,7 @@ namespace Base.Droid
 
             if (fromApi)
             {
-                _season = await seasonRepository.DownloadSeasonByIdAsync(_seasonId);
+                _season = await seasonRepository.DownloadSeasonByIdAsync(_seasonId) ?? _season;
 
                 if (_season != null)
                 {
@@ -269,7 +269,7 @@ namespace Base.Droid
             {
                 var isFirstFragmentTeamMatches = ApplicationOptions.Current.AppType == AppTypes.Competition ||
                                                  ApplicationOptions.Current.AppType == AppTypes.Complex ||
-                                                 (ApplicationOptions.Current.AppType == AppTypes.Club & showTeamMatches);
+                                                 showTeamMatches;
 
                 if (isFirstFragmentTeamMatches)
                 {

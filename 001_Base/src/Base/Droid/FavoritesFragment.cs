@@ -202,7 +202,7 @@ namespace Base.Droid
 				{
 					// No ItemClick handler is attached, so rows on this screen do not respond to
 					// taps.
-					_adapter = new FavoritesAdapter(competitions, teams, FavoritesPageType.FavoritesList, false);
+					_adapter = new FavoritesAdapter(competitions, teams, FavoritesPageType.Tabs, false);
 
 					if (_recyclerView != null)
 					{

@@ -363,7 +363,7 @@ namespace Base.Droid
 
                 // _allCommentsCount is filled by UpdateCommentsCount, which starts in OnResume and
                 // finishes asynchronously. The value here is whatever that call has produced so
-                // far, and the adapter gets the final count through UpdateCommentsCount.
+                // far; the adapter and this label get the final count through UpdateCommentsCount.
                 textViewCommentsCount.Text = CommentHelper.FormatCount(_allCommentsCount);
 
                 if (_rvTopComments != null)
@@ -508,6 +508,7 @@ namespace Base.Droid
             if (_rvTopComments != null && _adapter != null)
             {
                 _adapter.UpdateCommentsCount(_allCommentsCount);
+                _commentsFloatingPanel.FindViewById<TextView>(Resource.Id.textViewCommentsCount).Text = CommentHelper.FormatCount(_allCommentsCount);
             }
         }
 
@@ -524,8 +525,8 @@ namespace Base.Droid
                 {
                     switch (item.CellStyle)
                     {
-                        case ChatCellStyle.CommentTop:
-                        case ChatCellStyle.Comment:
+                        case ChatCellStyle.IncomingMessage:
+                        case ChatCellStyle.OutgoingMessage:
                             {
                                 var message = item.Entity as ChatMessage;
                                 if (message != null)
@@ -537,8 +538,8 @@ namespace Base.Droid
                             }
                             break;
 
-                        case ChatCellStyle.ShowAllComments:
-                        case ChatCellStyle.WriteComment:
+                        case ChatCellStyle.TopCommentsHeader:
+                        case ChatCellStyle.TopCommentsFooter:
                             {
                                 FeedChatFragment fragment = FeedChatFragment.NewInstance(_newsId, 0);
                                 string tag = BaseActivity.GenerateFragmentTag(fragment, _newsId.ToString());
@@ -552,7 +553,7 @@ namespace Base.Droid
 
         /// <summary>
         /// Likes need a session token. Without one, the login screen is pushed and the click is
-        /// otherwise dropped. Only plain Comment cells handle likes.
+        /// otherwise dropped. Only other users' comments handle likes.
         /// </summary>
         private async void OnItemLikesClick(object sender, LikesClickEventArgs args)
         {
@@ -575,7 +576,7 @@ namespace Base.Droid
                 {
                     switch (listItem.CellStyle)
                     {
-                        case ChatCellStyle.Comment:
+                        case ChatCellStyle.IncomingMessage:
                             {
                                 var message = listItem.Entity as ChatMessage;
                                 if (message != null)

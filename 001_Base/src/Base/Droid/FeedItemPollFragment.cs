@@ -279,6 +279,7 @@ namespace Base.Droid
 			if (this._rvTopComments != null && this._adapter != null)
 			{
 				this._adapter.UpdateCommentsCount(this._allCommentsCount);
+				this._commentsFloatingPanel.FindViewById<TextView>(Resource.Id.textViewCommentsCount).Text = CommentHelper.FormatCount(this._allCommentsCount);
 			}
 		}
 
@@ -295,8 +296,8 @@ namespace Base.Droid
 			// open it at id 0.
 			switch (row.CellStyle)
 			{
-				case ChatCellStyle.Comment:
-				case ChatCellStyle.Reply:
+				case ChatCellStyle.IncomingMessage:
+				case ChatCellStyle.OutgoingMessage:
 					var message = row.Entity as ChatMessage;
 					if (message != null)
 					{
@@ -305,8 +306,8 @@ namespace Base.Droid
 						((BaseActivity)this.Activity).PushFragment(fragment, tag, false, false, true);
 					}
 					break;
-				case ChatCellStyle.CommentWithChildren:
-				case ChatCellStyle.ShowAllComments:
+				case ChatCellStyle.TopCommentsHeader:
+				case ChatCellStyle.TopCommentsFooter:
 					var fragment2 = FeedChatFragment.NewInstance(this._newsId, 0);
 					var tag2 = BaseActivity.GenerateFragmentTag(fragment2, this._newsId.ToString());
 					((BaseActivity)this.Activity).PushFragment(fragment2, tag2, false, false, true);
@@ -337,8 +338,8 @@ namespace Base.Droid
 				if (row == null)
 					return;
 
-				// Only plain comment rows take likes here; replies and grouped rows are ignored.
-				if (row.CellStyle == ChatCellStyle.Comment)
+				// Only other users' comment rows take likes here.
+				if (row.CellStyle == ChatCellStyle.IncomingMessage)
 				{
 					var message = row.Entity as ChatMessage;
 					if (message != null)

@@ -163,7 +163,7 @@ namespace Base.Droid
 					return true;
 				}
 
-				var photoView = _viewPager.FindViewById<PhotoView>(Resource.Id.galleryPhotoView);
+				var photoView = ((GalleryPagerAdapter)_viewPager.Adapter).Pages[_viewPager.CurrentItem].FindViewById<PhotoView>(Resource.Id.galleryPhotoView);
 				// Nothing is saved if no photo view has been created yet.
 				if (photoView == null)
 				{
@@ -194,7 +194,7 @@ namespace Base.Droid
 					return true;
 				}
 				
-				var photoView = _viewPager.FindViewById<PhotoView>(Resource.Id.galleryPhotoView);
+				var photoView = ((GalleryPagerAdapter)_viewPager.Adapter).Pages[_viewPager.CurrentItem].FindViewById<PhotoView>(Resource.Id.galleryPhotoView);
 				if (photoView == null)
 				{
 					return true;
@@ -366,6 +366,11 @@ namespace Base.Droid
 
 		public override int Count => _photos.Count;
 
+		/// <summary>
+		/// Page views by position, so the gallery saves and shares the photo on screen.
+		/// </summary>
+		public Dictionary<int, View> Pages { get; } = new Dictionary<int, View>();
+
         public override Object InstantiateItem(ViewGroup container, int position)
         {
 	        // Reports a view only when a team member id above zero was passed in.
@@ -392,6 +397,7 @@ namespace Base.Droid
                     }, null);
 
             container.AddView(view);
+            Pages[position] = view;
 
             return view;
         }
@@ -399,6 +405,7 @@ namespace Base.Droid
 		public override void DestroyItem(ViewGroup container, int position, Object objectValue)
 		{
 			container.RemoveView((View) objectValue);
+			Pages.Remove(position);
 		}
 
 		public override bool IsViewFromObject(View view, Object objectValue)

@@ -169,12 +169,13 @@ namespace Base.Droid
                 HandleCurrentProfileChanged = (oldProfile, currentProfile) =>
                 {
                     // A null current profile means Facebook has signed out, so the local session
-                    // is ended to match it.
+                    // is ended to match it, unless Logout already ended it.
                     if (currentProfile == null)
                     {
-                        SessionManager.Instance.Logout();
+                        if (SessionManager.Instance.IsLoggedIn())
+                            SessionManager.Instance.Logout();
                     }
-                    else
+                    else if (!SessionManager.Instance.IsLoggedIn())
                     {
                         var accessToken = AccessToken.CurrentAccessToken;
                         SessionManager.Instance.CreateLoginSession(currentProfile, accessToken);

@@ -199,8 +199,8 @@ namespace Base.Droid
             {
                 // Each bar's width is its team's share of the combined total. Both shares together
                 // fill the full width.
-                width1 = item.Team1Value / full;
-                width2 = item.Team2Value / full;
+                width1 = (float)item.Team1Value / full;
+                width2 = (float)item.Team2Value / full;
             }
 
             var layoutParams1 = (PercentRelativeLayout.LayoutParams)this.BgLeft.LayoutParameters;

@@ -139,8 +139,8 @@ namespace Base.Droid
         {
             base.OnPause();
 
-            // Handlers are attached only after the timer fires, so the fields used here must
-            // already be set by an earlier resume.
+            // Handlers are attached only after the timer fires; a pause before that has none to
+            // detach.
             UnbindHandlers();
         }
 
@@ -391,6 +391,11 @@ namespace Base.Droid
 
         private void UnbindHandlers()
         {
+            if (_prefHotNews == null)
+            {
+                return;
+            }
+
             _prefHotNews.PreferenceChange -= PrefHotNews_PreferenceChange;
             _prefChat.PreferenceChange -= PrefChat_PreferenceChange;
 

@@ -923,7 +923,7 @@ namespace Base.Droid
                 {
                     switch (listItem.CellStyle)
                     {
-                        case ChatCellStyle.Simple:
+                        case ChatCellStyle.IncomingMessage:
                             ShowChatMessageActionsBottomSheet(listItem.Entity as ChatMessage);
                             break;
                     }
@@ -940,7 +940,7 @@ namespace Base.Droid
                 {
                     switch (listItem.CellStyle)
                     {
-                        case ChatCellStyle.Simple:
+                        case ChatCellStyle.IncomingMessage:
                             var message = listItem.Entity as ChatMessage;
                             if (message != null)
                             {
@@ -967,7 +967,7 @@ namespace Base.Droid
                 {
                     switch (listItem.CellStyle)
                     {
-                        case ChatCellStyle.Simple:
+                        case ChatCellStyle.IncomingMessage:
                             var message = listItem.Entity as ChatMessage;
                             if (message != null)
                             {

@@ -25,7 +25,6 @@ using static Android.Views.ViewGroup;
 using Android.Views.Animations;
 using Android.Net;
 using System.Threading.Tasks;
-using YandexMetrica;
 using System.Timers;
 using Color = Android.Graphics.Color;
 using Math = System.Math;

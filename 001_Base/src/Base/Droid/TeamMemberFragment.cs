@@ -129,7 +129,7 @@ namespace Base.Droid
             }
 
             title.Text = _teamMember.Name;
-            playerType.Text = Localization.Get(((TeamMemberType)_teamMember.Type).ToString());
+            playerType.Text = Localization.Get(((TeamMemberType)_teamMember.Type).ToString().ToLower());
             playerNumber.Text = _teamMember.Number.ToString();
 
             // Makes the title photo square, with the screen width used as its height.

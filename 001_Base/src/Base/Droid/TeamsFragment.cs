@@ -197,7 +197,7 @@ namespace Base.Droid
 			if (mainActivity != null && _adapter != null)
 			{
 				var item = _adapter.Find(clickParameters.Position);
-				if (item != null && item.CellStyle == TeamsCellStyle.Default)
+				if (item != null && item.CellStyle == TeamsCellStyle.Team)
 				{
 					var team = (Team)item.Entity;
 

@@ -38,7 +38,7 @@ namespace Base.Droid
                     // Messages whose Type is not Default keep the Default style, which binds
                     // nothing and gets an empty view.
                     var cellStyle = ChatCellStyle.Default;
-                    if (message.Type == ChatMessageType.Default)
+                    if (message.Type == ChatMessageType.Message)
                     {
                         // Only Default messages are split into outgoing or incoming, by comparing
                         // the sender with the current session user.
