@@ -1,0 +1,12 @@
+// Stand-in for the Support library's ActionProvider: the base of menu item action providers.
+using Android.Content;
+
+namespace Android.Support.V4.View
+{
+	public abstract class ActionProvider : Java.Lang.Object
+	{
+		protected ActionProvider(Context context) { Context = context; }
+
+		public Context Context { get; }
+	}
+}

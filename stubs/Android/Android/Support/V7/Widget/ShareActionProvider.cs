@@ -1,0 +1,14 @@
+// Stand-in for the Support library's ShareActionProvider: keeps the intent a share would send.
+using Android.Content;
+
+namespace Android.Support.V7.Widget
+{
+	public class ShareActionProvider : Android.Support.V4.View.ActionProvider
+	{
+		public ShareActionProvider(Context context) : base(context) { }
+
+		public Intent ShareIntent { get; private set; }
+
+		public void SetShareIntent(Intent shareIntent) => ShareIntent = shareIntent;
+	}
+}
