@@ -72,6 +72,11 @@ namespace Android.Views
 		public int Width => LayoutParameters?.Width > 0 ? LayoutParameters.Width : 1080;
 		public int Height => LayoutParameters?.Height > 0 ? LayoutParameters.Height : 1920;
 
+		public int Left => 0;
+		public int Top => 0;
+		public int Right => Width;
+		public int Bottom => Height;
+
 		public ViewTreeObserver ViewTreeObserver => _viewTreeObserver ??= new ViewTreeObserver();
 
 		public event EventHandler Click;

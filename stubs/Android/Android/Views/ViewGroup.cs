@@ -68,6 +68,13 @@ namespace Android.Views
 			_children.Clear();
 		}
 
+		public void SetClipToPadding(bool clipToPadding) { }
+
+		public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
+
+		// Whether the child is on screen for the launcher's print-out (a pager shows one page of its children).
+		internal virtual bool IsChildOnScreen(View child) => true;
+
 		// The inflater asks the parent for its kind of layout params, as Android does.
 		public virtual LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new MarginLayoutParams(LayoutParams.MatchParent, LayoutParams.WrapContent);
 

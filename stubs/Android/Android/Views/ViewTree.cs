@@ -14,8 +14,9 @@ namespace Android.Views
 			yield return root;
 			if (root is ViewGroup group)
 				for (var i = 0; i < group.ChildCount; i++)
-					foreach (var view in Visible(group.GetChildAt(i)))
-						yield return view;
+					if (group.IsChildOnScreen(group.GetChildAt(i)))
+						foreach (var view in Visible(group.GetChildAt(i)))
+							yield return view;
 		}
 
 		// The view's id name from the app's designer ("textViewTitle"), null without one.

@@ -18,6 +18,6 @@ namespace Android.Widget
 		public int Progress { get; set; }
 		public int Max { get; set; } = 100;
 
-		internal override string ScreenText => "(progress " + Progress + "/" + Max + ")";
+		internal override string ScreenText => Progress == 0 ? "(loading)" : "(progress " + Progress + "/" + Max + ")";
 	}
 }
