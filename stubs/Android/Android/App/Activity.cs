@@ -2,7 +2,9 @@
 using System;
 using Android.Content;
 using Android.OS;
+using Android.Content.Res;
 using Android.Runtime;
+using Android.Views;
 
 namespace Android.App
 {
@@ -11,6 +13,7 @@ namespace Android.App
 		internal enum State { Initialized, Created, Started, Resumed, Paused, Stopped, Destroyed }
 
 		string _title;
+		Window _window;
 
 		public Activity() { }
 
@@ -41,6 +44,58 @@ namespace Android.App
 		public void SetTitle(int titleId) => Title = GetString(titleId);
 
 		public virtual void SetTheme(int resid) { }
+
+		public Resources.Theme Theme => new Resources.Theme();
+
+		public Window Window => _window ??= new Window(this);
+
+		public LayoutInflater LayoutInflater => LayoutInflater.From(this);
+
+		public virtual MenuInflater MenuInflater => new MenuInflater(this);
+
+		// The options menu as last built (the toolbar shows it).
+		internal IMenu OptionsMenu { get; private set; }
+
+		public virtual void SetContentView(int layoutResID)
+		{
+			var decor = (ViewGroup)Window.DecorView;
+			decor.RemoveAllViews();
+			LayoutInflater.Inflate(layoutResID, decor, true);
+		}
+
+		public virtual void SetContentView(View view)
+		{
+			var decor = (ViewGroup)Window.DecorView;
+			decor.RemoveAllViews();
+			decor.AddView(view);
+		}
+
+		public View FindViewById(int id) => Window.DecorView.FindViewById(id);
+
+		public T FindViewById<T>(int id) where T : View => Window.DecorView.FindViewById<T>(id);
+
+		public virtual void InvalidateOptionsMenu() => Looper.MainLooper.Post(BuildOptionsMenu);
+
+		internal void BuildOptionsMenu()
+		{
+			if (LifecycleState == State.Destroyed)
+				return;
+			var menu = new MenuBuilder(this);
+			if (OnCreateOptionsMenu(menu))
+				OnPrepareOptionsMenu(menu);
+			OptionsMenu = menu;
+		}
+
+		public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
+
+		public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
+
+		public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
+
+		public virtual bool DispatchTouchEvent(MotionEvent ev) => false;
+
+		// A menu item tapped: the activity first, then its fragments.
+		internal virtual bool PerformOptionsItemSelected(IMenuItem item) => OnOptionsItemSelected(item);
 
 		public void RunOnUiThread(Action action) => Looper.MainLooper.Run(action);
 
@@ -99,6 +154,7 @@ namespace Android.App
 			LifecycleState = State.Resumed;
 			foreach (var c in Application.Callbacks.ToArray())
 				c.OnActivityResumed(this);
+			InvalidateOptionsMenu();
 		}
 
 		internal virtual void PerformPause()

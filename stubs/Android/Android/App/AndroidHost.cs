@@ -14,6 +14,8 @@ namespace Android.App
 	{
 		static readonly List<Activity> _stack = new List<Activity>();
 		static readonly List<string> _outside = new List<string>();
+		static readonly List<Dialog> _dialogs = new List<Dialog>();
+		static readonly List<string> _toasts = new List<string>();
 
 		// The app's assembly (set by Start).
 		public static Assembly AppAssembly { get; private set; }
@@ -34,6 +36,66 @@ namespace Android.App
 		{
 			get { lock (_outside) return _outside.ToArray(); }
 		}
+
+		// Dialogs on screen, the newest on top.
+		public static IReadOnlyList<Dialog> Dialogs
+		{
+			get { lock (_dialogs) return _dialogs.ToArray(); }
+		}
+
+		// Dialogs show their views in the decor view of their window.
+		public static Android.Views.View DialogView(Dialog dialog) => dialog.Window.DecorView;
+
+		// Toasts shown since the last call (the screen shows each once).
+		public static IReadOnlyList<string> TakeToasts()
+		{
+			lock (_toasts)
+			{
+				var shown = _toasts.ToArray();
+				_toasts.Clear();
+				return shown;
+			}
+		}
+
+		// Notifications in the status bar, oldest first ("title: text").
+		public static IReadOnlyList<string> Notifications => NotificationManager.Instance.Posted.Select(n => n.ToString()).ToArray();
+
+		// Taps the n-th notification (0-based): its intent starts, and an auto-cancel one goes away.
+		public static void TapNotification(int index) => Run(() =>
+		{
+			var notification = NotificationManager.Instance.Posted[index];
+			if (notification.AutoCancel)
+				NotificationManager.Instance.Remove(notification);
+			notification.ContentIntent?.Send();
+		});
+
+		// The top activity's options menu: the titles of its visible items.
+		public static IReadOnlyList<string> MenuItems() => Run(() =>
+		{
+			var menu = CurrentActivity?.OptionsMenu;
+			var items = new List<string>();
+			for (var i = 0; i < (menu?.Size() ?? 0); i++)
+				if (menu.GetItem(i).IsVisible)
+					items.Add(menu.GetItem(i).TitleFormatted?.ToString());
+			return (IReadOnlyList<string>)items;
+		});
+
+		// Taps the options menu item with that title; false when there is none.
+		public static bool SelectMenuItem(string title) => Run(() =>
+		{
+			var activity = CurrentActivity;
+			var menu = activity?.OptionsMenu;
+			for (var i = 0; i < (menu?.Size() ?? 0); i++)
+			{
+				var item = menu.GetItem(i);
+				if (item.IsVisible && item.IsEnabled && item.TitleFormatted?.ToString() == title)
+				{
+					activity.PerformOptionsItemSelected(item);
+					return true;
+				}
+			}
+			return false;
+		});
 
 		// Exceptions nothing caught on the UI thread (the app would have crashed).
 		public static IReadOnlyList<Exception> Errors
@@ -87,8 +149,36 @@ namespace Android.App
 		// Waits until the UI thread has had nothing to do for settleMillis; false on timeout.
 		public static bool WaitIdle(int settleMillis = 300, int timeoutMillis = 30000) => Looper.MainLooper.WaitIdle(settleMillis, timeoutMillis);
 
-		// The back key: the top activity's OnBackPressed.
-		public static void Back() => Run(() => CurrentActivity?.OnBackPressed());
+		// The back key: a cancelable dialog goes first, else the top activity's OnBackPressed.
+		public static void Back() => Run(() =>
+		{
+			var dialog = Dialogs.LastOrDefault();
+			if (dialog != null)
+			{
+				if (dialog.Cancelable)
+					dialog.Cancel();
+				return;
+			}
+			CurrentActivity?.OnBackPressed();
+		});
+
+		internal static void ShowToast(string text)
+		{
+			lock (_toasts)
+				_toasts.Add(text);
+		}
+
+		internal static void ShowDialog(Dialog dialog)
+		{
+			lock (_dialogs)
+				_dialogs.Add(dialog);
+		}
+
+		internal static void HideDialog(Dialog dialog)
+		{
+			lock (_dialogs)
+				_dialogs.Remove(dialog);
+		}
 
 		internal static ActivityAttribute Attribute(Type type) => type.GetCustomAttribute<ActivityAttribute>();
 
@@ -105,6 +195,7 @@ namespace Android.App
 			return name switch
 			{
 				Context.NotificationService => NotificationManager.Instance,
+				Context.LayoutInflaterService => Android.Views.LayoutInflater.From(context),
 				_ => null,
 			};
 		}

@@ -21,7 +21,7 @@ namespace Android.Content.Res
 		readonly Dictionary<(string type, string name), string> _values = new Dictionary<(string, string), string>();
 		string _language;
 
-		public Resources() : this(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName) { }
+		public Resources() : this(Java.Util.Locale.Default.Language) { }
 
 		internal Resources(string language)
 		{
@@ -32,6 +32,22 @@ namespace Android.Content.Res
 		internal static Resources App { get; } = new Resources();
 
 		public static Resources System => App;
+
+		// The fixed phone: 1080x1920 pixels at density 3 (480 dpi).
+		public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics
+		{
+			Density = 3, ScaledDensity = 3, WidthPixels = 1080, HeightPixels = 1920, Xdpi = 480, Ydpi = 480, DensityDpi = 480,
+		};
+
+		public Configuration Configuration { get; private set; } = new Configuration { Locale = Java.Util.Locale.Default };
+
+		// A new locale picks the values-<lang> folders from now on.
+		public void UpdateConfiguration(Configuration config, Android.Util.DisplayMetrics metrics)
+		{
+			Configuration = config;
+			if (config.Locale != null)
+				SetLanguage(config.Locale.Language);
+		}
 
 		internal static string Folder => Path.Combine(AppContext.BaseDirectory, "Resources");
 
@@ -48,9 +64,12 @@ namespace Android.Content.Res
 		public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
 
 		// Colour as 0xAARRGGBB.
-		internal int GetColorArgb(int id)
+		internal int GetColorArgb(int id) => ParseColor(Value(id));
+
+		// "#RGB", "#ARGB", "#RRGGBB", "#AARRGGBB" or "@color/x".
+		internal int ParseColor(string value)
 		{
-			var hex = Value(id).TrimStart('#');
+			var hex = Resolve(value).TrimStart('#');
 			if (hex.Length <= 4)
 				hex = string.Concat(hex.Select(c => new string(c, 2)));
 			var argb = uint.Parse(hex, NumberStyles.HexNumber);
@@ -229,6 +248,10 @@ namespace Android.Content.Res
 					sb.Append(c);
 			}
 			return quoted ? sb.ToString() : sb.ToString().Trim();
+		}
+
+		public class Theme : Java.Lang.Object
+		{
 		}
 
 		public class NotFoundException : Exception
