@@ -1,6 +1,7 @@
 // Stand-in for Android's TextView: text (plain or styled), hint, TextChanged; fonts and colours are kept, never drawn.
 using System;
 using Android.Content;
+using Android.Content.Res;
 using Android.Graphics;
 using Android.Runtime;
 using Android.Text;
@@ -65,6 +66,8 @@ namespace Android.Widget
 		public void SetTypeface(Typeface tf, TypefaceStyle style) { Typeface = tf; }
 
 		public void SetTextColor(Color color) { }
+
+		public void SetTextColor(ColorStateList colors) { }
 
 		public void SetTextSize(ComplexUnitType unit, float size) { }
 

@@ -13,6 +13,6 @@ namespace Android.Widget
 
 		public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
 
-		public void Show() { }
+		public void Show() => Android.App.AndroidHost.ShowToast(_text);
 	}
 }
