@@ -2,9 +2,9 @@ namespace GalneVel.Shared
 {
 	public enum AdvertType
 	{
-		MoPubFullscreen,
-		MoPubFullscreenTablet,
-		MoPubNativeBig,
-		MoPubNativeSmall
+		MoPubNativeBig = 1,
+		MoPubNativeSmall = 2,
+		MoPubFullscreen = 3,
+		MoPubFullscreenTablet = 4
 	}
 }

@@ -2,7 +2,7 @@ namespace GalneVel.Shared
 {
 	public enum ChatRoomType
 	{
-		App,
-		News
+		App = 1,
+		News = 2
 	}
 }

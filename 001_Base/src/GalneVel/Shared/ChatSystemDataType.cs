@@ -2,11 +2,11 @@ namespace GalneVel.Shared
 {
 	public enum ChatSystemDataType
 	{
-		Score,
-		OwnGoal,
-		YellowCard,
-		SecondYellowCard,
-		RedCard,
-		Substitution
+		Score = 1,
+		OwnGoal = 2,
+		YellowCard = 3,
+		SecondYellowCard = 4,
+		RedCard = 5,
+		Substitution = 6
 	}
 }

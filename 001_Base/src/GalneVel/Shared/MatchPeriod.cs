@@ -2,9 +2,9 @@ namespace GalneVel.Shared
 {
 	public enum MatchPeriod
 	{
-		FirstHalf,
-		HalfTime,
-		SecondHalf,
-		FullTime
+		FirstHalf = 1,
+		HalfTime = 2,
+		SecondHalf = 3,
+		FullTime = 4
 	}
 }

@@ -2,8 +2,8 @@ namespace GalneVel.Shared
 {
 	public enum PollType
 	{
-		Feed,
-		Match,
-		MatchPrediction
+		Feed = 1,
+		Match = 2,
+		MatchPrediction = 3
 	}
 }
