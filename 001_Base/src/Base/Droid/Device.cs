@@ -100,7 +100,7 @@ namespace Base.Droid
             get
             {
                 // This is read fresh on each call, not stored in settings.
-                string cloudUserId = Settings.Secure.GetString(Application.Context.ContentResolver, Settings.Secure.AndroidId);
+                string cloudUserId = Android.Provider.Settings.Secure.GetString(Application.Context.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
                 Log.WriteLine("### Android ID: {0}", cloudUserId);
                 return cloudUserId;
             }

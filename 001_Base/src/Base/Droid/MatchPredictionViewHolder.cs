@@ -175,8 +175,8 @@ namespace Base.Droid
             {
                 answer.Count++;
                 item.ResultPredictionPoll = PollViewModel.Set(poll);
-                await (await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, CloudStorage.Instance)).UpdateItemInDb(item);
-                await (await NewsRepository.Create(ApplicationOptions.Current, Device.Instance, CloudStorage.Instance)).SendPollAnswerToServer(pollType, item.Id, answerId);
+                await (await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance)).UpdateItemInDb(item);
+                await (await NewsRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance)).SendPollAnswerToServer(pollType, item.Id, answerId);
             }
         }
     }

@@ -140,7 +140,7 @@ namespace Base.Droid
 			// The timer is created only if the match read here qualifies. If the match is not yet
 			// cached, or is not live, there is no auto-update until the fragment is created again.
 			// OnBecomeVisible also starts nothing while this await is still pending.
-			_match = await (await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, Connectivity.C.Instance)).GetMatchByIdAsync(_matchId);
+			_match = await (await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance)).GetMatchByIdAsync(_matchId);
 
 			if(IsAutoUpdateAllowed(_match))
 			{				
@@ -264,8 +264,8 @@ namespace Base.Droid
 			// stays set and every later load returns at once.
 			_loadingNow = true;
 
-			var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, Connectivity.C.Instance);
-			var matchEventRepository = await MatchEventRepository.Create(ApplicationOptions.Current, Device.Instance, Connectivity.C.Instance);
+			var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+			var matchEventRepository = await MatchEventRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
 
 			IList<MatchEvent> matchEvents;
 			Match match;

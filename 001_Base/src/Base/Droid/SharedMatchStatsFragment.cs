@@ -140,7 +140,7 @@ namespace Base.Droid
             _recyclerView.Visibility = ViewStates.Gone;
             _layoutManager = new LinearLayoutManager(Activity);
             _recyclerView.SetLayoutManager(_layoutManager);
-            var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, CloudStorage.Instance);
+            var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
             _match = await matchRepository.GetMatchByIdAsync(_matchId);
             // Eligibility is checked only here, so a match that stops qualifying keeps its timer
             // until the view is recreated.
@@ -232,9 +232,9 @@ namespace Base.Droid
                 return;
             _loadingNow = true;
 
-			var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, CloudStorage.Instance);
+			var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
 
-			var matchStatisticRepository = await MatchStatisticRepository.Create(ApplicationOptions.Current, Device.Instance, CloudStorage.Instance);
+			var matchStatisticRepository = await MatchStatisticRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
 
             if (fromDb)
             {

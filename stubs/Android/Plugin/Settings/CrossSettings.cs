@@ -5,6 +5,6 @@ namespace Plugin.Settings
 {
 	public static class CrossSettings
 	{
-		public static ISettings Current { get; } = new PreferencesSettings();
+		public static ISettings Current { get; } = new SharedPreferencesSettings();
 	}
 }
