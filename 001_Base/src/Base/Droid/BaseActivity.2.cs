@@ -4,7 +4,6 @@ using Android.Support.V7.App;
 using Android.Views;
 using Android.Views.InputMethods;
 using Fragment = Android.Support.V4.App.Fragment;
-using FragmentManager = Android.Support.V4.App.FragmentManager;
 using FragmentTransaction = Android.Support.V4.App.FragmentTransaction;
 
 namespace Base.Droid
@@ -65,7 +64,9 @@ namespace Base.Droid
 
         public void ClearBackStack()
         {
-            SupportFragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
+            while (SupportFragmentManager.PopBackStackImmediate())
+            {
+            }
         }
 
         public void HideKeyboard()

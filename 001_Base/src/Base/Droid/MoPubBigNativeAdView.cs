@@ -6,7 +6,6 @@ namespace Base.Droid
 	using Android.Views;
 	using Android.Widget;
 	using Android.Graphics;
-	using MPDroid.AdsManager;
 	using GalneVel.Shared;
 	using LinearLayout = Android.Widget.LinearLayout;
 	using System.Threading.Tasks;

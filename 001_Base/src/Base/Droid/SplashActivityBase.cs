@@ -7,7 +7,6 @@ using Android.Gms.Analytics;
 using Android.OS;
 using Android.Views;
 using GalneVel.Shared;
-using MPDroid.AdsManager;
 using Xamarin.Facebook;
 using Xamarin.Facebook.AppEvents;
 using Environment = System.Environment;
