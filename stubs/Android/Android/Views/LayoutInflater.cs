@@ -50,13 +50,13 @@ namespace Android.Views
 		XElement Load(int resource)
 		{
 			var name = Context.Resources.GetResourceEntryName(resource);
-			return XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "layout", name + ".xml")).Root;
+			return XDocument.Load(Path.Combine(Content.Res.Resources.Folder, "layout", name + ".xml")).Root;
 		}
 
 		View CreateView(XElement element, ViewGroup parent)
 		{
 			var attrs = new ElementAttributes(element);
-			var view = (View)Activator.CreateInstance(ViewType(element.Name.LocalName), Context, attrs);
+			var view = (View)Activator.CreateInstance(TypeOf(element.Name.LocalName), Context, attrs);
 			if (parent != null)
 				view.LayoutParameters = parent.GenerateLayoutParams(attrs);
 			if (view is ViewGroup group)
@@ -88,7 +88,7 @@ namespace Android.Views
 		}
 
 		// "TextView" is a stand-in widget; a dotted name is a C# type with each package part capitalised.
-		static Type ViewType(string name) => _types.GetOrAdd(name, n =>
+		internal static Type TypeOf(string name) => _types.GetOrAdd(name, n =>
 		{
 			var fullNames = n.Contains('.')
 				? new[] { string.Join(".", n.Split('.').Select(p => char.ToUpperInvariant(p[0]) + p.Substring(1))) }

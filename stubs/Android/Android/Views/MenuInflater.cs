@@ -1,8 +1,9 @@
-// Stand-in for Android's MenuInflater: adds the items of Resources/menu/<name>.xml (id, title, visible, enabled).
+// Stand-in for Android's MenuInflater: adds the items of Resources/menu/<name>.xml (id, title, visible, enabled, action provider).
 using System;
 using System.IO;
 using System.Xml.Linq;
 using Android.Content;
+using Android.Support.V4.View;
 
 namespace Android.Views
 {
@@ -15,7 +16,7 @@ namespace Android.Views
 		public void Inflate(int menuRes, IMenu menu)
 		{
 			var name = _context.Resources.GetResourceEntryName(menuRes);
-			var root = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "menu", name + ".xml")).Root;
+			var root = XDocument.Load(Path.Combine(Content.Res.Resources.Folder, "menu", name + ".xml")).Root;
 			XNamespace android = LayoutInflater.AndroidNs;
 			foreach (var element in root.Elements("item"))
 			{
@@ -24,6 +25,9 @@ namespace Android.Views
 					LayoutInflater.ResourceText(_context, (string)element.Attribute(android + "title")));
 				item.SetVisible((bool?)element.Attribute(android + "visible") ?? true);
 				item.SetEnabled((bool?)element.Attribute(android + "enabled") ?? true);
+				var provider = (string)element.Attribute(XName.Get("actionProviderClass", "http://schemas.android.com/apk/res-auto"));
+				if (provider != null)
+					MenuItemCompat.SetActionProvider(item, (ActionProvider)Activator.CreateInstance(LayoutInflater.TypeOf(provider), _context));
 			}
 		}
 	}
