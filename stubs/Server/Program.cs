@@ -1,3 +1,26 @@
-// Replacement of the club API and the chat service (see README); bound to 127.0.0.1.
-var app = Microsoft.AspNetCore.Builder.WebApplication.CreateBuilder(args).Build();
-app.Run();
+// Replacement of the club API and the chat service: starts both on 127.0.0.1 (port from --urls or ASPNETCORE_URLS, else 5080).
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.Extensions.Logging;
+
+namespace Server
+{
+    public static class Program
+    {
+        public static void Main(string[] args) => Build(args).Run();
+
+        /// <summary>The API and the chat hub over a fresh copy of data.json (tests start one each).</summary>
+        public static WebApplication Build(params string[] args)
+        {
+            var builder = WebApplication.CreateBuilder(args);
+            if (string.IsNullOrEmpty(builder.Configuration["urls"]))
+                builder.WebHost.UseUrls("http://127.0.0.1:5080");
+            builder.Logging.SetMinimumLevel(LogLevel.Warning);
+            var app = builder.Build();
+            var store = new Store(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data.json"));
+            Api.Map(app, store);
+            Chat.Map(app, store);
+            return app;
+        }
+    }
+}
