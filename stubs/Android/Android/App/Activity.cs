@@ -38,8 +38,14 @@ namespace Android.App
 		public string Title
 		{
 			get => _title ?? AndroidHost.Attribute(GetType())?.Label;
-			set => _title = value;
+			set
+			{
+				_title = value;
+				OnTitleChanged(value);
+			}
 		}
+
+		internal virtual void OnTitleChanged(string title) { }
 
 		public void SetTitle(int titleId) => Title = GetString(titleId);
 

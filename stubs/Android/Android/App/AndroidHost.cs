@@ -236,9 +236,8 @@ namespace Android.App
 			activity.PerformCreate(null);
 			if (activity.IsFinishing)
 			{
-				// Finished inside OnCreate: it never shows, and the one below comes back.
-				if (top != null)
-					top.PerformResume();
+				// Finished inside OnCreate: it never shows; the one below gets the result and comes back.
+				Destroy(activity);
 				return;
 			}
 			activity.PerformStart();

@@ -14,6 +14,7 @@ namespace Android.App
 		public string Theme { get; set; }
 		public ScreenOrientation ScreenOrientation { get; set; }
 		public LaunchMode LaunchMode { get; set; }
+		public Android.Views.SoftInput WindowSoftInputMode { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]

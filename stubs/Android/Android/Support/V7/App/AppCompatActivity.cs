@@ -1,10 +1,22 @@
-// Stand-in for AppCompatActivity: a FragmentActivity with a support action bar.
+// Stand-in for AppCompatActivity: a FragmentActivity whose support action bar is a Toolbar of its layout.
+using Android.Support.V7.Widget;
+
 namespace Android.Support.V7.App
 {
 	public class AppCompatActivity : Android.Support.V4.App.FragmentActivity
 	{
-		ActionBar _actionBar;
+		public ActionBar SupportActionBar { get; private set; }
 
-		public ActionBar SupportActionBar => _actionBar;
+		// The toolbar shows the activity's title; with home-as-up its navigation icon selects the home item, as AppCompat does.
+		public void SetSupportActionBar(Toolbar toolbar)
+		{
+			SupportActionBar = toolbar == null ? null : new ActionBar(this, toolbar) { Title = Title };
+		}
+
+		internal override void OnTitleChanged(string title)
+		{
+			if (SupportActionBar != null)
+				SupportActionBar.Title = title;
+		}
 	}
 }
