@@ -12,6 +12,7 @@ using GalneVel.Shared;
 using static Android.Views.View;
 using System.Diagnostics;
 using System.Timers;
+using Activity = Android.App.Activity;
 
 namespace Base.Droid
 {
