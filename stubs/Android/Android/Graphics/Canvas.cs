@@ -5,6 +5,8 @@ namespace Android.Graphics
 	{
 		public void DrawColor(Color color) { }
 
+		public void DrawLine(float startX, float startY, float stopX, float stopY, Paint paint) { }
+
 		public void DrawPath(Path path, Paint paint) { }
 	}
 }

@@ -10,6 +10,7 @@ namespace Android.Graphics
 		public Color Color { get; set; }
 		public int Alpha { get; set; }
 		public Typeface Typeface { get; private set; }
+		public float StrokeWidth { get; set; }
 		public bool FakeBoldText { get; set; }
 		public float TextSkewX { get; set; }
 		public ColorFilter ColorFilter { get; private set; }

@@ -148,6 +148,11 @@ namespace Android.Views
 
 		protected virtual void OnFinishInflate() { }
 
+		// Nothing is drawn: OnDraw is never called.
+		protected virtual void OnDraw(Canvas canvas) { }
+
+		public void Invalidate() { }
+
 		internal void FinishInflate() => OnFinishInflate();
 
 		public virtual bool OnTouchEvent(MotionEvent e) => false;

@@ -77,6 +77,8 @@ namespace Android.Widget
 
 		public void SetCompoundDrawablesWithIntrinsicBounds(Graphics.Drawables.Drawable left, Graphics.Drawables.Drawable top, Graphics.Drawables.Drawable right, Graphics.Drawables.Drawable bottom) { }
 
+		public Graphics.Drawables.Drawable[] GetCompoundDrawables() => new Graphics.Drawables.Drawable[4];
+
 		internal override string ScreenText => Text.Length > 0 ? Text : Hint == null ? "" : "(" + Hint + ")";
 	}
 }

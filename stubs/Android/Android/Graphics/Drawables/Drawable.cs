@@ -17,6 +17,8 @@ namespace Android.Graphics.Drawables
 
 		public abstract void SetColorFilter(ColorFilter colorFilter);
 
+		public void SetColorFilter(Color color, PorterDuff.Mode mode) { }
+
 		protected virtual void OnBoundsChange(Rect bounds) { }
 	}
 }
