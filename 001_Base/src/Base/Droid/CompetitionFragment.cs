@@ -171,7 +171,7 @@ namespace Base.Droid
 
             if (fromApi)
             {
-                _season = await seasonRepository.DownloadSeasonByIdAsync(_seasonId);
+                _season = await seasonRepository.DownloadSeasonByIdAsync(_seasonId) ?? _season;
 
                 if (_season != null)
                 {
@@ -235,7 +235,7 @@ namespace Base.Droid
             else if (showTeamMatches)
             {
                 // Add team matches tab if at least one match was found
-                _teamMatchesFragment = SharedMatchesFragment.NewInstance(loadLiveMatchesOnly: false, seasonId: _seasonId, teamId: Settings.AppRelatedTeamId);
+                _teamMatchesFragment = SharedMatchesFragment.NewInstance(isSimple: false, seasonId: _seasonId, teamId: Settings.AppRelatedTeamId);
                 // If the team has no matches in this season, the handler rebuilds the pager
                 // without this tab.
                 _teamMatchesFragment.NoItemsFoundEvent += TeamMatchesNotFoundHandler;
@@ -243,7 +243,7 @@ namespace Base.Droid
             }
 
             // All matches tab
-            _adapter.AddFragment(SharedMatchesFragment.NewInstance(loadLiveMatchesOnly: true, seasonId: _seasonId, showRound: true), string.Empty);
+            _adapter.AddFragment(SharedMatchesFragment.NewInstance(isSimple: true, seasonId: _seasonId, allowRoundSelection: true), string.Empty);
 
             // Standings
             if (season.HasTable)
@@ -252,7 +252,7 @@ namespace Base.Droid
             }
 
             // Player stats
-            _adapter.AddFragment(SharedPlayerStatsFragment.NewInstance(_seasonId, PlayerStatisticType.Goals, groupByGoalType: true), string.Empty);
+            _adapter.AddFragment(SharedPlayerStatsFragment.NewInstance(_seasonId, PlayerStatisticType.Goals, allowTypeSelection: true), string.Empty);
 
             viewPager.OffscreenPageLimit = 1;
             viewPager.Adapter = _adapter;
@@ -269,7 +269,7 @@ namespace Base.Droid
             {
                 var isFirstFragmentTeamMatches = ApplicationOptions.Current.AppType == AppTypes.Competition ||
                                                  ApplicationOptions.Current.AppType == AppTypes.Complex ||
-                                                 (ApplicationOptions.Current.AppType == AppTypes.Club & showTeamMatches);
+                                                 showTeamMatches;
 
                 if (isFirstFragmentTeamMatches)
                 {

@@ -95,7 +95,7 @@ namespace Base.Droid
 				groupId: 1,
 				itemId: 1,
 				order: 1,
-				title: Resource.String.edit);
+				titleRes: Resource.String.edit);
 
 			edit.SetShowAsAction(ShowAsAction.Always | ShowAsAction.WithText);
 			edit.SetEnabled(true);
@@ -112,7 +112,7 @@ namespace Base.Droid
 					string fragmentTag = BaseActivity.GenerateFragmentTag(fragment);
 					// Edit replaces this screen with the competition picker. The back stack is
 					// cleared, so Back does not return here.
-					mainActivity.PushFragment(fragment, fragmentTag, animated: false, backStack: false, clearBackStack: true);
+					mainActivity.PushFragment(fragment, fragmentTag, replace: true, cleanStack: true, animated: false);
 				}
 
 				return true;
@@ -202,7 +202,7 @@ namespace Base.Droid
 				{
 					// No ItemClick handler is attached, so rows on this screen do not respond to
 					// taps.
-					_adapter = new FavoritesAdapter(competitions, teams, FavoritesPageType.FavoritesList, false);
+					_adapter = new FavoritesAdapter(competitions, teams, FavoritesPageType.Tabs, false);
 
 					if (_recyclerView != null)
 					{
