@@ -76,6 +76,20 @@ namespace Android.App
 			decor.AddView(view);
 		}
 
+		// The view that has the focus, if any.
+		public View CurrentFocus => Focused(Window.DecorView);
+
+		static View Focused(View view)
+		{
+			if (view.HasFocus)
+				return view;
+			if (view is ViewGroup group)
+				for (var i = 0; i < group.ChildCount; i++)
+					if (Focused(group.GetChildAt(i)) is View found)
+						return found;
+			return null;
+		}
+
 		public View FindViewById(int id) => Window.DecorView.FindViewById(id);
 
 		public T FindViewById<T>(int id) where T : View => Window.DecorView.FindViewById<T>(id);

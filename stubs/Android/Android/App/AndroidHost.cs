@@ -111,7 +111,10 @@ namespace Android.App
 			Run(() =>
 			{
 				var type = app.GetTypes().FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && t.GetCustomAttribute<ApplicationAttribute>() != null);
-				var application = type == null ? new Application() : (Application)Activator.CreateInstance(type);
+				// Xamarin apps may have only the (IntPtr, JniHandleOwnership) constructor.
+				var application = type == null ? new Application()
+					: type.GetConstructor(Type.EmptyTypes) != null ? (Application)Activator.CreateInstance(type)
+					: (Application)Activator.CreateInstance(type, IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
 				Application.Context = application;
 				application.OnCreate();
 				var intent = uri == null
@@ -213,6 +216,10 @@ namespace Android.App
 
 		static void Launch(Intent intent, Activity caller, int requestCode)
 		{
+			// A new task that clears the old one (an app restart): every activity goes first.
+			if (intent.Flags.HasFlag(ActivityFlags.NewTask | ActivityFlags.ClearTask))
+				foreach (var old in Activities)
+					Destroy(old);
 			var top = CurrentActivity;
 			var attribute = Attribute(intent.Component);
 			if (top != null && top.GetType() == intent.Component && !top.IsFinishing && attribute?.LaunchMode == Android.Content.PM.LaunchMode.SingleTop)

@@ -75,6 +75,10 @@ namespace Android.Content
 
 		public Intent SetType(string type) { Type = type; return this; }
 
+		public string Package { get; private set; }
+
+		public Intent SetPackage(string packageName) { Package = packageName; return this; }
+
 		public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
 
 		public static Intent CreateChooser(Intent target, string title)
@@ -96,6 +100,8 @@ namespace Android.Content
 				text += " " + Data;
 			if (Type != null)
 				text += " type=" + Type;
+			if (Package != null)
+				text += " package=" + Package;
 			if (_extras != null && Target == null)
 				foreach (var pair in _extras.Values)
 					text += " " + pair.Key.Replace("android.intent.extra.", "") + "=" + (pair.Value is string[] a ? string.Join(",", a) : pair.Value);

@@ -17,6 +17,7 @@ namespace Android.Content.Res
 
 		static Dictionary<int, (string type, string name)> _names;
 		static Dictionary<(string type, string name), int> _ids;
+		static bool _mapped;
 
 		readonly Dictionary<(string type, string name), string> _values = new Dictionary<(string, string), string>();
 		string _language;
@@ -158,7 +159,7 @@ namespace Android.Content.Res
 
 		static void Map()
 		{
-			if (_ids != null)
+			if (_mapped)
 				return;
 			var names = new Dictionary<int, (string, string)>();
 			var ids = new Dictionary<(string, string), int>();
@@ -175,6 +176,8 @@ namespace Android.Content.Res
 			}
 			_names = names;
 			_ids = ids;
+			// Looked for again until the app's assembly is loaded.
+			_mapped = designer != null;
 		}
 
 		// values, then values-<lang>, values-<lang>-r<REGION>: later folders override, as Android's best match does.

@@ -1,0 +1,10 @@
+// Stand-in for java.lang.RuntimeException.
+namespace Java.Lang
+{
+	public class RuntimeException : Throwable
+	{
+		public RuntimeException() { }
+
+		public RuntimeException(string message) : base(message) { }
+	}
+}
