@@ -63,6 +63,8 @@ namespace Android.Widget
 
 		public void SetText(Java.Lang.ICharSequence text, BufferType type) => TextFormatted = text;
 
+		public void SetText(int resid) => Text = Resources.GetString(resid);
+
 		public void SetTypeface(Typeface tf, TypefaceStyle style) { Typeface = tf; }
 
 		public void SetTextColor(Color color) { }
