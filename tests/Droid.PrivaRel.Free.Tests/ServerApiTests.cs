@@ -1,0 +1,119 @@
+// Rules the jobs rest on, through the app's repositories against the replacement API (stubs/Server).
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using GalneVel.Shared;
+using Xunit;
+
+namespace Droid.PrivaRel.Free.Tests
+{
+    public class ServerApiTests
+    {
+        [Fact]
+        public async Task CacheSyncDeletesAndReplacesByHistoryCounter()
+        {
+            await using var run = await ServerRun.Start();
+            var standings = await StandingRepository.Create(run.Options, null, run);
+            Assert.Equal(4, (await standings.DownloadStandingsForSeasonAsync(10)).Count);
+            var db = run.Db;
+            var rows = await standings.GetStandingsForSeasonAsync(10);
+            var stale = rows.First(i => i.TeamId == 1);
+            stale.HistoryCounter = "old";
+            stale.Points = 0;
+            var unchanged = rows.First(i => i.TeamId == 2);
+            unchanged.Points = 99;
+            await db.UpdateAsync(stale);
+            await db.UpdateAsync(unchanged);
+            await db.InsertAsync(new Standing { Id = 799, SeasonId = 10, HistoryCounter = "gone" });
+
+            await standings.DownloadStandingsForSeasonAsync(10);
+
+            rows = await standings.GetStandingsForSeasonAsync(10);
+            Assert.Equal(new[] { 701, 702, 703, 704 }, rows.Select(i => i.Id).OrderBy(i => i));
+            Assert.Equal(10, rows.First(i => i.TeamId == 1).Points);
+            Assert.Equal(99, rows.First(i => i.TeamId == 2).Points);
+
+            // A like changes the team's HistoryCounter on the server, so the next download replaces the cached row.
+            var teams = await TeamRepository.Create(run.Options, null, run);
+            var likes = (await teams.DownloadForSeasonAsync(10)).First(i => i.Id == 3).LikesCount;
+            await teams.IncrementLikesAsync(3, true);
+            await teams.IncrementLikesAsync(4, false);
+            await teams.DownloadForSeasonAsync(10);
+            Assert.Equal(likes + 1, (await teams.GetAsync(3)).LikesCount);
+            Assert.Equal(0, (await teams.GetAsync(4)).LikesCount);
+        }
+
+        [Fact]
+        public async Task HotMatchesAreLatestFinishedThenUpcoming()
+        {
+            await using var run = await ServerRun.Start();
+            var matches = await MatchRepository.Create(run.Options, null, run);
+
+            var hot = await matches.DownloadHotMatchesAsync(0, 1);
+
+            Assert.Equal(new[] { 205, 211, 203, 201, 207, 209, 213 }, hot.Select(i => i.Id));
+            Assert.Equal(hot.Select(i => i.Id), (await matches.GetHotMatchesAsync(0, 1)).Select(i => i.Id));
+            Assert.Equal(new[] { 207, 208, 210, 209 }, (await matches.DownloadHotMatchesAsync(10, 0)).Skip(3).Select(i => i.Id));
+            Assert.Equal(MatchStatus.Live, (await matches.DownloadMatchByIdAsync(207)).Status);
+        }
+
+        [Fact]
+        public async Task NewsPagesByEndAndFilters()
+        {
+            await using var run = await ServerRun.Start();
+            var news = await NewsRepository.Create(run.Options, null, run);
+
+            var first = await news.DownloadDateRangeAsync(DateTime.UtcNow, 4);
+            var second = await news.DownloadDateRangeAsync(first.Last().Date, 4);
+
+            Assert.Equal(new[] { 101, 102, 103, 104 }, first.Select(i => i.Id));
+            Assert.Equal(new[] { 105, 106, 107, 108 }, second.Select(i => i.Id));
+            Assert.Equal(new[] { 101, 102, 103, 104, 105, 106 }, (await news.GetDateRangeAsync(DateTime.UtcNow, 6)).Select(i => i.Id));
+            Assert.Equal(new[] { 101, 103, 111 }, (await news.DownloadForTeamDateRangeAsync(2, DateTime.UtcNow, 10)).Select(i => i.Id));
+            Assert.Equal(new[] { 110 }, (await news.DownloadForSeasonDateRangeAsync(20, DateTime.UtcNow, 10)).Select(i => i.Id));
+            Assert.Equal(new[] { 101, 103 }, (await news.DownloadForMatchAllAsync(201)).Select(i => i.Id));
+            Assert.Equal(4, (await news.DownloadAsync(101)).CommentsCount);
+        }
+
+        [Fact]
+        public async Task StandingsOfATeamAreItsGroup()
+        {
+            await using var run = await ServerRun.Start();
+            var standings = await StandingRepository.Create(run.Options, null, run);
+            await standings.DownloadStandingsForSeasonAsync(20);
+
+            var group = await standings.DownloadStandingsForSeasonAndTeamAsync(20, 3);
+
+            Assert.Equal(new[] { "Group B" }, group.Select(i => i.GroupName).Distinct());
+            Assert.Equal(new[] { 3, 2, 4 }, group.OrderBy(i => i.Rank).Select(i => i.TeamId));
+            Assert.Equal(group.Select(i => i.Id).OrderBy(i => i), (await standings.GetStandingsForSeasonAndTeamAsync(20, 3)).Select(i => i.Id).OrderBy(i => i));
+        }
+
+        [Fact]
+        public async Task VotesCountOnTheServer()
+        {
+            await using var run = await ServerRun.Start();
+            var news = await NewsRepository.Create(run.Options, null, run);
+
+            Assert.Equal(96, await news.SendPollAnswerToServer(PollType.Feed, 104, 2));
+            Assert.Equal(97, await news.SendPollAnswerToServer(PollType.Feed, 104, 2));
+            Assert.Equal(new[] { 210, 97, 60 }, PollViewModel.Get((await news.DownloadAsync(104)).Poll).Answers.Select(i => i.Count));
+            Assert.Equal(13, await news.SendPollAnswerToServer(PollType.Match, 414, 1));
+            Assert.Equal(52, await news.SendPollAnswerToServer(PollType.MatchPrediction, 209, 3));
+        }
+
+        [Fact]
+        public async Task SessionsOpenAndClose()
+        {
+            await using var run = await ServerRun.Start();
+            var session = new Session(run.Options);
+
+            var opened = await session.GetSessionTokenAsync(AccountProvider.Google, "account", "device", "device2");
+
+            Assert.Equal(ResponseStatus.Success, opened.Status);
+            Assert.Equal(ResponseStatus.Success, (await session.LogoutUserAsync(opened.Token, "device", "device2")).Status);
+            Assert.Null(await session.LogoutUserAsync(opened.Token, "device", "device2"));
+            Assert.Null(await session.GetSessionTokenAsync(AccountProvider.None, "", "device", "device2"));
+        }
+    }
+}
