@@ -34,14 +34,15 @@ namespace Android.Views
 			}
 		}
 
-		// "[id] text": its text, "<image or page address>", a spinner's choice; null for a view that shows nothing and takes no tap.
+		// "[id] text" (+ " (disabled)"): its text, "<image or page address>", a spinner's choice; null for a view that shows nothing and takes no tap.
 		public static string Describe(View view)
 		{
 			var text = view.ScreenText;
 			if (text == null && !view.HasClickHandler)
 				return null;
 			var id = IdName(view);
-			return id == null ? text : text == null ? "[" + id + "]" : "[" + id + "] " + text;
+			var line = id == null ? text : text == null ? "[" + id + "]" : "[" + id + "] " + text;
+			return view.Enabled || line == null ? line : line + " (disabled)";
 		}
 
 		// The screen print-out of a tree, one line per view that shows something.
