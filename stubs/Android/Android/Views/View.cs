@@ -77,6 +77,8 @@ namespace Android.Views
 		public int Right => Width;
 		public int Bottom => Height;
 
+		public IBinder WindowToken => null;
+
 		public ViewTreeObserver ViewTreeObserver => _viewTreeObserver ??= new ViewTreeObserver();
 
 		public event EventHandler Click;
