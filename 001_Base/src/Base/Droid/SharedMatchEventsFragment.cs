@@ -12,7 +12,6 @@ using Android.Widget;
 using Base.Droid;
 using Newtonsoft.Json.Linq;
 using GalneVel.Shared;
-using ELNERIO.Droid;
 using Android.Support.V4.App;
 using Android.Graphics;
 using Android.Animation;
@@ -140,7 +139,7 @@ namespace Base.Droid
 			// The timer is created only if the match read here qualifies. If the match is not yet
 			// cached, or is not live, there is no auto-update until the fragment is created again.
 			// OnBecomeVisible also starts nothing while this await is still pending.
-			_match = await (await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, Connectivity.C.Instance)).GetMatchByIdAsync(_matchId);
+			_match = await (await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance)).GetMatchByIdAsync(_matchId);
 
 			if(IsAutoUpdateAllowed(_match))
 			{				
@@ -264,8 +263,8 @@ namespace Base.Droid
 			// stays set and every later load returns at once.
 			_loadingNow = true;
 
-			var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, Connectivity.C.Instance);
-			var matchEventRepository = await MatchEventRepository.Create(ApplicationOptions.Current, Device.Instance, Connectivity.C.Instance);
+			var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+			var matchEventRepository = await MatchEventRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
 
 			IList<MatchEvent> matchEvents;
 			Match match;
@@ -586,12 +585,12 @@ namespace Base.Droid
             ImageButtonRight = itemView.FindViewById<ImageButton>(Resource.Id.imageButtonRight);
             ImageButtonLeft = itemView.FindViewById<ImageButton>(Resource.Id.imageButtonLeft);
 
-			Title.SetTypeface(ELNERIO.Droid.Font.DinDisplayProMedium, TypefaceStyle.Normal);
-			TextLeft1.SetTypeface(ELNERIO.Droid.Font.RobotoRegular, TypefaceStyle.Bold);
-			TextLeft2.SetTypeface(ELNERIO.Droid.Font.RobotoRegular, TypefaceStyle.Normal);
+			Title.SetTypeface(Font.DinDisplayProMedium, TypefaceStyle.Normal);
+			TextLeft1.SetTypeface(Font.RobotoRegular, TypefaceStyle.Bold);
+			TextLeft2.SetTypeface(Font.RobotoRegular, TypefaceStyle.Normal);
 
-			TextRight1.SetTypeface(ELNERIO.Droid.Font.RobotoRegular, TypefaceStyle.Bold);
-			TextRight2.SetTypeface(ELNERIO.Droid.Font.RobotoRegular, TypefaceStyle.Normal);
+			TextRight1.SetTypeface(Font.RobotoRegular, TypefaceStyle.Bold);
+			TextRight2.SetTypeface(Font.RobotoRegular, TypefaceStyle.Normal);
         }
 
 		/// <summary>

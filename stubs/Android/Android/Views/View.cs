@@ -72,6 +72,11 @@ namespace Android.Views
 		public int Width => LayoutParameters?.Width > 0 ? LayoutParameters.Width : 1080;
 		public int Height => LayoutParameters?.Height > 0 ? LayoutParameters.Height : 1920;
 
+		public int Left => 0;
+		public int Top => 0;
+		public int Right => Width;
+		public int Bottom => Height;
+
 		public ViewTreeObserver ViewTreeObserver => _viewTreeObserver ??= new ViewTreeObserver();
 
 		public event EventHandler Click;
@@ -142,6 +147,11 @@ namespace Android.Views
 		protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
 
 		protected virtual void OnFinishInflate() { }
+
+		// Nothing is drawn: OnDraw is never called.
+		protected virtual void OnDraw(Canvas canvas) { }
+
+		public void Invalidate() { }
 
 		internal void FinishInflate() => OnFinishInflate();
 
