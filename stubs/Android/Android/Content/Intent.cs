@@ -91,7 +91,7 @@ namespace Android.Content
 		// How the screen tells an intent the app does not handle itself.
 		public override string ToString()
 		{
-			var text = Action;
+			var text = Action?.Replace("android.intent.action.", "");
 			if (Categories.Contains(CategoryHome))
 				text = "home screen";
 			if (Target != null)

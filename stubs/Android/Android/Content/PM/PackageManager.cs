@@ -9,14 +9,16 @@ namespace Android.Content.PM
 		internal static PackageManager Instance { get; } = new PackageManager();
 
 		// The package attribute of the app's AndroidManifest.xml (copied beside it), else the app's assembly name.
+		static string _manifestPackage;
+
 		internal static string AppPackageName
 		{
 			get
 			{
 				var manifest = Path.Combine(System.AppContext.BaseDirectory, "Properties", "AndroidManifest.xml");
-				if (File.Exists(manifest))
-					return (string)XDocument.Load(manifest).Root.Attribute("package");
-				return Android.App.AndroidHost.AppAssembly?.GetName().Name.ToLowerInvariant();
+				if (_manifestPackage == null && File.Exists(manifest))
+					_manifestPackage = (string)XDocument.Load(manifest).Root.Attribute("package");
+				return _manifestPackage ?? Android.App.AndroidHost.AppAssembly?.GetName().Name.ToLowerInvariant();
 			}
 		}
 
