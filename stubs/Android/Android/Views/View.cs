@@ -77,6 +77,8 @@ namespace Android.Views
 		public int Right => Width;
 		public int Bottom => Height;
 
+		public IBinder WindowToken => null;
+
 		public ViewTreeObserver ViewTreeObserver => _viewTreeObserver ??= new ViewTreeObserver();
 
 		public event EventHandler Click;
@@ -147,6 +149,11 @@ namespace Android.Views
 		protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
 
 		protected virtual void OnFinishInflate() { }
+
+		// Nothing is drawn: OnDraw is never called.
+		protected virtual void OnDraw(Canvas canvas) { }
+
+		public void Invalidate() { }
 
 		internal void FinishInflate() => OnFinishInflate();
 

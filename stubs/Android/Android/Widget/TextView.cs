@@ -63,6 +63,8 @@ namespace Android.Widget
 
 		public void SetText(Java.Lang.ICharSequence text, BufferType type) => TextFormatted = text;
 
+		public void SetText(int resid) => Text = Resources.GetString(resid);
+
 		public void SetTypeface(Typeface tf, TypefaceStyle style) { Typeface = tf; }
 
 		public void SetTextColor(Color color) { }
@@ -76,6 +78,8 @@ namespace Android.Widget
 		public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
 
 		public void SetCompoundDrawablesWithIntrinsicBounds(Graphics.Drawables.Drawable left, Graphics.Drawables.Drawable top, Graphics.Drawables.Drawable right, Graphics.Drawables.Drawable bottom) { }
+
+		public Graphics.Drawables.Drawable[] GetCompoundDrawables() => new Graphics.Drawables.Drawable[4];
 
 		internal override string ScreenText => Text.Length > 0 ? Text : Hint == null ? "" : "(" + Hint + ")";
 	}
