@@ -3,6 +3,7 @@ using Android.Gms.Analytics;
 using Android.Gms.Analytics.HitBuilders;
 using System;
 using System.Collections.Generic;
+using GalneVel.Shared;
 
 namespace Base.Droid
 {

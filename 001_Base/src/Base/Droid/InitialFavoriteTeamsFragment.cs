@@ -14,6 +14,7 @@ using Android.Widget;
 using Newtonsoft.Json;
 using Plugin.Settings;
 using GalneVel.Shared;
+using Color = Android.Graphics.Color;
 using RecyclerView = Android.Support.V7.Widget.RecyclerView;
 
 namespace Base.Droid

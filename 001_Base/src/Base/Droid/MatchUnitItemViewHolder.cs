@@ -148,7 +148,7 @@ namespace Base.Droid
             Score2.Visibility = ViewStates.Gone;
 
             PenaltyScore.Visibility = ViewStates.Gone;
-            switch ((MatchStatus) match.Status)
+            switch (match.Status)
             {
                 case MatchStatus.Fixture:
                     var countdownText = StringUtil.CalculateMatchCountdownText(match, Device.Instance);

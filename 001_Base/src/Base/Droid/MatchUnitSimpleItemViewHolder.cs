@@ -98,7 +98,7 @@ namespace Base.Droid
 
             // Suspended, cancelled and postponed matches have no case here, so they show neither a
             // time nor a score.
-            switch ((MatchStatus) match.Status)
+            switch (match.Status)
             {
                 case MatchStatus.Fixture:
                     Date.Visibility = ViewStates.Visible;

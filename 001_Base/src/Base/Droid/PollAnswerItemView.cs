@@ -4,6 +4,7 @@ using Android.Views;
 using Android.Widget;
 using System;
 using System.Linq;
+using GalneVel.Shared;
 
 namespace Base.Droid
 {

@@ -7,6 +7,7 @@ using Android.Widget;
 using Android.Graphics.Drawables;
 using Android.Support.V4.App;
 using GalneVel.Shared;
+using Color = Android.Graphics.Color;
 
 namespace Base.Droid
 {

@@ -3,6 +3,7 @@ using Android.App;
 using Android.Content;
 using YandexMetricaAndroid;
 using YandexMetricaPCL;
+using GalneVel.Shared;
 
 namespace Base.Droid
 {
