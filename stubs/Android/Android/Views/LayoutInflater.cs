@@ -95,7 +95,7 @@ namespace Android.Views
 				: new[] { "Android.Widget." + n, "Android.Views." + n, "Android.Webkit." + n };
 			return AppDomain.CurrentDomain.GetAssemblies()
 				.SelectMany(a => fullNames.Select(f => a.GetType(f)))
-				.First(t => t != null);
+				.FirstOrDefault(t => t != null) ?? throw new TypeLoadException("Error inflating class " + n);
 		});
 
 		// "@+id/x", "@id/x", "@layout/x" to the designer id; null or "" to 0.
