@@ -199,6 +199,7 @@ namespace Android.App
 			{
 				Context.NotificationService => NotificationManager.Instance,
 				Context.LayoutInflaterService => Android.Views.LayoutInflater.From(context),
+				Context.InputMethodService => Android.Views.InputMethods.InputMethodManager.Instance,
 				_ => null,
 			};
 		}
