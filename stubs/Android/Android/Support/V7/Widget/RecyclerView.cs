@@ -134,12 +134,12 @@ namespace Android.Support.V7.Widget
 
 		public int ComputeHorizontalScrollOffset() => Vertical ? 0 : _first * Width;
 
-		// For the launcher: the user scrolls the list to its end (direction 1) or back to its start (-1).
+		// For the launcher: the user scrolls a list to its end (direction 1) or back to its start (-1), a carousel by one item.
 		public void ScrollByUser(int direction)
 		{
 			var from = _first;
 			DispatchScrollState(ScrollStateDragging);
-			MoveTo(direction > 0 ? _holders.Count - 1 : 0);
+			MoveTo(!Vertical ? _first + direction : direction > 0 ? _holders.Count - 1 : 0);
 			var delta = Math.Sign(_first - from) * (Vertical ? Height : Width);
 			foreach (var listener in _scrollListeners.ToArray())
 				listener.OnScrolled(this, Vertical ? 0 : delta, Vertical ? delta : 0);
@@ -152,7 +152,8 @@ namespace Android.Support.V7.Widget
 
 		internal ViewHolder HolderAt(int position) => position >= 0 && position < _holders.Count ? _holders[position] : null;
 
-		internal void MoveTo(int position) => _first = Math.Max(0, Math.Min(position, _holders.Count - 1));
+		// Before a pending layout the position waits for it, as Android's pending scroll does.
+		internal void MoveTo(int position) => _first = _layoutPending ? position : Math.Max(0, Math.Min(position, _holders.Count - 1));
 
 		bool Vertical => (_layout as LinearLayoutManager)?.Orientation != LinearLayoutManager.Horizontal;
 
