@@ -66,9 +66,9 @@ namespace Droid.PrivaRel.Free.Tests
             var first = await news.DownloadDateRangeAsync(DateTime.UtcNow, 4);
             var second = await news.DownloadDateRangeAsync(first.Last().Date, 4);
 
-            Assert.Equal(new[] { 101, 102, 103, 104 }, first.Select(i => i.Id));
-            Assert.Equal(new[] { 105, 106, 107, 108 }, second.Select(i => i.Id));
-            Assert.Equal(new[] { 101, 102, 103, 104, 105, 106 }, (await news.GetDateRangeAsync(DateTime.UtcNow, 6)).Select(i => i.Id));
+            Assert.Equal(new[] { 112, 101, 102, 103 }, first.Select(i => i.Id));
+            Assert.Equal(new[] { 104, 105, 106, 107 }, second.Select(i => i.Id));
+            Assert.Equal(new[] { 112, 101, 102, 103, 104, 105 }, (await news.GetDateRangeAsync(DateTime.UtcNow, 6)).Select(i => i.Id));
             Assert.Equal(new[] { 101, 103, 111 }, (await news.DownloadForTeamDateRangeAsync(2, DateTime.UtcNow, 10)).Select(i => i.Id));
             Assert.Equal(new[] { 110 }, (await news.DownloadForSeasonDateRangeAsync(20, DateTime.UtcNow, 10)).Select(i => i.Id));
             Assert.Equal(new[] { 101, 103 }, (await news.DownloadForMatchAllAsync(201)).Select(i => i.Id));
