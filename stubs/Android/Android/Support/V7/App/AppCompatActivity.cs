@@ -7,10 +7,10 @@ namespace Android.Support.V7.App
 	{
 		public ActionBar SupportActionBar { get; private set; }
 
-		// The toolbar shows the activity's title; with home-as-up its navigation icon selects the home item, as AppCompat does.
+		// The toolbar shows the activity's title from now on.
 		public void SetSupportActionBar(Toolbar toolbar)
 		{
-			SupportActionBar = toolbar == null ? null : new ActionBar(this, toolbar) { Title = Title };
+			SupportActionBar = toolbar == null ? null : new ActionBar(toolbar) { Title = Title };
 		}
 
 		internal override void OnTitleChanged(string title)
