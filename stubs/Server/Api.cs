@@ -154,7 +154,7 @@ namespace Server
             {
                 var app = d.Obj("app");
                 var text = $"{S(app, "Name")}: news, matches and chat of {S(d.Team(I(app, "RelatedTeamId")), "Name")}";
-                var url = S(app, "StoreUrl");
+                var url = d.Text("storeUrl");
                 switch (Q(c, "shareType"))
                 {
                     case ShareNews:

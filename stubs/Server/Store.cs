@@ -45,15 +45,19 @@ namespace Server
                 m["ApplicationTeamId"] = I(app, "RelatedTeamId");
                 m["LocalDate"] = S(m, "Date");
             }
-            foreach (var (list, logo) in new[] { ("standings", "Logo"), ("playerstats", "TeamLogo"), ("teamstats", "TeamLogo") })
-                foreach (var o in L(list))
-                {
-                    var t = Team(I(o, "TeamId"));
-                    o["TeamAlias"] = S(t, "Alias");
-                    o["TeamName"] = S(t, "Name");
-                    o[logo] = S(t, "Logo");
-                    o["ApplicationTeamId"] = I(app, "RelatedTeamId");
-                }
+            foreach (var o in L("standings"))
+            {
+                var t = Team(I(o, "TeamId"));
+                o["TeamAlias"] = S(t, "Alias");
+                o["TeamName"] = S(t, "Name");
+                o["Logo"] = S(t, "Logo");
+                o["ApplicationTeamId"] = I(app, "RelatedTeamId");
+            }
+            foreach (var o in L("playerstats"))
+            {
+                o["TeamName"] = S(Team(I(o, "TeamId")), "Name");
+                o["TeamLogo"] = S(Team(I(o, "TeamId")), "Logo");
+            }
             foreach (var o in L("events").Concat(L("lineups")).Concat(L("bench")))
             {
                 var m = L("matches").First(x => I(x, "Id") == I(o, "MatchId"));

@@ -10,6 +10,61 @@ namespace Droid.PrivaRel.Free.Tests
     public class ServerApiTests
     {
         [Fact]
+        public async Task EveryDownloadFillsTheCacheAndReadsBack()
+        {
+            await using var run = await ServerRun.Start();
+            IApplicationOptions o = run.Options;
+            async Task Fills(Func<Task<int>> download, Func<Task<int>> read)
+            {
+                var count = await download();
+                Assert.True(count > 0);
+                Assert.Equal(count, await read());
+            }
+            var adverts = await AdvertRepository.Create(o, null, run);
+            await Fills(async () => (await adverts.DownloadAllAsync()).Count, async () => (await adverts.GetByTypeAsync(Enum.GetValues<AdvertType>().ToList())).Count);
+            var broadcast = await BroadcastRepository.Create(o, null, run);
+            await Fills(async () => (await broadcast.DownloadMatchTextBroadcastByMatchIdAsync(207)).Count, async () => (await broadcast.GetMatchTextBroadcastByMatchIdAsync(207)).Count);
+            var competitions = await CompetitionRepository.Create(o, null, run);
+            await Fills(async () => (await competitions.DownloadTopCompetitionsAsync()).Count, async () => (await competitions.GetTopCompetitionsAsync()).Count);
+            var pages = await ContentPageRepository.Create(o, null, run);
+            await Fills(async () => (await pages.DownloadAllAsync()).Count, async () => (await pages.GetAllAsync()).Count);
+            var homepage = await HomepageRepository.Create(o, null, run);
+            await Fills(async () => (await homepage.DownloadAsync()).Count, async () => (await homepage.GetAsync()).Count);
+            var bench = await MatchBenchRepository.Create(o, null, run);
+            await Fills(async () => (await bench.DownloadMatchBenchByMatchIdAsync(201)).Count, async () => (await bench.GetMatchBenchByMatchIdAsync(201)).Count);
+            var events = await MatchEventRepository.Create(o, null, run);
+            await Fills(async () => (await events.DownloadMatchEventsByMatchIdAsync(201)).Count, async () => (await events.GetMatchEventsByMatchIdAsync(201)).Count);
+            var lineups = await MatchLineupRepository.Create(o, null, run);
+            await Fills(async () => (await lineups.DownloadMatchLineupsByMatchIdAsync(201)).Count, async () => (await lineups.GetMatchLineupsByMatchIdAsync(201)).Count);
+            var statistics = await MatchStatisticRepository.Create(o, null, run);
+            await Fills(async () => (await statistics.DownloadMatchStatisticsByMatchIdAsync(201)).Count, async () => (await statistics.GetMatchStatisticsByMatchIdAsync(201)).Count);
+            var matches = await MatchRepository.Create(o, null, run);
+            await Fills(async () => (await matches.DownloadAllMatchesBySeasonRoundAndGameweekAsync(10, 1, 4)).Count, async () => (await matches.GetAllMatchesBySeasonRoundAndGameweekAsync(10, 1, 4)).Count);
+            await Fills(async () => (await matches.DownloadMatchesForTeamInSeasonAsync(20, 1)).Count, async () => (await matches.GetMatchesForTeamInSeasonAsync(20, 1)).Count);
+            var menu = await MenuItemRepository.Create(o, null, run);
+            await Fills(async () => (await menu.DownloadAllAsync()).Count, async () => (await menu.GetAllAsync()).Count);
+            var periods = await PeriodTypeRepository.Create(o, null, run);
+            await Fills(async () => (await periods.DownloadForSeasonAsync(10)).Count, async () => (await periods.GetForSeasonAsync(10)).Count);
+            var players = await PlayerStatisticRepository.Create(o, null, run);
+            await Fills(async () => (await players.DownloadPlayerStatisticsForSeasonAsync(10, PlayerStatisticType.Assists)).Count, async () => (await players.GetPlayerStatisticsForSeasonAsync(10, PlayerStatisticType.Assists)).Count);
+            var promo = await PromoApplicationRepository.Create(o, null, run);
+            await Fills(async () => (await promo.DownloadAllAsync()).Count, async () => (await promo.GetAllAsync()).Count);
+            var rounds = await RoundRepository.Create(o, null, run);
+            await Fills(async () => (await rounds.DownloadAllRoundsForSeasonAsync(10)).Count, async () => (await rounds.GetAllRoundsForSeasonAsync(10)).Count);
+            var seasons = await SeasonRepository.Create(o, null, run);
+            await Fills(async () => (await seasons.DownloadAllSeasonsForCompetitionAsync(1)).Count, async () => (await seasons.GetAllSeasonsForCompetitionAsync(1)).Count);
+            Assert.Equal("Champions Cup 2025/26", (await seasons.DownloadSeasonByIdAsync(20)).Name);
+            var members = await TeamMemberRepository.Create(o, null, run);
+            await Fills(async () => (await members.DownloadAllAsync("rma")).Count, async () => (await members.GetAllAsync()).Count);
+            var squad = await TeamSquadMemberRepository.Create(o, null, run);
+            await Fills(async () => (await squad.DownloadTeamSquadSeasonAsync(10, 1)).Count, async () => (await squad.GetTeamSquadForSeasonAsync(10, 1)).Count);
+            var teamStats = await TeamStatisticRepository.Create(o, null, run);
+            await Fills(async () => (await teamStats.DownloadTeamStatisticsForSeasonAsync(10, (TeamStatisticType)1)).Count, async () => (await teamStats.GetTeamStatisticsForSeasonAsync(10, (TeamStatisticType)1)).Count);
+            var share = await (await ShareRepository.Create(o, null, run)).DownloadShareAsync(ShareType.News, 101, ShareSocialNetwork.All);
+            Assert.Equal(("Real beat Barcelona in the Clasico", 70), (share.Text, share.ImageData.Length));
+        }
+
+        [Fact]
         public async Task CacheSyncDeletesAndReplacesByHistoryCounter()
         {
             await using var run = await ServerRun.Start();
