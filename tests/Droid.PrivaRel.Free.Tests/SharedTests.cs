@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using Base.Droid;
 using GalneVel.Shared;
 using Xunit;
@@ -13,8 +14,10 @@ namespace Droid.PrivaRel.Free.Tests
 		public SharedTests()
 		{
 			Environment.SetEnvironmentVariable("ANDROID_DATA", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-			Device.Initialize(new ApplicationOptions(new List<string> { "en", "ru", "de", "es", "pt" }, AppTypes.Club, true, 0,
-				"", "1.0", "rma", "http://127.0.0.1:9", "", "", "", "Test", "Test"));
+			var options = new ApplicationOptions(new List<string> { "en", "ru", "de", "es", "pt" }, AppTypes.Club, true, 0,
+				"", "1.0", "rma", "http://127.0.0.1:9", "", "", "", "Test", "Test");
+			Device.Initialize(options);
+			C.Initialize(options, Device.Instance);
 		}
 
 		[Theory]
@@ -73,6 +76,22 @@ namespace Droid.PrivaRel.Free.Tests
 
 			Device.Instance.ApiAccessTokenCreationDateTicks = 638000000000000000L;
 			Assert.Equal(638000000000000000L, Device.Instance.ApiAccessTokenCreationDateTicks);
+		}
+
+		[Fact]
+		public async Task ChatStateIsKeptInTheDatabase()
+		{
+			var repository = await DbSettingsRepository.Create(C.Instance);
+			Assert.Equal(0, await repository.GetChatLastSeenMessageId(ChatRoomType.App, 1));
+			await repository.SetChatLastSeenMessageId(ChatRoomType.App, 1, 42);
+			await repository.SetChatMessageLike(42, true);
+			await repository.SetChatMessageLike(43, false);
+
+			repository = await DbSettingsRepository.Create(C.Instance);
+			Assert.Equal(42, await repository.GetChatLastSeenMessageId(ChatRoomType.App, 1));
+			Assert.Equal(0, await repository.GetChatLastSeenMessageId(ChatRoomType.News, 1));
+			Assert.True(await repository.GetChatMessageLike(42));
+			Assert.False(await repository.GetChatMessageLike(43));
 		}
 
 		[Fact]

@@ -27,6 +27,15 @@ namespace GalneVel.Shared
 			return _db.InsertOrReplaceAsync(new DbSetting { Key = $"chat-last-seen-{(int)room}-{itemId}", Value = messageId.ToString() });
 		}
 
+		/// <summary>
+		/// 0 when nothing has been seen in that room yet.
+		/// </summary>
+		public async Task<int> GetChatLastSeenMessageId(ChatRoomType room, int itemId)
+		{
+			var setting = await _db.FindAsync<DbSetting>($"chat-last-seen-{(int)room}-{itemId}");
+			return setting == null ? 0 : int.Parse(setting.Value);
+		}
+
 		public async Task<bool> GetChatMessageLike(int messageId)
 		{
 			var setting = await _db.FindAsync<DbSetting>($"chat-like-{messageId}");

@@ -5,4 +5,3 @@ namespace GalneVel.Shared.ExtensionMethods { }
 namespace GalneVel.Shared.Managers { }
 namespace GalneVel.Shared.ComplexObjects { }
 namespace GalneVel.Business { }
-namespace Base.Shared { }
