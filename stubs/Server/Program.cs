@@ -15,7 +15,8 @@ namespace Server
             var builder = WebApplication.CreateBuilder(args);
             if (string.IsNullOrEmpty(builder.Configuration["urls"]))
                 builder.WebHost.UseUrls("http://127.0.0.1:5080");
-            builder.Logging.SetMinimumLevel(LogLevel.Warning);
+            // Only warnings, and the "Now listening on: ..." line a start script can wait for.
+            builder.Logging.SetMinimumLevel(LogLevel.Warning).AddFilter("Microsoft.Hosting.Lifetime", LogLevel.Information);
             var app = builder.Build();
             var store = new Store(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data.json"));
             Api.Map(app, store);
