@@ -1,0 +1,10 @@
+// Stand-in for Facebook's result callback.
+namespace Xamarin.Facebook
+{
+	public interface IFacebookCallback
+	{
+		void OnCancel();
+		void OnError(FacebookException error);
+		void OnSuccess(Java.Lang.Object result);
+	}
+}
