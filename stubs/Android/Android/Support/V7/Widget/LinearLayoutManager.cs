@@ -17,6 +17,9 @@ namespace Android.Support.V7.Widget
 
 		public int Orientation { get; set; }
 
+		// Pixels are not laid out: the row goes to the top whatever the offset.
+		public void ScrollToPositionWithOffset(int position, int offset) => Owner?.MoveTo(position);
+
 		public int FindFirstVisibleItemPosition() => Owner?.FirstVisible ?? RecyclerView.NoPosition;
 
 		public int FindFirstCompletelyVisibleItemPosition() => FindFirstVisibleItemPosition();
