@@ -1,0 +1,248 @@
+// Stand-in for the phone: starts the app, takes the user's commands and prints the screen as text (used by Program and by tests).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Android.App;
+using Android.OS;
+using Android.Support.Design.Widget;
+using Android.Support.V4.App;
+using Android.Support.V4.View;
+using Android.Support.V4.Widget;
+using Android.Support.V7.Preferences;
+using Android.Support.V7.Widget;
+using Android.Views;
+using Android.Widget;
+
+namespace Launcher
+{
+	public class Phone
+	{
+		int _outsideShown;
+		int _errorsShown;
+
+		// Starts the app's launcher activity (with a tapped link when uri is given) and returns the first screen.
+		public string Start(string uri = null)
+		{
+			AndroidHost.Start(Assembly.Load("Droid.PrivaRel.Free"), uri);
+			AndroidHost.WaitIdle();
+			return Screen();
+		}
+
+		// Carries out one command line and returns the screen after it.
+		public string Command(string line)
+		{
+			var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			var note = words.Length == 0 || words[0] == "screen" ? null : Run(words[0], words.Skip(1).ToArray());
+			AndroidHost.WaitIdle();
+			return note == null ? Screen() : note + Environment.NewLine + Screen();
+		}
+
+		// Returns a line to show before the screen when the command could not be carried out.
+		static string Run(string command, string[] args)
+		{
+			try
+			{
+				switch (command)
+				{
+					case "tap":
+						return AndroidHost.Run(() => Tap(args[0], args.Length > 1 ? int.Parse(args[1]) : (int?)null));
+					case "type":
+						return AndroidHost.Run(() =>
+						{
+							var edit = ViewTree.Find(Root(), args[0]).OfType<EditText>().FirstOrDefault();
+							if (edit == null)
+								return "no text field: " + args[0];
+							edit.RequestFocus();
+							edit.Text = string.Join(" ", args.Skip(1));
+							return null;
+						});
+					case "back":
+						AndroidHost.Back();
+						return null;
+					case "up":
+						return AndroidHost.Run(() => Use<Toolbar>(t => t.PerformNavigationClick()));
+					case "menu":
+						return AndroidHost.SelectMenuItem(string.Join(" ", args)) ? null : "no menu item: " + string.Join(" ", args);
+					case "drawer":
+						return AndroidHost.Run(() => Use<DrawerLayout>(d =>
+						{
+							if (d.IsDrawerOpen((int)GravityFlags.Start))
+								d.CloseDrawers();
+							else
+								d.OpenDrawer((int)GravityFlags.Start);
+						}));
+					case "refresh":
+						return AndroidHost.Run(() => Use<SwipeRefreshLayout>(s => s.PullToRefresh()));
+					case "scroll":
+						return AndroidHost.Run(() =>
+						{
+							var direction = args.Length > 1 && args[1] == "up" ? -1 : 1;
+							var view = ViewTree.Find(Root(), args[0]).LastOrDefault();
+							if (view is RecyclerView list)
+								list.ScrollByUser(direction);
+							else if (view is ViewPager pager)
+								pager.ScrollByUser(direction);
+							else
+								return "nothing to scroll: " + args[0];
+							return null;
+						});
+					case "tab":
+						return AndroidHost.Run(() => Use<TabLayout>(t => t.GetTabAt(int.Parse(args[0]) - 1)?.Select()));
+					case "push":
+						AndroidHost.Run(() => Gcm.Client.GcmClient.DeliverMessage(Application.Context, Extras(args)));
+						return null;
+					case "notification":
+						AndroidHost.TapNotification(int.Parse(args[0]) - 1);
+						return null;
+					default:
+						return "unknown command: " + command + " (tap <id> [n], type <id> <text>, back, up, menu <title>, drawer, refresh, scroll <id> [up], tab <n>, push key=value ..., notification <n>, screen, quit)";
+				}
+			}
+			catch (Exception ex) when (ex is IndexOutOfRangeException || ex is ArgumentOutOfRangeException || ex is FormatException)
+			{
+				return "cannot do that: " + command + " " + string.Join(" ", args);
+			}
+		}
+
+		// A tap on the n-th visible view with that id, or on the settings row with that key (n-th entry of a list preference).
+		static string Tap(string id, int? n)
+		{
+			var preference = ShownFragments(AndroidHost.CurrentActivity as FragmentActivity).OfType<PreferenceFragmentCompat>()
+				.Select(f => f.FindPreference(id)).FirstOrDefault(p => p != null && p.Visible);
+			if (preference is ListPreference list && n != null)
+				list.SelectEntry(n.Value - 1);
+			else if (preference != null)
+				preference.PerformClick();
+			else
+			{
+				var views = ViewTree.Find(Root(), id);
+				if (views.Count < (n ?? 1))
+					return "no view " + id + (n == null ? "" : " " + n) + " on screen";
+				if (views[(n ?? 1) - 1].Enabled)
+					views[(n ?? 1) - 1].PerformClick();
+			}
+			return null;
+		}
+
+		static IEnumerable<Fragment> ShownFragments(FragmentActivity activity)
+		{
+			var visible = new HashSet<View>(ViewTree.Visible(Root()));
+			var managers = new Queue<FragmentManager>();
+			if (activity != null)
+				managers.Enqueue(activity.SupportFragmentManager);
+			while (managers.Count > 0)
+				foreach (var fragment in managers.Dequeue().Fragments)
+				{
+					if (fragment.View == null || !visible.Contains(fragment.View))
+						continue;
+					managers.Enqueue(fragment.ChildFragmentManager);
+					yield return fragment;
+				}
+		}
+
+		// Uses the last visible view of that kind (the one in front); a note when there is none.
+		static string Use<T>(Action<T> action) where T : View
+		{
+			var view = ViewTree.Visible(Root()).OfType<T>().LastOrDefault();
+			if (view == null)
+				return "no " + typeof(T).Name + " on screen";
+			action(view);
+			return null;
+		}
+
+		// "key=value" words as a push message's extras; a word without "=" goes on with the value before it.
+		static Bundle Extras(string[] words)
+		{
+			var extras = new Bundle();
+			string key = null;
+			foreach (var word in words)
+			{
+				var at = word.IndexOf('=');
+				if (at > 0)
+				{
+					key = word.Substring(0, at);
+					extras.PutString(key, word.Substring(at + 1));
+				}
+				else if (key != null)
+					extras.PutString(key, extras.GetString(key) + " " + word);
+			}
+			return extras;
+		}
+
+		// Touches go to the dialog on top, else to the top activity.
+		static View Root()
+		{
+			var dialog = AndroidHost.Dialogs.LastOrDefault();
+			return dialog != null ? AndroidHost.DialogView(dialog) : AndroidHost.CurrentActivity?.Window.DecorView;
+		}
+
+		// The screen: activity and title, options menu, the visible views (list rows numbered), dialogs, toasts,
+		// notifications, intents opened outside the app and errors the app did not catch.
+		public string Screen()
+		{
+			var lines = new List<string>();
+			AndroidHost.Run(() =>
+			{
+				var activity = AndroidHost.CurrentActivity;
+				if (activity == null)
+				{
+					lines.Add("== home screen (the app is closed)");
+					return;
+				}
+				lines.Add("== " + activity.GetType().Name + (string.IsNullOrEmpty(activity.Title) ? "" : ": " + activity.Title));
+				Print(activity.Window.DecorView, "", lines);
+				foreach (var dialog in AndroidHost.Dialogs)
+				{
+					lines.Add("-- dialog");
+					Print(AndroidHost.DialogView(dialog), "", lines);
+				}
+			});
+			var menu = AndroidHost.MenuItems();
+			if (menu.Count > 0)
+				lines.Insert(1, "menu: " + string.Join(" | ", menu));
+			lines.AddRange(AndroidHost.TakeToasts().Select(t => "toast: " + t));
+			lines.AddRange(AndroidHost.Notifications.Select((n, i) => "notification " + (i + 1) + ": " + n));
+			var outside = AndroidHost.OpenedOutside;
+			lines.AddRange(outside.Skip(_outsideShown));
+			_outsideShown = outside.Count;
+			var errors = AndroidHost.Errors;
+			lines.AddRange(errors.Skip(_errorsShown).Select(e => "error: " + e.GetType().Name + ": " + e.Message));
+			_errorsShown = errors.Count;
+			return string.Join(Environment.NewLine, lines);
+		}
+
+		// One line per visible view that shows something; the rows of a list are numbered.
+		static void Print(View root, string indent, List<string> lines)
+		{
+			var visible = new HashSet<View>(ViewTree.Visible(root));
+			Print(root, indent, lines, visible);
+		}
+
+		static void Print(View view, string indent, List<string> lines, HashSet<View> visible)
+		{
+			if (!visible.Contains(view))
+				return;
+			var line = ViewTree.Describe(view);
+			if (!string.IsNullOrEmpty(line))
+				lines.AddRange(line.Split('\n').Select(l => indent + l));
+			if (!(view is ViewGroup group))
+				return;
+			var row = 0;
+			for (var i = 0; i < group.ChildCount; i++)
+			{
+				var child = group.GetChildAt(i);
+				if (!(group is RecyclerView) || !visible.Contains(child))
+				{
+					Print(child, indent, lines, visible);
+					continue;
+				}
+				var rowLines = new List<string>();
+				Print(child, "", rowLines, visible);
+				var number = (++row) + ". ";
+				lines.Add(indent + number + rowLines.FirstOrDefault());
+				lines.AddRange(rowLines.Skip(1).Select(l => indent + new string(' ', number.Length) + l));
+			}
+		}
+	}
+}
