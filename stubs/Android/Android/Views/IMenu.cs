@@ -3,7 +3,7 @@ namespace Android.Views
 {
 	public interface IMenu
 	{
-		IMenuItem Add(int groupId, int itemId, int order, int title);
+		IMenuItem Add(int groupId, int itemId, int order, int titleRes);
 		IMenuItem Add(int groupId, int itemId, int order, string title);
 		void Clear();
 		IMenuItem FindItem(int id);

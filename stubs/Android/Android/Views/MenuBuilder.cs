@@ -42,7 +42,7 @@ namespace Android.Views
 
 		public MenuBuilder(Context context) { _context = context; }
 
-		public IMenuItem Add(int groupId, int itemId, int order, int title) => Add(groupId, itemId, order, _context.Resources.GetString(title));
+		public IMenuItem Add(int groupId, int itemId, int order, int titleRes) => Add(groupId, itemId, order, _context.Resources.GetString(titleRes));
 
 		public IMenuItem Add(int groupId, int itemId, int order, string title)
 		{
