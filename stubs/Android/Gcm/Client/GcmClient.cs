@@ -33,7 +33,7 @@ namespace Gcm.Client
 
 		static void Broadcast(Context context, Intent intent)
 		{
-			var receiverType = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+			var receiverType = Android.App.AndroidHost.AppAssembly.GetTypes()
 				.First(t => !t.IsAbstract && t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(GcmBroadcastReceiverBase<>));
 			((BroadcastReceiver)Activator.CreateInstance(receiverType)).OnReceive(context, intent);
 		}
