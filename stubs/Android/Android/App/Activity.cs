@@ -137,25 +137,30 @@ namespace Android.App
 
 		public virtual void OnBackPressed() => Finish();
 
-		protected virtual void OnCreate(Bundle savedInstanceState) { }
-		protected virtual void OnStart() { }
+		// As on Android, the base methods tell the Application's lifecycle callbacks.
+		protected virtual void OnCreate(Bundle savedInstanceState) => Tell(c => c.OnActivityCreated(this, savedInstanceState));
+		protected virtual void OnStart() => Tell(c => c.OnActivityStarted(this));
 		protected virtual void OnRestart() { }
-		protected virtual void OnResume() { }
-		protected virtual void OnPause() { }
-		protected virtual void OnStop() { }
-		protected virtual void OnDestroy() { }
+		protected virtual void OnResume() => Tell(c => c.OnActivityResumed(this));
+		protected virtual void OnPause() => Tell(c => c.OnActivityPaused(this));
+		protected virtual void OnStop() => Tell(c => c.OnActivityStopped(this));
+		protected virtual void OnDestroy() => Tell(c => c.OnActivityDestroyed(this));
 		protected virtual void OnNewIntent(Intent intent) { }
 		protected virtual void OnSaveInstanceState(Bundle outState) { }
 		protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
 		public virtual void OnLowMemory() { }
 
-		// Lifecycle steps the host runs, each with the Application callbacks and the fragments that follow the activity.
+		void Tell(Action<Application.IActivityLifecycleCallbacks> call)
+		{
+			foreach (var c in Application.Callbacks.ToArray())
+				call(c);
+		}
+
+		// Lifecycle steps the host runs; the fragments of a FragmentActivity follow them.
 		internal virtual void PerformCreate(Bundle state)
 		{
 			OnCreate(state);
 			LifecycleState = State.Created;
-			foreach (var c in Application.Callbacks.ToArray())
-				c.OnActivityCreated(this, state);
 		}
 
 		internal virtual void PerformStart()
@@ -164,16 +169,12 @@ namespace Android.App
 				OnRestart();
 			OnStart();
 			LifecycleState = State.Started;
-			foreach (var c in Application.Callbacks.ToArray())
-				c.OnActivityStarted(this);
 		}
 
 		internal virtual void PerformResume()
 		{
 			OnResume();
 			LifecycleState = State.Resumed;
-			foreach (var c in Application.Callbacks.ToArray())
-				c.OnActivityResumed(this);
 			InvalidateOptionsMenu();
 		}
 
@@ -181,24 +182,18 @@ namespace Android.App
 		{
 			OnPause();
 			LifecycleState = State.Paused;
-			foreach (var c in Application.Callbacks.ToArray())
-				c.OnActivityPaused(this);
 		}
 
 		internal virtual void PerformStop()
 		{
 			OnStop();
 			LifecycleState = State.Stopped;
-			foreach (var c in Application.Callbacks.ToArray())
-				c.OnActivityStopped(this);
 		}
 
 		internal virtual void PerformDestroy()
 		{
 			OnDestroy();
 			LifecycleState = State.Destroyed;
-			foreach (var c in Application.Callbacks.ToArray())
-				c.OnActivityDestroyed(this);
 		}
 
 		internal void PerformNewIntent(Intent intent) => OnNewIntent(intent);

@@ -42,8 +42,10 @@ namespace Android.Support.V4.App
 			SupportFragmentManager.DispatchState();
 		}
 
+		// As on Android, transactions committed in OnCreate run before the activity starts.
 		internal override void PerformStart()
 		{
+			SupportFragmentManager.ExecutePendingTransactions();
 			base.PerformStart();
 			SupportFragmentManager.DispatchState();
 		}
