@@ -110,6 +110,15 @@ namespace Android.App
 			AppAssembly = app;
 			Run(() =>
 			{
+				// A new start is a new process: nothing of an earlier run stays on screen.
+				foreach (var old in Activities)
+					Destroy(old);
+				lock (_dialogs) _dialogs.Clear();
+				lock (_toasts) _toasts.Clear();
+				lock (_outside) _outside.Clear();
+				lock (Looper.MainLooper.Errors) Looper.MainLooper.Errors.Clear();
+				NotificationManager.Instance.Clear();
+				Android.Content.Res.Resources.App.SetLanguage(Java.Util.Locale.Default.Language);
 				var type = app.GetTypes().FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && t.GetCustomAttribute<ApplicationAttribute>() != null);
 				// Xamarin apps may have only the (IntPtr, JniHandleOwnership) constructor.
 				var application = type == null ? new Application()

@@ -31,6 +31,12 @@ namespace Android.App
 				_posted.RemoveAll(p => p.id == id);
 		}
 
+		internal void Clear()
+		{
+			lock (_posted)
+				_posted.Clear();
+		}
+
 		internal void Remove(Notification notification)
 		{
 			lock (_posted)
