@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
@@ -10,7 +12,8 @@ namespace Base.Droid
 {
     /// <summary>
     /// The drawer menu: a header and one row per menu item of the app (MenuItemRepository, read
-    /// from the database and then from the server). A row tap raises ItemClicked.
+    /// from the database and then from the server). A row tap raises ItemClicked. The app chat's row
+    /// shows how many of its messages came after the last one seen.
     /// </summary>
     public class MenuController
     {
@@ -34,6 +37,7 @@ namespace Base.Droid
 
             var repository = await MenuItemRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
             DrawItems(await repository.GetAllAsync());
+            await UpdateUnseenCount();
 
             // An empty answer means the download failed; the cached menu then stays.
             var apiItems = await repository.DownloadAllAsync();
@@ -46,9 +50,24 @@ namespace Base.Droid
         /// <summary>
         /// Binds every row again, so rows that follow the login state or unread messages change.
         /// </summary>
-        public void Redraw()
+        public async void Redraw()
         {
             _adapter?.NotifyDataSetChanged();
+            await UpdateUnseenCount();
+        }
+
+        private async Task UpdateUnseenCount()
+        {
+            var dbSettingsRepository = await DbSettingsRepository.Create(C.Instance);
+            var lastSeenMessageId = await dbSettingsRepository.GetChatLastSeenMessageId(ChatRoomType.App, Settings.AppId);
+            var repository = ChatMessageRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+            var messages = await repository.GetAllChatMessagesForRoomFrom(lastSeenMessageId, Settings.AppId, ChatRoomType.App, Settings.AppId, Device.Instance.Language);
+            var unseenCount = messages.Count(m => m.Id > lastSeenMessageId);
+            if (_adapter != null && _adapter.UnseenCount != unseenCount)
+            {
+                _adapter.UnseenCount = unseenCount;
+                _adapter.NotifyDataSetChanged();
+            }
         }
 
         private void DrawItems(List<MenuItem> items)
@@ -70,6 +89,8 @@ namespace Base.Droid
             private readonly MenuController _controller;
 
             public List<MenuItem> Items { get; set; } = new List<MenuItem>();
+
+            public int UnseenCount { get; set; }
 
             public MenuAdapter(MenuController controller)
             {
@@ -106,7 +127,7 @@ namespace Base.Droid
             public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
             {
                 var itemHolder = holder as MenuItemViewHolder;
-                itemHolder?.Bind(Items[position - 1]);
+                itemHolder?.Bind(Items[position - 1], UnseenCount);
             }
         }
 
@@ -116,17 +137,22 @@ namespace Base.Droid
 
             private readonly ImageView _icon;
             private readonly TextView _title;
+            private readonly TextView _unseenCount;
 
             public MenuItemViewHolder(View itemView) : base(itemView)
             {
                 _icon = itemView.FindViewById<ImageView>(Resource.Id.imageViewIcon);
                 _title = itemView.FindViewById<TextView>(Resource.Id.textViewTitle);
+                _unseenCount = itemView.FindViewById<TextView>(Resource.Id.textViewUnseenCount);
             }
 
-            public void Bind(MenuItem item)
+            public void Bind(MenuItem item, int unseenCount)
             {
                 Item = item;
                 _title.Text = item.Title;
+                var showUnseenCount = item.Type == MenuItem.AppChat && unseenCount > 0;
+                _unseenCount.Visibility = showUnseenCount ? ViewStates.Visible : ViewStates.Gone;
+                _unseenCount.Text = unseenCount.ToString();
                 if (!string.IsNullOrEmpty(item.Icon))
                 {
                     Picasso.With(ItemView.Context).Load(item.Icon).Into(_icon);
