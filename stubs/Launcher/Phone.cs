@@ -65,13 +65,17 @@ namespace Launcher
 					case "menu":
 						return AndroidHost.SelectMenuItem(string.Join(" ", args)) ? null : "no menu item: " + string.Join(" ", args);
 					case "drawer":
-						return AndroidHost.Run(() => Use<DrawerLayout>(d =>
+						return AndroidHost.Run(() =>
 						{
-							if (d.IsDrawerOpen((int)GravityFlags.Start))
-								d.CloseDrawers();
+							var drawer = ViewTree.Visible(AndroidHost.CurrentActivity?.Window.DecorView).OfType<DrawerLayout>().FirstOrDefault();
+							if (drawer == null)
+								return "no drawer on screen";
+							if (drawer.IsDrawerOpen((int)GravityFlags.Start))
+								drawer.CloseDrawers();
 							else
-								d.OpenDrawer((int)GravityFlags.Start);
-						}));
+								drawer.OpenDrawer((int)GravityFlags.Start);
+							return null;
+						});
 					case "refresh":
 						return AndroidHost.Run(() => Use<SwipeRefreshLayout>(s => s.PullToRefresh()));
 					case "scroll":
@@ -119,8 +123,10 @@ namespace Launcher
 				var views = ViewTree.Find(Root(), id);
 				if (views.Count < (n ?? 1))
 					return "no view " + id + (n == null ? "" : " " + n) + " on screen";
-				if (views[(n ?? 1) - 1].Enabled)
-					views[(n ?? 1) - 1].PerformClick();
+				// As a touch does: the view, else the nearest view around it that takes taps; a disabled one takes it and does nothing.
+				for (var view = views[(n ?? 1) - 1]; view != null && view.Enabled && !view.PerformClick(); view = view.Parent as View)
+				{
+				}
 			}
 			return null;
 		}
@@ -170,11 +176,18 @@ namespace Launcher
 			return extras;
 		}
 
-		// Touches go to the dialog on top, else to the top activity.
+		// Touches go to the dialog on top, else to the open drawer, else to the top activity.
 		static View Root()
 		{
 			var dialog = AndroidHost.Dialogs.LastOrDefault();
-			return dialog != null ? AndroidHost.DialogView(dialog) : AndroidHost.CurrentActivity?.Window.DecorView;
+			return dialog != null ? AndroidHost.DialogView(dialog) : OpenDrawer() ?? AndroidHost.CurrentActivity?.Window.DecorView;
+		}
+
+		// The pane of an open drawer (the drawer layout's last child), which covers the screen's content.
+		static View OpenDrawer()
+		{
+			var drawer = ViewTree.Visible(AndroidHost.CurrentActivity?.Window.DecorView).OfType<DrawerLayout>().FirstOrDefault(d => d.IsDrawerOpen((int)GravityFlags.Start));
+			return drawer?.GetChildAt(drawer.ChildCount - 1);
 		}
 
 		// The screen: activity and title, options menu, the visible views (list rows numbered), dialogs, toasts,
@@ -191,7 +204,10 @@ namespace Launcher
 					return;
 				}
 				lines.Add("== " + activity.GetType().Name + (string.IsNullOrEmpty(activity.Title) ? "" : ": " + activity.Title));
-				Print(activity.Window.DecorView, "", lines);
+				var drawer = OpenDrawer();
+				if (drawer != null)
+					lines.Add("-- drawer");
+				Print(drawer ?? activity.Window.DecorView, "", lines);
 				foreach (var dialog in AndroidHost.Dialogs)
 				{
 					lines.Add("-- dialog");
