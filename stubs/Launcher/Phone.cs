@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using Android.App;
 using Android.OS;
 using Android.Support.Design.Widget;
@@ -24,9 +25,23 @@ namespace Launcher
 		// Starts the app's launcher activity (with a tapped link when uri is given) and returns the first screen.
 		public string Start(string uri = null)
 		{
+			HttpWatch.Start();
 			AndroidHost.Start(Assembly.Load("Droid.PrivaRel.Free"), uri);
-			AndroidHost.WaitIdle();
+			Settle();
 			return Screen();
+		}
+
+		// Waits until the UI thread is idle and no answer the app waits for is on its way (30 s at most).
+		static void Settle()
+		{
+			var deadline = DateTime.UtcNow.AddSeconds(30);
+			do
+			{
+				AndroidHost.WaitIdle();
+				while (HttpWatch.Pending > 0 && DateTime.UtcNow < deadline)
+					Thread.Sleep(20);
+			}
+			while (DateTime.UtcNow < deadline && (!AndroidHost.WaitIdle() || HttpWatch.Pending > 0));
 		}
 
 		// Carries out one command line and returns the screen after it.
@@ -34,7 +49,7 @@ namespace Launcher
 		{
 			var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			var note = words.Length == 0 || words[0] == "screen" ? null : Run(words[0], words.Skip(1).ToArray());
-			AndroidHost.WaitIdle();
+			Settle();
 			return note == null ? Screen() : note + Environment.NewLine + Screen();
 		}
 

@@ -1,0 +1,40 @@
+// Part of the phone stand-in: counts the app's HTTP requests in flight, so the launcher prints the screen after the answers
+// came back (the chat hub's long-lived transport requests are not counted).
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Net.Http;
+using System.Threading;
+
+namespace Launcher
+{
+	class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+	{
+		static int _pending;
+
+		public static int Pending => Volatile.Read(ref _pending);
+
+		public static void Start() => DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
+
+		public void OnNext(DiagnosticListener listener)
+		{
+			if (listener.Name == "HttpHandlerDiagnosticListener")
+				listener.Subscribe(this);
+		}
+
+		public void OnNext(KeyValuePair<string, object> e)
+		{
+			if (e.Key != "System.Net.Http.HttpRequestOut.Start" && e.Key != "System.Net.Http.HttpRequestOut.Stop")
+				return;
+			var request = e.Value?.GetType().GetProperty("Request")?.GetValue(e.Value) as HttpRequestMessage;
+			var path = request?.RequestUri?.AbsolutePath ?? "";
+			if (path.EndsWith("/connect") || path.EndsWith("/poll") || path.EndsWith("/reconnect"))
+				return;
+			Interlocked.Add(ref _pending, e.Key.EndsWith(".Start") ? 1 : -1);
+		}
+
+		public void OnCompleted() { }
+
+		public void OnError(Exception error) { }
+	}
+}
