@@ -162,6 +162,9 @@ namespace Android.Views
 		// What the screen shows for this view (launcher's print-out): text, image or page; null when nothing.
 		internal virtual string ScreenText => null;
 
+		// Drawn opaque over the siblings added before it (set by the host for a fragment's view).
+		internal bool CoversSiblings { get; set; }
+
 		internal bool HasClickHandler => Click != null || _clickListener != null;
 	}
 }

@@ -72,8 +72,15 @@ namespace Android.Views
 
 		public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
 
-		// Whether the child is on screen for the launcher's print-out (a pager shows one page of its children).
-		internal virtual bool IsChildOnScreen(View child) => true;
+		// Whether the child is on screen for the launcher's print-out: a visible child that covers its siblings
+		// (a fragment's view added over another) hides those before it; a pager shows one page of its children.
+		internal virtual bool IsChildOnScreen(View child)
+		{
+			for (var i = _children.Count - 1; i >= 0 && _children[i] != child; i--)
+				if (_children[i].CoversSiblings && _children[i].Visibility == ViewStates.Visible)
+					return false;
+			return true;
+		}
 
 		// The inflater asks the parent for its kind of layout params, as Android does.
 		public virtual LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new MarginLayoutParams(LayoutParams.MatchParent, LayoutParams.WrapContent);

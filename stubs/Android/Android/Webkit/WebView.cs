@@ -49,7 +49,15 @@ namespace Android.Webkit
 
 		public virtual void Destroy() { }
 
-		// The page's text without its tags, or the address.
-		internal override string ScreenText => Data == null ? "<" + Url + ">" : WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(Data, "<(script|style)[^>]*>.*?</\\1>|<[^>]+>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase), "\\s+", " ")).Trim();
+		// The page's text without its tags; for a page without text (an embedded player) the address it embeds; else the address loaded.
+		internal override string ScreenText
+		{
+			get
+			{
+				var text = Data == null ? "" : WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(Data, "<(script|style)[^>]*>.*?</\\1>|<[^>]+>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase), "\\s+", " ")).Trim();
+				var embedded = Data == null ? null : Regex.Match(Data, "src=[\"']([^\"']+)").Groups[1].Value;
+				return text.Length > 0 ? text : "<" + (string.IsNullOrEmpty(embedded) ? Url : embedded) + ">";
+			}
+		}
 	}
 }
