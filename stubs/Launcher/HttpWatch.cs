@@ -11,10 +11,11 @@ namespace Launcher
 	class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
 	{
 		static int _pending;
+		static IDisposable _subscription;
 
 		public static int Pending => Volatile.Read(ref _pending);
 
-		public static void Start() => DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
+		public static void Start() => _subscription ??= DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
 
 		public void OnNext(DiagnosticListener listener)
 		{
