@@ -69,15 +69,15 @@ namespace Android.Support.V4.View
 			set => _offscreenPageLimit = System.Math.Max(1, value);
 		}
 
-		public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
+		public override bool OnInterceptTouchEvent(MotionEvent ev) => false;
 
 		public override bool OnTouchEvent(MotionEvent e) => false;
 
 		// For the launcher: the user swipes to the next (direction 1) or the previous (-1) page.
 		public void ScrollByUser(int direction) => CurrentItem = _currentItem + direction;
 
-		// For the launcher's screen: whether this child is the page on screen.
-		public bool IsCurrentPage(Android.Views.View child) => _items.TryGetValue(_currentItem, out var item) && _adapter.IsViewFromObject(child, item);
+		// Only the current page is on screen; its neighbours wait beside it.
+		internal override bool IsChildOnScreen(Android.Views.View child) => _items.TryGetValue(_currentItem, out var item) && _adapter.IsViewFromObject(child, item);
 
 		void SchedulePopulate()
 		{
