@@ -15,6 +15,8 @@ namespace Android.OS
 		readonly Thread _thread;
 		long _seq;
 		bool _running;
+		long _lastActive;
+		int _operations;
 
 		Looper()
 		{
@@ -38,6 +40,7 @@ namespace Android.OS
 			lock (_lock)
 			{
 				_queue.Add((Now + Math.Max(0, delayMillis), _seq++), action);
+				_lastActive = Now;
 				Monitor.PulseAll(_lock);
 			}
 		}
@@ -51,7 +54,8 @@ namespace Android.OS
 				Post(action);
 		}
 
-		// Waits until nothing ran or fell due for settleMillis (work on the pool may still post later).
+		// Waits until nothing ran or fell due for settleMillis, and no async void method of the UI thread is still awaiting
+		// (those get at most 3 s of quiet: one may wait for good). Work on the pool may still post later.
 		internal bool WaitIdle(int settleMillis, int timeoutMillis)
 		{
 			var end = Now + timeoutMillis;
@@ -59,17 +63,14 @@ namespace Android.OS
 			{
 				while (true)
 				{
-					var quietUntil = Now + settleMillis;
-					var busy = _running || (_queue.Count > 0 && FirstDue() <= quietUntil);
-					if (!busy)
-					{
-						if (!Monitor.Wait(_lock, settleMillis))
-							return true;
-						continue;
-					}
-					if (Now >= end)
+					var now = Now;
+					var busy = _running || (_queue.Count > 0 && FirstDue() <= now + settleMillis);
+					var needed = _operations > 0 ? Math.Max(settleMillis, 3000) : settleMillis;
+					if (!busy && now - _lastActive >= needed)
+						return true;
+					if (now >= end)
 						return false;
-					Monitor.Wait(_lock, 20);
+					Monitor.Wait(_lock, busy ? 20 : (int)Math.Min(needed - (now - _lastActive), end - now) + 1);
 				}
 			}
 		}
@@ -90,6 +91,7 @@ namespace Android.OS
 				lock (_lock)
 				{
 					_running = false;
+					_lastActive = Now;
 					Monitor.PulseAll(_lock);
 					while (true)
 					{
@@ -142,6 +144,21 @@ namespace Android.OS
 			}
 
 			public override SynchronizationContext CreateCopy() => this;
+
+			// async void methods started on the UI thread, until they end.
+			public override void OperationStarted() => Count(1);
+
+			public override void OperationCompleted() => Count(-1);
+
+			void Count(int change)
+			{
+				lock (_looper._lock)
+				{
+					_looper._operations += change;
+					_looper._lastActive = Now;
+					Monitor.PulseAll(_looper._lock);
+				}
+			}
 		}
 	}
 }
