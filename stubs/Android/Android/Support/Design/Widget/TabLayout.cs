@@ -1,6 +1,7 @@
 // Stand-in for the Support Design TabLayout: tabs made from a ViewPager's page titles, kept in step with its current page.
 using System.Collections.Generic;
 using Android.Content;
+using Android.Graphics.Drawables;
 using Android.Support.V4.View;
 using Android.Util;
 using Android.Views;
@@ -17,6 +18,7 @@ namespace Android.Support.Design.Widget
 			internal TabLayout Parent;
 
 			public string Text { get; set; }
+			public Drawable Icon { get; private set; }
 			public View CustomView { get; private set; }
 			public int Position => Parent._tabs.IndexOf(this);
 			public bool IsSelected => Parent._selected == this;
@@ -27,8 +29,14 @@ namespace Android.Support.Design.Widget
 				return this;
 			}
 
-			// Icons are not drawn.
-			public Tab SetIcon(int resId) => this;
+			public Tab SetIcon(int resId)
+			{
+				Icon = new ColorDrawable { Source = Parent.Resources.GetResourceEntryName(resId) };
+				return this;
+			}
+
+			// Its title, or "<icon>" for a tab without one.
+			internal string ScreenText => string.IsNullOrEmpty(Text) && Icon != null ? "<" + Icon.Source + ">" : Text;
 
 			public void Select() => Parent.SelectTab(this);
 		}
@@ -45,7 +53,7 @@ namespace Android.Support.Design.Widget
 		public int TabCount => _tabs.Count;
 
 		// The tabs in order, the selected one between asterisks.
-		internal override string ScreenText => _tabs.Count == 0 ? null : string.Join(" | ", _tabs.ConvertAll(t => t.IsSelected ? "*" + t.Text + "*" : t.Text));
+		internal override string ScreenText => _tabs.Count == 0 ? null : string.Join(" | ", _tabs.ConvertAll(t => t.IsSelected ? "*" + t.ScreenText + "*" : t.ScreenText));
 
 		public Tab GetTabAt(int index) => index >= 0 && index < _tabs.Count ? _tabs[index] : null;
 
