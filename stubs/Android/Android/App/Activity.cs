@@ -33,8 +33,6 @@ namespace Android.App
 
 		public bool IsFinishing { get; private set; }
 
-		public bool IsDestroyed => LifecycleState == State.Destroyed;
-
 		public string Title
 		{
 			get => _title ?? AndroidHost.Attribute(GetType())?.Label;
@@ -148,7 +146,6 @@ namespace Android.App
 		protected virtual void OnNewIntent(Intent intent) { }
 		protected virtual void OnSaveInstanceState(Bundle outState) { }
 		protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
-		public virtual void OnLowMemory() { }
 
 		void Tell(Action<Application.IActivityLifecycleCallbacks> call)
 		{

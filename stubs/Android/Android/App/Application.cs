@@ -28,8 +28,6 @@ namespace Android.App
 
 		public virtual void OnTerminate() { }
 
-		public virtual void OnLowMemory() { }
-
 		public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => Callbacks.Add(callback);
 
 		public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => Callbacks.Remove(callback);

@@ -15,13 +15,11 @@ namespace Android.App
 
 	public enum NotificationPriority
 	{
-		Default = 0,
 		High = 1,
 	}
 
 	public enum NotificationVisibility
 	{
-		Private = 0,
 		Public = 1,
 	}
 }

@@ -5,8 +5,6 @@ namespace Android.Content
 	{
 		public ContextWrapper() { }
 
-		public ContextWrapper(Context context) { BaseContext = context; }
-
-		public Context BaseContext { get; }
+		public ContextWrapper(Context context) { }
 	}
 }

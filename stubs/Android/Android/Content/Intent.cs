@@ -20,7 +20,6 @@ namespace Android.Content
 		public const string ExtraEmail = "android.intent.extra.EMAIL";
 		public const string ExtraStream = "android.intent.extra.STREAM";
 		public const string ExtraTitle = "android.intent.extra.TITLE";
-		public const string ExtraIntent = "android.intent.extra.INTENT";
 
 		Bundle _extras;
 
@@ -113,8 +112,6 @@ namespace Android.Content
 	public enum ActivityFlags
 	{
 		GrantReadUriPermission = 0x1,
-		ClearTop = 0x4000000,
-		SingleTop = 0x20000000,
 		NewTask = 0x10000000,
 		ClearTask = 0x8000,
 	}

@@ -8,8 +8,6 @@ namespace Android.Media
 
 	public enum RingtoneType
 	{
-		Ringtone = 1,
 		Notification = 2,
-		Alarm = 4,
 	}
 }

@@ -14,10 +14,6 @@ namespace Android.Net
 
 		public static Uri Parse(string uriString) => new Uri(uriString);
 
-		public string Scheme => _uri?.Scheme;
-
-		public string Host => _uri?.Host;
-
 		public string Path => _uri?.AbsolutePath;
 
 		public override string ToString() => _text;

@@ -34,16 +34,11 @@ namespace Android.OS
 		public string GetString(string key, string defaultValue) => GetString(key) ?? defaultValue;
 		public bool GetBoolean(string key) => GetBoolean(key, false);
 		public bool GetBoolean(string key, bool defaultValue) => Values.TryGetValue(key, out var v) && v is bool b ? b : defaultValue;
-		public string[] GetStringArray(string key) => Values.TryGetValue(key, out var v) ? v as string[] : null;
 
 		public Java.Lang.Object Get(string key) => Values.TryGetValue(key, out var v) ? Java.Lang.Object.Box(v) : null;
 
 		public bool ContainsKey(string key) => Values.ContainsKey(key);
 
 		public ICollection<string> KeySet() => Values.Keys;
-
-		public int Size() => Values.Count;
-
-		public bool IsEmpty => Values.Count == 0;
 	}
 }

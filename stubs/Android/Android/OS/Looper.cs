@@ -26,8 +26,6 @@ namespace Android.OS
 
 		public static Looper MainLooper => _main.Value;
 
-		public static Looper MyLooper() => Thread.CurrentThread == MainLooper._thread ? MainLooper : null;
-
 		internal bool IsCurrentThread => Thread.CurrentThread == _thread;
 
 		// Unhandled exceptions of messages, newest last (the app would crash on a phone).

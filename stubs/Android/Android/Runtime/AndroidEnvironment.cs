@@ -18,7 +18,5 @@ namespace Android.Runtime
 		public RaiseThrowableEventArgs(Exception exception) { Exception = exception; }
 
 		public Exception Exception { get; }
-
-		public bool Handled { get; set; }
 	}
 }

@@ -12,15 +12,11 @@ namespace Java.IO
 
 		public string AbsolutePath { get; }
 
-		public string Path => AbsolutePath;
-
 		public string Name => System.IO.Path.GetFileName(AbsolutePath);
 
 		public bool IsDirectory => Directory.Exists(AbsolutePath);
 
 		public bool IsFile => System.IO.File.Exists(AbsolutePath);
-
-		public bool Exists() => IsDirectory || IsFile;
 
 		public long Length() => IsFile ? new FileInfo(AbsolutePath).Length : 0;
 

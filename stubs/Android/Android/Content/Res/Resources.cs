@@ -54,15 +54,9 @@ namespace Android.Content.Res
 
 		public string GetString(int id) => Value(id);
 
-		public string GetString(int id, params object[] formatArgs) => Format(Value(id), formatArgs);
-
 		public bool GetBoolean(int id) => bool.Parse(Value(id));
 
-		public int GetInteger(int id) => int.Parse(Value(id), CultureInfo.InvariantCulture);
-
 		public float GetDimension(int id) => Dimension(Value(id));
-
-		public int GetDimensionPixelSize(int id) => (int)Math.Round(GetDimension(id));
 
 		// Colour as 0xAARRGGBB.
 		internal int GetColorArgb(int id) => ParseColor(Value(id));
@@ -87,8 +81,6 @@ namespace Android.Content.Res
 		}
 
 		public string GetResourceEntryName(int resid) => Name(resid).name;
-
-		public string GetResourceTypeName(int resid) => Name(resid).type;
 
 		public int GetIdentifier(string name, string defType, string defPackage)
 		{
@@ -139,22 +131,6 @@ namespace Android.Content.Res
 				if (value.EndsWith(unit))
 					return float.Parse(value.Substring(0, value.Length - unit.Length), CultureInfo.InvariantCulture) * scale;
 			return float.Parse(value, CultureInfo.InvariantCulture);
-		}
-
-		// Android's "%1$s" format to .NET's.
-		static string Format(string format, object[] args)
-		{
-			var sb = new StringBuilder(format);
-			for (var i = 1; i <= 9; i++)
-				sb.Replace("%" + i + "$s", "{" + (i - 1) + "}").Replace("%" + i + "$d", "{" + (i - 1) + "}");
-			var text = sb.ToString();
-			var n = 0;
-			while (text.Contains("%s") || text.Contains("%d"))
-			{
-				var at = new[] { text.IndexOf("%s"), text.IndexOf("%d") }.Where(x => x >= 0).Min();
-				text = text.Substring(0, at) + "{" + n++ + "}" + text.Substring(at + 2);
-			}
-			return string.Format(text, args);
 		}
 
 		static void Map()

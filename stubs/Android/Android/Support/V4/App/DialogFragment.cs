@@ -31,8 +31,6 @@ namespace Android.Support.V4.App
 				FragmentManager.BeginTransaction().Remove(this).Commit();
 		}
 
-		public void DismissAllowingStateLoss() => Dismiss();
-
 		public override void OnStart()
 		{
 			base.OnStart();

@@ -37,29 +37,19 @@ namespace Android.Support.V4.App
 
 		public FragmentManager FragmentManager { get; internal set; }
 
-		public Fragment ParentFragment { get; internal set; }
-
 		public FragmentManager ChildFragmentManager => _childFragmentManager ??= new FragmentManager(Activity, this);
 
 		internal FragmentManager ChildManagerOrNull => _childFragmentManager;
 
 		public string Tag { get; internal set; }
 
-		public int Id => ContainerId;
-
 		public bool IsAdded { get; internal set; }
 
 		public bool IsRemoving { get; internal set; }
 
-		public bool IsResumed => LifecycleState == State.Resumed;
-
-		public bool IsVisible => IsAdded && View != null && View.Visibility == ViewStates.Visible;
-
 		public bool HasOptionsMenu { get; set; }
 
 		public virtual bool UserVisibleHint { get; set; } = true;
-
-		public bool RetainInstance { get; set; }
 
 		internal bool MenuVisible { get; private set; } = true;
 

@@ -31,8 +31,6 @@ namespace Android.Support.V4.App
 		public Fragment FindFragmentByTag(string tag) =>
 			_added.LastOrDefault(f => f.Tag == tag) ?? Kept().LastOrDefault(f => f.Tag == tag);
 
-		public Fragment FindFragmentById(int id) => _added.LastOrDefault(f => f.ContainerId == id);
-
 		public void PopBackStack() => Looper.MainLooper.Post(() => PopBackStackImmediate());
 
 		public bool PopBackStackImmediate()
@@ -174,7 +172,6 @@ namespace Android.Support.V4.App
 			{
 				f.Activity = _activity;
 				f.FragmentManager = this;
-				f.ParentFragment = _parent;
 				f.OnAttach(_activity);
 				f.OnCreate(null);
 				f.LifecycleState = Fragment.State.Created;

@@ -7,8 +7,6 @@ namespace Android.Support.V4.App
 	{
 		public const int TransitNone = 0;
 		public const int TransitFragmentOpen = 4097;
-		public const int TransitFragmentClose = 8194;
-		public const int TransitFragmentFade = 4099;
 
 		internal enum Command { Add, Replace, Remove }
 
@@ -52,8 +50,6 @@ namespace Android.Support.V4.App
 		}
 
 		public FragmentTransaction SetTransition(int transit) => this;
-		public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
-		public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => this;
 
 		public int Commit() => CommitInternal();
 

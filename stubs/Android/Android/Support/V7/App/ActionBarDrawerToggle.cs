@@ -10,8 +10,6 @@ namespace Android.Support.V7.App
 		{
 		}
 
-		public bool DrawerIndicatorEnabled { get; set; } = true;
-
 		public void SyncState() { }
 
 		public virtual void OnDrawerOpened(Android.Views.View drawerView) { }
