@@ -27,21 +27,22 @@ namespace Launcher
 		{
 			HttpWatch.Start();
 			AndroidHost.Start(Assembly.Load("Droid.PrivaRel.Free"), uri);
-			Settle();
+			// The first start runs much code for the first time (JSON, SQLite): longer pauses between its steps.
+			Settle(1000);
 			return Screen();
 		}
 
-		// Waits until the UI thread is idle and no answer the app waits for is on its way (30 s at most).
-		static void Settle()
+		// Waits until the UI thread had nothing to do for settleMillis and no answer the app waits for is on its way (30 s at most).
+		static void Settle(int settleMillis = 500)
 		{
 			var deadline = DateTime.UtcNow.AddSeconds(30);
 			do
 			{
-				AndroidHost.WaitIdle();
+				AndroidHost.WaitIdle(settleMillis);
 				while (HttpWatch.Pending > 0 && DateTime.UtcNow < deadline)
 					Thread.Sleep(20);
 			}
-			while (DateTime.UtcNow < deadline && (!AndroidHost.WaitIdle() || HttpWatch.Pending > 0));
+			while (DateTime.UtcNow < deadline && (!AndroidHost.WaitIdle(settleMillis) || HttpWatch.Pending > 0));
 		}
 
 		// Carries out one command line and returns the screen after it.
