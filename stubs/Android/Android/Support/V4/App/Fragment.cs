@@ -12,10 +12,6 @@ namespace Android.Support.V4.App
 	{
 		internal enum State { Initializing, Created, ActivityCreated, Started, Resumed }
 
-		// Views that are fragments' roots (to tell which fragment covers another in one container).
-		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Android.Views.View, Fragment> _roots =
-			new System.Runtime.CompilerServices.ConditionalWeakTable<Android.Views.View, Fragment>();
-
 		FragmentManager _childFragmentManager;
 
 		public Fragment() { }
@@ -86,8 +82,9 @@ namespace Android.Support.V4.App
 			View = OnCreateView(LayoutInflater.From(Activity), container, null);
 			if (View != null && container != null)
 			{
+				// A fragment's view covers the views added to its container before it.
+				View.CoversSiblings = true;
 				container.AddView(View);
-				_roots.AddOrUpdate(View, this);
 			}
 			if (View != null)
 				OnViewCreated(View, null);
@@ -97,26 +94,7 @@ namespace Android.Support.V4.App
 		{
 			OnDestroyView();
 			(View?.Parent as ViewGroup)?.RemoveView(View);
-			if (View != null)
-				_roots.Remove(View);
 			View = null;
-		}
-
-		// A fragment's view under a later visible fragment view in the same container is not on screen (an added screen covers it).
-		internal static bool IsCovered(ViewGroup container, Android.Views.View child)
-		{
-			if (!_roots.TryGetValue(child, out _))
-				return false;
-			var covered = false;
-			for (var i = 0; i < container.ChildCount; i++)
-			{
-				var view = container.GetChildAt(i);
-				if (view == child)
-					covered = false;
-				else if (_roots.TryGetValue(view, out _) && view.Visibility == ViewStates.Visible)
-					covered = true;
-			}
-			return covered;
 		}
 
 		internal virtual void PerformStart() => OnStart();
