@@ -5,8 +5,6 @@ namespace Android.Support.V4.View
 {
 	public abstract class ActionProvider : Java.Lang.Object
 	{
-		protected ActionProvider(Context context) { Context = context; }
-
-		public Context Context { get; }
+		protected ActionProvider(Context context) { }
 	}
 }

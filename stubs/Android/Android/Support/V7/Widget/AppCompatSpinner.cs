@@ -9,6 +9,5 @@ namespace Android.Support.V7.Widget
 	{
 		public AppCompatSpinner(Context context) : base(context) { }
 		public AppCompatSpinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public AppCompatSpinner(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
 	}
 }

@@ -12,7 +12,6 @@ namespace Android.Support.V7.Widget
 	{
 		public const int ScrollStateIdle = 0;
 		public const int ScrollStateDragging = 1;
-		public const int ScrollStateSettling = 2;
 		public const int NoPosition = -1;
 
 		public abstract class Adapter : Java.Lang.Object
@@ -45,7 +44,7 @@ namespace Android.Support.V7.Widget
 		{
 			protected ViewHolder(View itemView) { ItemView = itemView; }
 
-			public View ItemView { get; set; }
+			public View ItemView { get; }
 			public int LayoutPosition { get; internal set; } = NoPosition;
 			internal int ItemViewType;
 		}

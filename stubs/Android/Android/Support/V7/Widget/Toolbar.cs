@@ -13,7 +13,6 @@ namespace Android.Support.V7.Widget
 
 		public Toolbar(Context context) : base(context) { }
 		public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public Toolbar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
 
 		public string Title { get; set; }
 		public Drawable NavigationIcon { get; set; }
