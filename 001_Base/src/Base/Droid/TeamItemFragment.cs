@@ -8,6 +8,7 @@ using Android.Support.Design.Widget;
 
 using GalneVel.Shared;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Base.Droid
 {
@@ -76,10 +77,10 @@ namespace Base.Droid
         {
             base.OnViewCreated(view, savedInstanceState);
 
-            // Loads from the local store only; if the team isn't stored, the screen stays without
-            // tabs or follow button.
+            // A team not stored yet (the drawer's own team on a first start) is looked up among the
+            // teams of the app's season on the server.
             var teamRepository = await TeamRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-            var team = await teamRepository.GetAsync(_teamId);
+            var team = await teamRepository.GetAsync(_teamId) ?? (await teamRepository.DownloadForSeasonAsync(Settings.AppRelatedSeasonId)).FirstOrDefault(t => t.Id == _teamId);
 
             if (team != null)
             {
