@@ -119,25 +119,34 @@ namespace Launcher
 						return "unknown command: " + command + " (tap <id> [n], type <id> <text>, back, up, menu <title>, drawer, refresh, scroll <id> [up], tab <n>, push key=value ..., notification <n>, screen, quit)";
 				}
 			}
-			catch (Exception ex) when (ex is IndexOutOfRangeException || ex is ArgumentOutOfRangeException || ex is FormatException)
+			catch (Exception ex) when (BadInput(ex) || BadInput(ex.InnerException))
 			{
 				return "cannot do that: " + command + " " + string.Join(" ", args);
 			}
+			catch (TargetInvocationException ex)
+			{
+				// The app would have crashed here on a phone; the launcher goes on.
+				return "error: " + ex.InnerException.GetType().Name + ": " + ex.InnerException.Message;
+			}
 		}
+
+		static bool BadInput(Exception ex) => ex is IndexOutOfRangeException || ex is ArgumentOutOfRangeException || ex is FormatException;
 
 		// A tap on the n-th visible view with that id, or on the settings row with that key (n-th entry of a list preference).
 		static string Tap(string id, int? n)
 		{
 			var preference = ShownFragments(AndroidHost.CurrentActivity as FragmentActivity).OfType<PreferenceFragmentCompat>()
 				.Select(f => f.FindPreference(id)).FirstOrDefault(p => p != null && p.Visible);
+			var views = ViewTree.Find(Root(), id);
 			if (preference is ListPreference list && n != null)
 				list.SelectEntry(n.Value - 1);
 			else if (preference != null)
 				preference.PerformClick();
+			else if (views.FirstOrDefault() is Spinner spinner && n != null)
+				spinner.SetSelection(n.Value - 1);
 			else
 			{
-				var views = ViewTree.Find(Root(), id);
-				if (views.Count < (n ?? 1))
+				if (n < 1 || views.Count < (n ?? 1))
 					return "no view " + id + (n == null ? "" : " " + n) + " on screen";
 				// As a touch does: the view, else the nearest view around it that takes taps; a disabled one takes it and does nothing.
 				for (var view = views[(n ?? 1) - 1]; view != null && view.Enabled && !view.PerformClick(); view = view.Parent as View)
@@ -271,6 +280,8 @@ namespace Launcher
 				}
 				var rowLines = new List<string>();
 				Print(child, "", rowLines, visible);
+				if (rowLines.Count == 0)
+					continue;
 				var number = (++row) + ". ";
 				lines.Add(indent + number + rowLines.FirstOrDefault());
 				lines.AddRange(rowLines.Skip(1).Select(l => indent + new string(' ', number.Length) + l));
