@@ -23,7 +23,8 @@ namespace Server
         public Store(string path)
         {
             _root = JsonNode.Parse(System.IO.File.ReadAllText(path)).AsObject();
-            var shift = TimeSpan.FromMinutes(Math.Floor((DateTime.UtcNow - D(_root, "now")).TotalMinutes));
+            // Whole quarter hours, so kick-off times stay round.
+            var shift = TimeSpan.FromMinutes(15 * Math.Floor((DateTime.UtcNow - D(_root, "now")).TotalMinutes / 15));
             foreach (var list in _root.Where(p => p.Value is JsonArray).Select(p => p.Key).ToList())
                 foreach (var o in L(list))
                     foreach (var key in new[] { "Date", "EndDate", "MinuteLastUpdated" })
