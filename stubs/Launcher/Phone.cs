@@ -97,14 +97,16 @@ namespace Launcher
 					case "scroll":
 						return AndroidHost.Run(() =>
 						{
-							var direction = args.Length > 1 && args[1] == "up" ? -1 : 1;
-							var view = ViewTree.Find(Root(), args[0]).LastOrDefault();
+							// Without an id: the outermost list or pager on screen.
+							var direction = args.LastOrDefault() == "up" ? -1 : 1;
+							var id = args.FirstOrDefault(a => a != "up");
+							var view = id == null ? ViewTree.Visible(Root()).FirstOrDefault(v => v is RecyclerView || v is ViewPager) : ViewTree.Find(Root(), id).FirstOrDefault();
 							if (view is RecyclerView list)
 								list.ScrollByUser(direction);
 							else if (view is ViewPager pager)
 								pager.ScrollByUser(direction);
 							else
-								return "nothing to scroll: " + args[0];
+								return "nothing to scroll" + (id == null ? "" : ": " + id);
 							return null;
 						});
 					case "tab":
@@ -116,7 +118,7 @@ namespace Launcher
 						AndroidHost.TapNotification(int.Parse(args[0]) - 1);
 						return null;
 					default:
-						return "unknown command: " + command + " (tap <id> [n], type <id> <text>, back, up, menu <title>, drawer, refresh, scroll <id> [up], tab <n>, push key=value ..., notification <n>, screen, quit)";
+						return "unknown command: " + command + " (tap <id> [n], type <id> <text>, back, up, menu <title>, drawer, refresh, scroll [id] [up], tab <n>, push key=value ..., notification <n>, screen, quit)";
 				}
 			}
 			catch (Exception ex) when (BadInput(ex) || BadInput(ex.InnerException))
