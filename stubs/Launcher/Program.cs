@@ -10,9 +10,14 @@ namespace Launcher
         {
             var phone = new Phone();
             Console.WriteLine(phone.Start(args.Length > 0 ? args[0] : null));
-            string line;
-            while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+            while (true)
             {
+                // A prompt for a person typing; piped commands are echoed instead.
+                if (!Console.IsInputRedirected)
+                    Console.Write("> ");
+                var line = Console.ReadLine();
+                if (line == null || line.Trim() == "quit")
+                    break;
                 if (Console.IsInputRedirected)
                     Console.WriteLine("> " + line);
                 Console.WriteLine(phone.Command(line));
