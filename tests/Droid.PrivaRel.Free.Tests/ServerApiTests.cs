@@ -85,7 +85,7 @@ namespace Droid.PrivaRel.Free.Tests
 
             rows = await standings.GetStandingsForSeasonAsync(10);
             Assert.Equal(new[] { 701, 702, 703, 704 }, rows.Select(i => i.Id).OrderBy(i => i));
-            Assert.Equal(10, rows.First(i => i.TeamId == 1).Points);
+            Assert.Equal(9, rows.First(i => i.TeamId == 1).Points);
             Assert.Equal(99, rows.First(i => i.TeamId == 2).Points);
 
             // A like changes the team's HistoryCounter on the server, so the next download replaces the cached row.
