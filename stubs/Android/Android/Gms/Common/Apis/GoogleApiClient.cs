@@ -9,7 +9,7 @@ namespace Android.Gms.Common.Apis
 	{
 		IConnectionCallbacks _callbacks;
 
-		public Context Context { get; private set; }
+		internal Context Context { get; private set; }
 
 		public bool IsConnected { get; private set; }
 
