@@ -27,8 +27,6 @@ namespace Android.Graphics
 		public byte G => (byte)(_argb >> 8);
 		public byte B => (byte)_argb;
 
-		public int ToArgb() => _argb;
-
 		public static implicit operator int(Color color) => color._argb;
 	}
 }

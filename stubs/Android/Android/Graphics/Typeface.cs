@@ -1,17 +1,12 @@
-// Stand-in for Android's Typeface: a font family name and style, never drawn.
+// Stand-in for Android's Typeface: a style, never drawn.
 namespace Android.Graphics
 {
 	public class Typeface : Java.Lang.Object
 	{
-		Typeface(string familyName, TypefaceStyle style)
-		{
-			FamilyName = familyName;
-			Style = style;
-		}
+		Typeface(TypefaceStyle style) { Style = style; }
 
-		public string FamilyName { get; }
 		public TypefaceStyle Style { get; }
 
-		public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface(familyName, style);
+		public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface(style);
 	}
 }

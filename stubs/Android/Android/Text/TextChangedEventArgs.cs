@@ -1,22 +1,9 @@
-// Stand-in for Android's TextChangedEventArgs (TextView.TextChanged).
+// Stand-in for Android's TextChangedEventArgs (TextView.TextChanged); the app reads none of its values.
 using System;
-using System.Collections.Generic;
 
 namespace Android.Text
 {
 	public class TextChangedEventArgs : EventArgs
 	{
-		public TextChangedEventArgs(IEnumerable<char> text, int start, int before, int after)
-		{
-			Text = text;
-			Start = start;
-			BeforeCount = before;
-			AfterCount = after;
-		}
-
-		public IEnumerable<char> Text { get; }
-		public int Start { get; }
-		public int BeforeCount { get; }
-		public int AfterCount { get; }
 	}
 }

@@ -57,16 +57,13 @@ namespace Android.Views
 		public bool FocusableInTouchMode { get; set; }
 		public bool HasFocus { get; private set; }
 		public float ScaleX { get; set; } = 1;
-		public float Alpha { get; set; } = 1;
 		public LayoutDirection LayoutDirection { get; set; }
 		public StatusBarVisibility SystemUiVisibility { get; set; }
 		public ViewGroup.LayoutParams LayoutParameters { get; set; }
 		public IViewParent Parent { get; internal set; }
-		public Drawable Background { get; set; }
 		public int PaddingLeft { get; private set; }
 		public int PaddingTop { get; private set; }
 		public int PaddingRight { get; private set; }
-		public int PaddingBottom { get; private set; }
 
 		// Fixed phone metrics: a view is as large as its layout params say, else the screen.
 		public int Width => LayoutParameters?.Width > 0 ? LayoutParameters.Width : 1080;
@@ -126,18 +123,17 @@ namespace Android.Views
 
 		public static View Inflate(Context context, int resource, ViewGroup root) => LayoutInflater.From(context).Inflate(resource, root);
 
-		public void SetBackgroundResource(int resid) { Background = new ColorDrawable(); }
+		public void SetBackgroundResource(int resid) { }
 
-		public virtual void SetBackgroundColor(Color color) { Background = new ColorDrawable(color); }
+		public virtual void SetBackgroundColor(Color color) { }
 
-		public void SetBackgroundDrawable(Drawable d) { Background = d; }
+		public void SetBackgroundDrawable(Drawable d) { }
 
 		public virtual void SetPadding(int left, int top, int right, int bottom)
 		{
 			PaddingLeft = left;
 			PaddingTop = top;
 			PaddingRight = right;
-			PaddingBottom = bottom;
 		}
 
 		public void GetHitRect(Rect outRect) { outRect.Set(0, 0, Width, Height); }

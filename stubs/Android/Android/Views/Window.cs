@@ -1,4 +1,4 @@
-// Stand-in for Android's Window: the decor view and window flags, kept but not drawn.
+// Stand-in for Android's Window: holds the decor view; window flags and looks are not kept.
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
@@ -7,13 +7,11 @@ namespace Android.Views
 {
 	public class Window : Java.Lang.Object
 	{
-		public Window(Context context) { DecorView = new FrameLayoutDecor(context); }
+		public Window(Context context) { DecorView = new Android.Widget.FrameLayout(context); }
 
 		public View DecorView { get; }
 
-		public WindowManagerFlags Flags { get; private set; }
-
-		public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) { Flags = (Flags & ~mask) | (flags & mask); }
+		public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) { }
 
 		public void SetStatusBarColor(Color color) { }
 
@@ -24,10 +22,5 @@ namespace Android.Views
 		public void SetDimAmount(float amount) { }
 
 		public bool RequestFeature(WindowFeatures featureId) => true;
-
-		sealed class FrameLayoutDecor : ViewGroup
-		{
-			public FrameLayoutDecor(Context context) : base(context) { }
-		}
 	}
 }

@@ -48,9 +48,8 @@ namespace Android.Widget
 			get => _text;
 			set
 			{
-				var before = _text.Length();
 				_text = value ?? new Java.Lang.String("");
-				TextChanged?.Invoke(this, new TextChangedEventArgs(_text.ToString(), 0, before, _text.Length()));
+				TextChanged?.Invoke(this, new TextChangedEventArgs());
 			}
 		}
 
