@@ -26,6 +26,18 @@ namespace Launcher
 		public string Start(string uri = null)
 		{
 			HttpWatch.Start();
+			// Started again in the same process (tests): the app's activities close first, as when its task is cleared.
+			if (AndroidHost.Activities.Count > 0)
+			{
+				AndroidHost.Run(() =>
+				{
+					foreach (var activity in AndroidHost.Activities.Reverse())
+						activity.Finish();
+				});
+				Settle();
+			}
+			_outsideShown = AndroidHost.OpenedOutside.Count;
+			_errorsShown = AndroidHost.Errors.Count;
 			AndroidHost.Start(Assembly.Load("Droid.PrivaRel.Free"), uri);
 			// The first start runs much code for the first time (JSON, SQLite): longer pauses between its steps.
 			Settle(1000);
