@@ -21,7 +21,8 @@ namespace Droid.PrivaRel.Free.Tests
         {
             var run = new ServerRun();
             await run.App.StartAsync();
-            run.Options = new ApplicationOptions(new List<string> { "en" }, AppTypes.Club, true, 0, "", "7.00.65", "rma", run.Url, "", "", "", "Real Live", "PrivaRel");
+            // ApiUrl set after construction: the API_URL a test of the app may have left in the environment names another server.
+            run.Options = new ApplicationOptions(new List<string> { "en" }, AppTypes.Club, true, 0, "", "7.00.65", "rma", run.Url, "", "", "", "Real Live", "PrivaRel") { ApiUrl = run.Url };
             return run;
         }
 
