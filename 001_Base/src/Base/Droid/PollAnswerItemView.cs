@@ -213,7 +213,7 @@ namespace Base.Droid
                     return _result;
                 }
             }
-            _result = String.Format("{0}%", _roundedValue * 100);
+            _result = String.Format("{0:0}%", _roundedValue * 100);
             return _result;
         }
     }
