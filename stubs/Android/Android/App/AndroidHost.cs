@@ -91,6 +91,9 @@ namespace Android.App
 				if (item.IsVisible && item.IsEnabled && item.TitleFormatted?.ToString() == title)
 				{
 					activity.PerformOptionsItemSelected(item);
+					// A share provider's item then lists the apps to share with: the user picks one.
+					if (Android.Support.V4.View.MenuItemCompat.GetActionProvider(item) is Android.Support.V7.Widget.ShareActionProvider share && share.ShareIntent != null)
+						OpenOutside(share.ShareIntent);
 					return true;
 				}
 			}

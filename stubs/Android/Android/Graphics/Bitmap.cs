@@ -14,7 +14,12 @@ namespace Android.Graphics
 
 		internal string Source { get; }
 
-		// Nothing is drawn, so nothing is written.
-		public bool Compress(CompressFormat format, int quality, Stream stream) => true;
+		// Nothing is drawn: the file holds where the picture came from.
+		public bool Compress(CompressFormat format, int quality, Stream stream)
+		{
+			var bytes = System.Text.Encoding.UTF8.GetBytes(Source ?? "");
+			stream.Write(bytes, 0, bytes.Length);
+			return true;
+		}
 	}
 }
