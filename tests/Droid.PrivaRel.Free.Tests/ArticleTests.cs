@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Droid.PrivaRel.Free.Tests
+{
+    // Articles, the photo gallery, sharing and web links, as a user reaches them from the feed and the drawer.
+    public class ArticleTests
+    {
+        static readonly string NL = Environment.NewLine;
+
+        [Fact]
+        public async Task ArticleShowsTheNewsItsCommentsAndTheAutoPostLink()
+        {
+            await using var app = await AppRun.Start("https://news.clubportal.example/privarel/x/news/106/");
+            Assert.Contains("[textViewMoreSource] Fan blog", app.Screen);
+            Assert.Contains("[webView] <https://blog.example/post/106>", app.Do("tap layoutMoreContainer"));
+
+            app.Do("back", "back", "tap textViewTitle 2");
+            Assert.Contains("[textViewTitle] Real beat Barcelona in the Clasico", app.Screen);
+            Assert.Contains("[textViewDateTop] 1 hour ago" + NL + "[textViewSourceTop] Club press office", app.Screen);
+            Assert.Contains("[textViewPhotosCount]    3 photos", app.Screen);
+            Assert.Contains("Vinicius opened the scoring", app.Screen);
+            Assert.Contains("[textViewMessage] Deserved win.", app.Screen);
+            Assert.Contains("[layoutCommentsFloatingPanel]" + NL + "[textViewCommentsCount] 4 comments", app.Screen);
+            Assert.Contains("-- dialog" + NL + "[textViewTitle] Share with friends", app.Do("menu Share with friends"));
+            Assert.Contains("TEXT=Real beat Barcelona in the Clasico https://store.example", app.Do("tap fbButton"));
+        }
+
+        [Fact]
+        public async Task GalleryCountsSwipesAndSavesAndSharesThePhotoOnScreen()
+        {
+            await using var app = await AppRun.Start();
+            Assert.Contains("[toolbar] 1 of 4", app.Do("tap imageView 3"));
+            Assert.Contains("[toolbar] 2 of 4" + NL + "[galleryPhotoView] <https://media.example/p/102-2.jpg>", app.Do("scroll viewPager"));
+            Assert.Contains("toast: Photo saved to the gallery", app.Do("menu Save"));
+            Assert.Contains("opened outside the app: SEND content://", app.Do("menu Share with friends"));
+
+            // The files hold where their picture came from: the photo on screen, not a neighbour kept by the pager.
+            var data = Environment.GetEnvironmentVariable("ANDROID_DATA");
+            Assert.Equal("https://media.example/p/102-2.jpg", File.ReadAllText(Directory.GetFiles(Path.Combine(data, "Pictures"))[0]));
+            Assert.Equal("https://media.example/p/102-2.jpg", File.ReadAllText(Path.Combine(data, "cache", "images", "image.png")));
+            Assert.StartsWith("== MainActivity", app.Do("back"));
+        }
+
+        [Fact]
+        public async Task ShareFromTheDrawerAGoalAndAPrediction()
+        {
+            await using var app = await AppRun.Start();
+            app.Do("drawer", "tap textViewTitle 11", "tap waButton");
+            Assert.Contains("TEXT=Real Live: news, matches and chat of Real Madrid https://store.example/apps/real-live", app.Screen);
+
+            app.Do("tap imageViewCloseBtn", "tap textViewStatus 4", "tab 2", "tap imageViewShare", "tap twButton");
+            Assert.Contains("TEXT=Goal! K. Mbappe (Real Madrid), 18'", app.Screen);
+
+            app.Do("tap imageViewCloseBtn", "back", "tap textViewCountdown 3", "tap predictionButton3", "tap sharePredictionButton", "tap amButton");
+            Assert.Contains("TEXT=My prediction for Barcelona - Real Madrid: 2", app.Screen);
+        }
+
+        [Fact]
+        public async Task LinkRowAndLoginLinksOpenTheirPages()
+        {
+            await using var app = await AppRun.Start();
+            Assert.Contains("[webView] <https://tickets.example/real>", app.Do("drawer", "tap textViewTitle 14"));
+            Assert.Contains("[webView] <https://sportnews.example/privacypolicy/app>", app.Do("back", "drawer", "tap textViewTitle 15", "tap textViewPrivacyPolicy"));
+            Assert.Contains("[webView] <https://sportnews.example/termsofuse/app>", app.Do("back", "tap textViewTermsOfUse"));
+        }
+    }
+}
