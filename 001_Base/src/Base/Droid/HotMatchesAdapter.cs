@@ -34,9 +34,7 @@ namespace Base.Droid
             if (match != null)
             {
                 var viewHolder = holder as MatchUnitItemViewHolder;
-                // The country is added to the team names only for the "euro" club alias.
-                var addCountry = ApplicationOptions.Current.ClubAlias == "euro";
-                viewHolder.Bind(match, addCountry);
+                viewHolder.Bind(match);
             }
         }
 

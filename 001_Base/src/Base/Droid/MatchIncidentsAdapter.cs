@@ -50,7 +50,7 @@ namespace Base.Droid
             if (!string.IsNullOrEmpty(match.BetUrl))
                 incidents.Add(new MatchBroadcast { MatchId = match.Id, Date = isReverseOrder ? match.Date.AddHours(12) : match.Date.AddHours(-12), Minute = 0, Type = (int)MatchBroadcastType.BetOffers });
 
-            if (match.Status == MatchStatus.Prepared)
+            if (match.Status == MatchStatus.Fixture)
                 incidents.Add(new MatchBroadcast { MatchId = match.Id, Date = match.Date.AddHours(-10), Minute = 0, Type = (int)MatchBroadcastType.CountdownTimer });
 
             _items = isReverseOrder ? incidents.OrderByDescending(i => i.Date).ToList() : incidents.OrderBy(i => i.Date).ToList();
@@ -68,7 +68,7 @@ namespace Base.Droid
         }
 
         /// <summary>
-        /// Newest first, except for a MidTimeEx match more than 180 minutes past its start, which
+        /// Newest first, except for a Played match more than 180 minutes past its start, which
         /// reads oldest first. A null match also gives newest first.
         /// </summary>
         bool IsReverseTranslationOrder(Match match)
@@ -76,7 +76,7 @@ namespace Base.Droid
 
             if (match != null)
             {
-                if (match.Status == MatchStatus.MidTimeEx)
+                if (match.Status == MatchStatus.Played)
                 {
                     var matchTimeSpan = DateUtility.NSNow - DateUtility.ConvertToLocalTimeZone(match.Date);
                     if (matchTimeSpan > TimeSpan.FromMinutes(180))

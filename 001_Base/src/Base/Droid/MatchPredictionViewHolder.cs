@@ -75,7 +75,7 @@ namespace Base.Droid
             _pollType = PollType.MatchPrediction;
             _poll = PollViewModel.Get(item.ResultPredictionPoll);
             // Status 2 is the only status for which the question itself can be shown.
-            bool PredictionCameFromWS = item.Status == 2;
+            bool PredictionCameFromWS = item.Status == MatchStatus.Fixture;
 
             // Voting and results need exactly three answers; any other count hides the question on
             // click.

@@ -181,7 +181,7 @@ namespace Base.Droid
 
             var valueString = string.Empty;
             // Only statistic type 18 gets a percent sign after both values.
-            if (item.StatisticType == 18)
+            if (item.StatisticType == (int)MatchStatisticType.Possession)
             {
                 valueString = "%";
             }

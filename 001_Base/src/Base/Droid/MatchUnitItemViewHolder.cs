@@ -274,11 +274,11 @@ namespace Base.Droid
                     foreach (var matchEvent in playerOnMinute)
                     {
                         var additionalInfo = string.Empty;
-                        if (matchEvent.Type == 4)//pen
+                        if (matchEvent.Type == (int)MatchEventType.PenaltyGoal)//pen
                         {
                             additionalInfo = Localization.Get("pen");
                         }
-                        if (matchEvent.Type == 3)//own
+                        if (matchEvent.Type == (int)MatchEventType.OwnGoal)//own
                         {
                             additionalInfo = Localization.Get("own");
                         }
@@ -333,11 +333,11 @@ namespace Base.Droid
                     foreach (var matchEvent in playerOnMinute)
                     {
                         var additionalInfo = string.Empty;
-                        if (matchEvent.Type == 4)//pen
+                        if (matchEvent.Type == (int)MatchEventType.PenaltyGoal)//pen
                         {
                             additionalInfo = Localization.Get("pen");
                         }
-                        if (matchEvent.Type == 3)//own
+                        if (matchEvent.Type == (int)MatchEventType.OwnGoal)//own
                         {
                             additionalInfo = Localization.Get("own");
                         }

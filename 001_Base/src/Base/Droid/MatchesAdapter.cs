@@ -57,7 +57,7 @@ namespace Base.Droid
 		        if (_items != null)
 		        {
 		            var item = _items.FirstOrDefault(i => (i.CellStyle == MatchCellStyle.Match || i.CellStyle == MatchCellStyle.MatchSimple)
-		                                                  && (((Match)i.Entity).Status == MatchStatus.NotStarted || ((Match)i.Entity).Status == MatchStatus.Live));
+		                                                  && (((Match)i.Entity).Status == MatchStatus.Fixture || ((Match)i.Entity).Status == MatchStatus.Live));
 		            if (item != null)
 		                result = _items.IndexOf(item);
 

@@ -100,7 +100,7 @@ namespace Base.Droid
             // The delay timer is restarted on every visit, so each visit reloads data.
             _delayTimer?.Start();
             // _autoUpdateTimer is only created in OnViewCreated after the match is read, so a
-            // visit before that leaves auto-update off.
+            // visit before that starts nothing; OnViewCreated starts it.
             if (IsAutoUpdateAllowed(_match) && _autoUpdateTimer != null)
             {
                 // Resets the countdown so the bar starts empty rather than resuming a stale count.
@@ -160,6 +160,7 @@ namespace Base.Droid
                 _autoUpdateTimer = new System.Timers.Timer();
                 _autoUpdateTimer.Interval = 1000;
                 _autoUpdateTimer.Elapsed += AutoUpdateTimerElapsed;
+                _autoUpdateTimer.Start();
             }
             else
                 _autoUpdateProgressBar.Visibility = ViewStates.Gone;
@@ -186,16 +187,16 @@ namespace Base.Droid
         {
             if (match != null)
             {
-                // A match in MidTimeEx is refreshed only within 180 minutes of its scheduled
+                // A Played match is refreshed only within 180 minutes of its scheduled
                 // start. After that it is treated as finished. MatchIncidentsAdapter uses the same
                 // cutoff to choose the order of the list.
-                if (match.Status == MatchStatus.MidTimeEx)
+                if (match.Status == MatchStatus.Played)
                 {
                     var matchTimeSpen = DateUtility.NSNow - DateUtility.ConvertToLocalTimeZone(match.Date);
                     if (matchTimeSpen <= TimeSpan.FromMinutes(180))
                         return true;
                 }
-                else if (match.Status == MatchStatus.InProgress)
+                else if (match.Status == MatchStatus.Live)
                     return true;
             }
 

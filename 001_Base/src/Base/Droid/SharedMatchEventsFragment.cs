@@ -138,7 +138,7 @@ namespace Base.Droid
 
 			// The timer is created only if the match read here qualifies. If the match is not yet
 			// cached, or is not live, there is no auto-update until the fragment is created again.
-			// OnBecomeVisible also starts nothing while this await is still pending.
+			// OnBecomeVisible has run while this await was pending, so the timer starts here.
 			_match = await (await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance)).GetMatchByIdAsync(_matchId);
 
 			if(IsAutoUpdateAllowed(_match))
@@ -147,6 +147,7 @@ namespace Base.Droid
 				_autoUpdateTimer = new Timer();
 				_autoUpdateTimer.Interval = 1000;
 				_autoUpdateTimer.Elapsed += AutoUpdateTimerElapsed;
+				_autoUpdateTimer.Start();
 			}
 			else
 			{
@@ -190,11 +191,11 @@ namespace Base.Droid
 		{
 			if(match != null)
 			{
-				if(match.Status == 5 && DateUtility.NSNow - GalneVel.Shared.DateUtility.ConvertToLocalTimeZone(match.Date) <= TimeSpan.FromMinutes(180))
+				if(match.Status == MatchStatus.Played && DateUtility.NSNow - GalneVel.Shared.DateUtility.ConvertToLocalTimeZone(match.Date) <= TimeSpan.FromMinutes(180))
 				{
 					return true; //ended but not older 180 minutes			
 				}
-				else if(match.Status == 1)
+				else if(match.Status == MatchStatus.Live)
 				{
 					return true; //now
 				}
@@ -476,10 +477,7 @@ namespace Base.Droid
 				{
 					case MatchEventCellStyle.Match:
 						var mholder = holder as MatchUnitItemViewHolder;
-						// Achievements are hidden in the header only when the club alias is
-						// "euro".
-						var ignoreAchiev = ApplicationOptions.Current.ClubAlias == "euro" ? true : false;
-						mholder.Bind(_match, ignoreAchiev, _activity, _goalMatchEvents);
+						mholder.Bind(_match, activity: _activity, goalMatchEvents: _goalMatchEvents);
 						break;
 
 					case MatchEventCellStyle.MatchEvent:

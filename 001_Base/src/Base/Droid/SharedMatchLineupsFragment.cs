@@ -196,6 +196,7 @@ namespace Base.Droid
                 _autoUpdateTimer = new Timer();
                 _autoUpdateTimer.Interval = 1000;
                 _autoUpdateTimer.Elapsed += AutoUpdateTimerElapsed;
+                _autoUpdateTimer.Start();
             }
             else
             {
@@ -239,13 +240,13 @@ namespace Base.Droid
             if (match != null)
             {
                 // if match is finished, but not older than 3 hours
-                if (match.Status == 5 && DateUtility.NSNow - DateUtility.ConvertToLocalTimeZone(match.Date) <= TimeSpan.FromMinutes(180))
+                if (match.Status == MatchStatus.Played && DateUtility.NSNow - DateUtility.ConvertToLocalTimeZone(match.Date) <= TimeSpan.FromMinutes(180))
                 {
                     return true;
                 }
 
                 // match in progress
-                if (match.Status == 1)
+                if (match.Status == MatchStatus.Live)
                 {
                     return true;
                 }

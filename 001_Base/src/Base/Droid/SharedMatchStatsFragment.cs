@@ -151,6 +151,7 @@ namespace Base.Droid
                 _autoUpdateTimer = new System.Timers.Timer();
                 _autoUpdateTimer.Interval = 1000;
                 _autoUpdateTimer.Elapsed += AutoUpdateTimerElapsed;
+                _autoUpdateTimer.Start();
             }
             else
             {
@@ -179,13 +180,13 @@ namespace Base.Droid
             if (match != null)
             {
                 // Если матч уже начался, нужно чтобы не больше 3 часов прошло после его начала
-                if (match.Status == 5 
+                if (match.Status == MatchStatus.Played 
                     && DateUtility.NSNow - DateUtility.ConvertToLocalTimeZone(match.Date) <= TimeSpan.FromMinutes(180))
                 {
                     return true;
                 }
                 // Если матч ещё не начался
-                else if (match.Status == 1)
+                else if (match.Status == MatchStatus.Live)
                 {
                     return true;
                 }
