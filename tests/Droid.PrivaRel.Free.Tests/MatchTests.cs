@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Threading.Tasks;
+using Base.Droid;
+using GalneVel.Shared;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Droid.PrivaRel.Free.Tests
+{
+	// The match centre (job 9), the season's matches (job 10), and the rules they rest on.
+	public class MatchTests
+	{
+		static async Task<JToken> Answers(AppRun app, string route, int id, string key)
+		{
+			var json = JToken.Parse(await new HttpClient().GetStringAsync(app.Server.Url + route));
+			var item = json is JArray list ? list.First(i => (int)i["Id"] == id) : json;
+			return JObject.Parse((string)item[key])["Answers"];
+		}
+
+		[Fact]
+		public async Task MatchCentreShowsLiveAndUpcomingMatchesAndCountsVotes()
+		{
+			await using var app = await AppRun.Start();
+			var screen = app.Do("tap textViewTeam1Title 4");
+			Assert.Contains("Real Madrid - Sevilla", screen);
+			Assert.Contains("[autoUpdateProgressBar]", screen);
+			Assert.Contains("K. Mbappe", screen);
+			Assert.Contains("M. Ortega", screen);
+			screen = app.Do("tab 2", "tap answerButton1");
+			Assert.Contains("Real keep the ball.", screen);
+			Assert.Contains("[autoUpdateProgressBar] (progress", screen);
+			Assert.Contains("[answerInPercent1] 76%", screen);
+			Assert.Equal(13, (int)(await Answers(app, "/match/207/textbroadcast", 414, "Poll"))[0]["Count"]);
+			Assert.Contains("I. Rakitic", app.Do("tab 3"));
+			Assert.Contains("[textViewLeft] 61%", app.Do("tab 4"));
+
+			screen = app.Do("back", "tap textViewTeam1Title 7");
+			Assert.Contains("Barcelona - Real Madrid", screen);
+			Assert.DoesNotContain("[autoUpdateProgressBar]", screen);
+			screen = app.Do("tap predictionButton2");
+			Assert.Contains("I predict a draw", screen);
+			Assert.Equal(23, (int)(await Answers(app, "/matches/209", 209, "ResultPredictionPoll"))[1]["Count"]);
+			Assert.Contains("[textViewDays] 7 days", app.Do("tab 2"));
+		}
+
+		[Fact]
+		public async Task SeasonListsEachRoundsMatchesFromTheCurrentRound()
+		{
+			await using var app = await AppRun.Start();
+			var screen = app.Do("drawer", "tap textViewTitle 2");
+			Assert.Contains("*Matchday 4*", screen);
+			Assert.Contains("Sevilla", screen);
+			screen = app.Do("tab 1", "tap textViewTeam1Title 2");
+			Assert.Contains("Real Madrid - Barcelona", screen);
+			Assert.Contains("Match finished", screen);
+			Assert.Contains("[percentCircleProgress] 18%", screen);
+			Assert.Contains("J. Alvarez", screen);
+		}
+
+		// The app's options and device without a server, for the rules below.
+		static void Options()
+		{
+			Environment.SetEnvironmentVariable("ANDROID_DATA", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+			ApplicationOptions.Current = new ApplicationOptions(new List<string> { "en" }, AppTypes.Club, false, 0,
+				"", "1.0", "rma", "http://127.0.0.1:9", "", "", "", "Test", "Test");
+			Device.Initialize(ApplicationOptions.Current);
+		}
+
+		// Live pages refresh themselves while the match runs and for three hours after its kick-off once played.
+		[Theory]
+		[InlineData(MatchStatus.Live, 60, true)]
+		[InlineData(MatchStatus.Played, 170, true)]
+		[InlineData(MatchStatus.Played, 190, false)]
+		[InlineData(MatchStatus.Fixture, -60, false)]
+		[InlineData(MatchStatus.Suspended, 60, false)]
+		public void LivePagesAutoUpdateWhileTheMatchIsOn(int status, int minutesSinceKickOff, bool updates)
+		{
+			Options();
+			var match = new Match { Status = status, Date = DateTime.UtcNow.AddMinutes(-minutesSinceKickOff) };
+			foreach (var page in new[] { typeof(SharedMatchEventsFragment), typeof(SharedMatchBroadcastFragment), typeof(SharedMatchLineupsFragment), typeof(SharedMatchStatsFragment) })
+				Assert.Equal(updates, page.GetMethod("IsAutoUpdateAllowed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Activator.CreateInstance(page), new object[] { match }));
+		}
+
+		// Newest first while the match is on, oldest first once it is long over; the bet offer leads, the countdown comes before kick-off.
+		[Theory]
+		[InlineData(MatchStatus.Live, 60, null, "1,9")]
+		[InlineData(MatchStatus.Played, 120, null, "1,9")]
+		[InlineData(MatchStatus.Played, 300, "https://bets.example", "14,9,1")]
+		[InlineData(MatchStatus.Fixture, -60, "https://bets.example", "14,1,9,13")]
+		public void BroadcastOrderFollowsTheMatchState(int status, int minutesSinceKickOff, string betUrl, string types)
+		{
+			Options();
+			var match = new Match { Status = status, Date = DateTime.UtcNow.AddMinutes(-minutesSinceKickOff), BetUrl = betUrl };
+			var incidents = new List<MatchBroadcast>
+			{
+				new MatchBroadcast { Type = (int)MatchBroadcastType.FirstHalf, Date = match.Date },
+				new MatchBroadcast { Type = (int)MatchBroadcastType.Goal, Date = match.Date.AddMinutes(30) },
+			};
+			var adapter = new MatchIncidentsAdapter(match, incidents, null);
+			Assert.Equal(types, string.Join(",", Enumerable.Range(0, adapter.ItemCount).Select(i => adapter.Find(i).Type)));
+		}
+
+		// The three labels always add up to 100%: the last one takes the rounding remainder.
+		[Theory]
+		[InlineData(1, 1, 1, "33% 33% 34%")]
+		[InlineData(120, 40, 65, "53% 18% 29%")]
+		[InlineData(67, 67, 66, "34% 34% 32%")]
+		[InlineData(1, 0, 0, "100% 0% 0%")]
+		public void PredictionPercentagesAddUpToAHundred(int home, int draw, int away, string labels)
+		{
+			var view = new PredictionResultView(null);
+			var label = typeof(PredictionResultView).GetMethod("CutAwayLastZeroAndCorrectFinalValue", BindingFlags.NonPublic | BindingFlags.Instance);
+			float total = home + draw + away;
+			Assert.Equal(labels, string.Join(" ", new[] { home, draw, away }.Select(n => label.Invoke(view, new object[] { n / total }))));
+		}
+	}
+}
