@@ -1,10 +1,9 @@
-using System;
 using System.Collections.Generic;
 
 namespace GalneVel.Shared
 {
 	/// <summary>
-	/// The app's options. The environment variable API_URL, when set, replaces the given API address.
+	/// The app's options (SplashActivity reads API_URL).
 	/// </summary>
 	public class ApplicationOptions : ApplicationOptionsBase, IApplicationOptions
 	{
@@ -15,7 +14,7 @@ namespace GalneVel.Shared
 		public ApplicationOptions(List<string> supportedLanguages, AppTypes appType, bool isFreeVersion, int appStoreId, string facebookAppId,
 			string appVersion, string clubAlias, string apiUrl, string googleAnalyticsId, string newGoogleAnalyticsId, string googleServiceClientId, string appName, string sharingClubName)
 			: base(supportedLanguages, appType, isFreeVersion, appStoreId, facebookAppId, appVersion, clubAlias,
-				Environment.GetEnvironmentVariable("API_URL") ?? apiUrl, googleAnalyticsId, newGoogleAnalyticsId, googleServiceClientId, appName, sharingClubName)
+				apiUrl, googleAnalyticsId, newGoogleAnalyticsId, googleServiceClientId, appName, sharingClubName)
 		{
 		}
 	}

@@ -1,4 +1,4 @@
-// Stand-in for a MoPub interstitial: no ad is ever filled, every load fails with NoFill on the UI thread.
+// Stand-in for a MoPub interstitial: no ad is ever filled, every load is logged and fails with NoFill on the UI thread.
 using System;
 using Android.App;
 using Android.OS;
@@ -7,8 +7,11 @@ namespace Com.Mopub.Mobileads
 {
 	public class MoPubInterstitial : Java.Lang.Object
 	{
+		readonly string _adUnitId;
+
 		public MoPubInterstitial(Activity activity, string adUnitId)
 		{
+			_adUnitId = adUnitId;
 		}
 
 		public event EventHandler<InterstitialFailedEventArgs> InterstitialFailed;
@@ -18,6 +21,7 @@ namespace Com.Mopub.Mobileads
 
 		public void Load()
 		{
+			Android.Util.Log.Debug("MoPub", "Loading interstitial ad unit " + _adUnitId + ": no fill");
 			new Handler(Looper.MainLooper).Post(() => InterstitialFailed?.Invoke(this, new InterstitialFailedEventArgs(this, MoPubErrorCode.NoFill)));
 		}
 
