@@ -13,11 +13,8 @@ namespace Droid.PrivaRel.Free.Tests
         [Fact]
         public async Task ArticleShowsTheNewsItsCommentsAndTheAutoPostLink()
         {
-            await using var app = await AppRun.Start("https://news.clubportal.example/privarel/x/news/106/");
-            Assert.Contains("[textViewMoreSource] Fan blog", app.Screen);
-            Assert.Contains("[webView] <https://blog.example/post/106>", app.Do("tap layoutMoreContainer"));
-
-            app.Do("back", "back", "tap textViewTitle 2");
+            await using var app = await AppRun.Start();
+            app.Do("tap textViewTitle 2");
             Assert.Contains("[textViewTitle] Real beat Barcelona in the Clasico", app.Screen);
             Assert.Contains("[textViewDateTop] 1 hour ago" + NL + "[textViewSourceTop] Club press office", app.Screen);
             Assert.Contains("[textViewPhotosCount]    3 photos", app.Screen);
@@ -26,6 +23,11 @@ namespace Droid.PrivaRel.Free.Tests
             Assert.Contains("[layoutCommentsFloatingPanel]" + NL + "[textViewCommentsCount] 4 comments", app.Screen);
             Assert.Contains("-- dialog" + NL + "[textViewTitle] Share with friends", app.Do("menu Share with friends"));
             Assert.Contains("TEXT=Real beat Barcelona in the Clasico https://store.example", app.Do("tap fbButton"));
+
+            // An auto-post, opened from its link: the "more" link shows its page.
+            app.Screen = app.Phone.Start("https://news.clubportal.example/privarel/x/news/106/");
+            Assert.Contains("[textViewMoreSource] Fan blog", app.Screen);
+            Assert.Contains("[webView] <https://blog.example/post/106>", app.Do("tap layoutMoreContainer"));
         }
 
         [Fact]
