@@ -105,18 +105,20 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Equal(types, string.Join(",", Enumerable.Range(0, adapter.ItemCount).Select(i => adapter.Find(i).Type)));
 		}
 
-		// The three labels always add up to 100%: the last one takes the rounding remainder.
+		// The labels always add up to 100%, the last one taking the rounding remainder: the prediction's three, a broadcast poll's two.
 		[Theory]
-		[InlineData(1, 1, 1, "33% 33% 34%")]
-		[InlineData(120, 40, 65, "53% 18% 29%")]
-		[InlineData(67, 67, 66, "34% 34% 32%")]
-		[InlineData(1, 0, 0, "100% 0% 0%")]
-		public void PredictionPercentagesAddUpToAHundred(int home, int draw, int away, string labels)
+		[InlineData("1 1 1", "33% 33% 34%")]
+		[InlineData("120 40 65", "53% 18% 29%")]
+		[InlineData("67 67 66", "34% 34% 32%")]
+		[InlineData("1 0 0", "100% 0% 0%")]
+		[InlineData("3 7", "30% 70%")]
+		[InlineData("2 1", "67% 33%")]
+		public void PollPercentagesAddUpToAHundred(string counts, string labels)
 		{
-			var view = new PredictionResultView(null);
-			var label = typeof(PredictionResultView).GetMethod("CutAwayLastZeroAndCorrectFinalValue", BindingFlags.NonPublic | BindingFlags.Instance);
-			float total = home + draw + away;
-			Assert.Equal(labels, string.Join(" ", new[] { home, draw, away }.Select(n => label.Invoke(view, new object[] { n / total }))));
+			var n = counts.Split(' ').Select(float.Parse).ToArray();
+			object view = n.Length == 3 ? new PredictionResultView(null) : new BinaryPollAnswerItemView(null);
+			var label = view.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).First(m => m.Name.StartsWith("CutAway"));
+			Assert.Equal(labels, string.Join(" ", n.Select(c => label.Invoke(view, new object[] { c / n.Sum() }))));
 		}
 	}
 }

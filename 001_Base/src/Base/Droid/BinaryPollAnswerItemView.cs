@@ -312,7 +312,7 @@ namespace Base.Droid
             // Zero votes give "0%" for both sides, since a remainder of 1 shown as 100% would be
             // wrong; the correction is skipped because the remain then equals 1, not 0... the
             // first call returns here before any correction.
-            return string.Format("{0}%", _roundedValue * 100);
+            return string.Format("{0:0}%", _roundedValue * 100);
         }
     }
 }

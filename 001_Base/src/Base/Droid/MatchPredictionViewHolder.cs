@@ -148,7 +148,7 @@ namespace Base.Droid
                 // Started without awaiting, so the result below is drawn right away; it sees the
                 // incremented count because the increment runs before the first await.
                 AnswerPoll(_match, _pollType, _poll, answerId);
-                PredictionResult.Initialize("");
+                PredictionResult.Initialize($"match/{_match.Id}/info");
                 PredictionResult.BindData(_match, _pollType, _poll, true, answerId);
                 QuestionContainer.Visibility = ViewStates.Gone;
             }
