@@ -39,13 +39,15 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Contains("I. Rakitic", app.Do("tab 3"));
 			Assert.Contains("[textViewLeft] 61%", app.Do("tab 4"));
 
-			screen = app.Do("back", "tap textViewTeam1Title 7");
-			Assert.Contains("Barcelona - Real Madrid", screen);
+			screen = app.Do("back", "tap textViewTeam1Title 5");
+			Assert.Contains("Barcelona - Atletico", screen);
+			Assert.Contains("C. Moreno", screen);
 			Assert.DoesNotContain("[autoUpdateProgressBar]", screen);
-			screen = app.Do("tap predictionButton2");
-			Assert.Contains("I predict a draw", screen);
-			Assert.Equal(23, (int)(await Answers(app, "/matches/209", 209, "ResultPredictionPoll"))[1]["Count"]);
-			Assert.Contains("[textViewDays] 7 days", app.Do("tab 2"));
+			Assert.Contains("I predict a draw", app.Do("tap predictionButton2"));
+			Assert.Equal(10, (int)(await Answers(app, "/matches/208", 208, "ResultPredictionPoll"))[1]["Count"]);
+			screen = app.Do("tab 2");
+			Assert.Contains("[textViewTime]", screen);
+			Assert.Contains("Will Barcelona score first?", screen);
 		}
 
 		[Fact]
