@@ -31,6 +31,8 @@ namespace Server
                         if (o[key] != null)
                             o[key] = Iso(D(o, key) + shift);
             var app = Obj("app");
+            foreach (var s in L("seasons"))
+                s["CompetitionName"] = S(L("competitions").First(c => I(c, "Id") == I(s, "CompetitionId")), "Name");
             foreach (var m in L("matches"))
             {
                 foreach (var n in new[] { "1", "2" })

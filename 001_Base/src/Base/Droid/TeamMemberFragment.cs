@@ -160,6 +160,9 @@ namespace Base.Droid
             heightTitle.Text = Localization.Get("height");
             heightValue.Text = $"{_teamMember.Height} {Localization.Get("cm")}";
 
+            // Runs after _teamMember is set, so OnPrepareOptionsMenu can decide whether
+            // the biography item is visible, with or without photos.
+            Activity?.InvalidateOptionsMenu();
             _photos = Photo.ParseList(_teamMember.Photos);
             if (_photos != null && _photos.Any())
             {
@@ -170,9 +173,6 @@ namespace Base.Droid
                 _layoutManager.AutoMeasureEnabled = true;
 
                 Activity?.RunOnUiThread(() => {
-                    // Runs after _teamMember is set, so OnPrepareOptionsMenu can decide whether
-                    // the biography item is visible.
-                    Activity.InvalidateOptionsMenu();
                     _adapter.ItemClick += OnPhotoItemClick;
                     if (_recyclerView != null)
                     {
