@@ -54,7 +54,7 @@ namespace Droid.PrivaRel.Free.Tests
 		public async Task SeasonListsEachRoundsMatchesFromTheCurrentRound()
 		{
 			await using var app = await AppRun.Start();
-			var screen = app.Do("drawer", "tap textViewTitle 2");
+			var screen = app.Do("drawer", "tap textViewTitle 2", "screen");
 			Assert.Contains("*Matchday 4*", screen);
 			Assert.Contains("Sevilla", screen);
 			screen = app.Do("tab 1", "tap textViewTeam1Title 2");
