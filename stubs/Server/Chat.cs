@@ -133,7 +133,7 @@ namespace Server
                     result = S(call, "M").ToLowerInvariant() switch
                     {
                         "joinroom" => Join(connection, (int)args[0], (int)args[1]),
-                        "sendmessage" => Send(connection, (int)args[0], (int)args[1], (string)args[2], (string)args[3], (int)args[4]),
+                        "sendmessage" => Send(c, connection, (int)args[0], (int)args[1], (string)args[2], (string)args[3], (int)args[4]),
                         _ => null,
                     };
                 var id = JsonSerializer.Serialize(S(call, "I"));
@@ -148,7 +148,7 @@ namespace Server
             }
 
             // The new message goes to the room's other members as broadcastMessage and back to the sender, stored, as updateMessage.
-            object Send(Connection sender, int roomType, int itemId, string text, string uniqueKey, int replyToMessageId)
+            object Send(HttpContext c, Connection sender, int roomType, int itemId, string text, string uniqueKey, int replyToMessageId)
             {
                 if (sender.UserId == 0)
                     return Response(false, "Sign in to write");
@@ -161,7 +161,9 @@ namespace Server
                 d.Add("chat", message);
                 foreach (var other in connections.Values.Where(o => o != sender && SameRoom(o.RoomType, o.ItemId, roomType, itemId)))
                     other.Out.Writer.TryWrite(Invocation("broadcastMessage", message));
-                sender.Out.Writer.TryWrite(Invocation("updateMessage", message));
+                // After the answer: the sender adds its own copy on the answer, and updateMessage finds it by UniqueKey.
+                var update = Invocation("updateMessage", message);
+                c.Response.OnCompleted(() => Task.FromResult(sender.Out.Writer.TryWrite(update)));
                 return Response(true, userId: sender.UserId);
             }
         }
