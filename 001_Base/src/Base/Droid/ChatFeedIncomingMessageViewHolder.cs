@@ -85,10 +85,9 @@ namespace Base.Droid
 					// message.
 					if (_message != null)
 					{
-						// Flips the local state first so the callback receives the new liked
-						// value, not the old one.
-						_likedThisMessage = !_likedThisMessage;
-						likesClickListener(new ClickParameters { Position = LayoutPosition }, _likedThisMessage);
+						// The callback receives the new liked value; the row shows it once the
+						// server took it and the row is bound again (a tap without a session changes nothing).
+						likesClickListener(new ClickParameters { Position = LayoutPosition }, !_likedThisMessage);
 					}
 				};
 			}
