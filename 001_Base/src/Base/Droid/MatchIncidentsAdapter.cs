@@ -247,6 +247,8 @@ namespace Base.Droid
             base.OnViewDetachedFromWindow(holder);
             if (holder is IVideoViewHolder vh)
                 vh.PauseVideo();
+            if (holder is MatchItemIncidentCountdownViewHolder countdown)
+                countdown.Timer.Stop();
         }
 
         public override void OnViewAttachedToWindow(Java.Lang.Object holder)

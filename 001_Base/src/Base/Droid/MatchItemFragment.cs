@@ -50,7 +50,6 @@ namespace Base.Droid
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            Activity.SetTitle(Resource.String.match_centre);
             var view = inflater.Inflate(Resource.Layout.MatchItemFragment, container, false);
 
             _tabLayout = view.FindViewById<TabLayout>(Resource.Id.tabs);
@@ -62,6 +61,8 @@ namespace Base.Droid
         public override async void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
+            // Set once this page's toolbar is the action bar, so the screen below keeps its title.
+            Activity.SetTitle(Resource.String.match_centre);
 
             // The stored match decides the tabs; a match not stored yet is downloaded.
             var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);

@@ -94,6 +94,8 @@ namespace Base.Droid
         {
             base.OnPause();
             _autoUpdateTimer?.Stop();
+            // The rows leave the window, so a countdown row stops its timer; a visit draws them again.
+            _recyclerView?.SwapAdapter(null, true);
         }
         public override string OnBecomeVisible()
         {
