@@ -28,6 +28,9 @@ namespace Base.Droid
 
         private RecyclerView.LayoutManager _layoutManager;
 				private ProgressBar _bgProgressBar;
+        // Top teams last downloaded: the local store keeps no list of them, so a redraw from it
+        // (the screen shown again after Back) uses these.
+        private List<Team> teams = new List<Team>();
         
         public override bool IsNavigationRootFragment
         {
@@ -138,8 +141,8 @@ namespace Base.Droid
         /// <summary>
         /// Loads and draws top competitions and teams. Data from the server is drawn only when both
         /// lists are non-empty. The local store is read only when no competitions came from the
-        /// server, and it supplies competitions only, so that draw has no teams unless they were
-        /// downloaded. The spinner is hidden in every case.
+        /// server, and it supplies competitions only; that draw shows the teams last downloaded.
+        /// The spinner is hidden in every case.
         /// </summary>
         private async Task LoadData(bool fromDb, bool fromApi)
         {
@@ -147,7 +150,6 @@ namespace Base.Droid
             var teamRepository = await TeamRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
 
             List<Competition> competitions = new List<Competition>();
-            List<Team> teams = new List<Team>();
 
             if (fromApi) {
                 competitions = await competitionRepository.DownloadTopCompetitionsAsync ();

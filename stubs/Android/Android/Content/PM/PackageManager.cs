@@ -1,5 +1,6 @@
-// Stand-in for Android's PackageManager: knows only the app itself.
+// Stand-in for Android's PackageManager: knows the app itself and the other apps the phone lists as installed.
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
 
 namespace Android.Content.PM
@@ -22,11 +23,14 @@ namespace Android.Content.PM
 			}
 		}
 
-		// Only the app itself can be launched; other packages are not installed here.
+		// The app itself starts its launcher activity; another app listed in $ANDROID_DATA/system/packages.list (one package
+		// name first on each line, as Android keeps it) opens outside the app; any other is not installed.
 		public Intent GetLaunchIntentForPackage(string packageName)
 		{
+			var list = Path.Combine(Context.DataDir, "system", "packages.list");
 			if (packageName != AppPackageName)
-				return null;
+				return File.Exists(list) && File.ReadLines(list).Any(l => l.Split(' ')[0] == packageName)
+					? new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher).SetPackage(packageName) : null;
 			var launcher = Android.App.AndroidHost.LauncherActivity();
 			return launcher == null ? null : new Intent(Intent.ActionMain) { Component = launcher }.AddCategory(Intent.CategoryLauncher);
 		}
