@@ -1,7 +1,6 @@
 // Settings (job 20) and partner apps (job 22), then the rules they rest on: the language falls back to a supported one, the
 // cache size is the sum of every file under the cache folder.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
