@@ -62,6 +62,7 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Contains("Match finished", screen);
 			Assert.Contains("[percentCircleProgress] 18%", screen);
 			Assert.Contains("J. Alvarez", screen);
+			Assert.Contains("[toolbar] Matches", app.Do("back"));
 		}
 
 		// The app's options and device without a server, for the rules below.
