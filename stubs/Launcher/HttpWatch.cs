@@ -11,9 +11,13 @@ namespace Launcher
 	class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
 	{
 		static int _pending;
+		static long _lastActive;
 		static IDisposable _subscription;
 
 		public static int Pending => Volatile.Read(ref _pending);
+
+		// Milliseconds since a request went out or its answer came back.
+		public static long QuietMillis => Environment.TickCount64 - Volatile.Read(ref _lastActive);
 
 		public static void Start() => _subscription ??= DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
 
@@ -32,6 +36,7 @@ namespace Launcher
 			if (path.EndsWith("/connect") || path.EndsWith("/poll") || path.EndsWith("/reconnect"))
 				return;
 			Interlocked.Add(ref _pending, e.Key.EndsWith(".Start") ? 1 : -1);
+			Volatile.Write(ref _lastActive, Environment.TickCount64);
 		}
 
 		public void OnCompleted() { }

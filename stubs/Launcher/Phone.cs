@@ -26,35 +26,30 @@ namespace Launcher
 		public string Start(string uri = null)
 		{
 			HttpWatch.Start();
+			TaskWatch.Start();
 			// Started again in the same process (tests): the app's activities close first, as when its task is cleared.
 			if (AndroidHost.Activities.Count > 0)
-			{
-				AndroidHost.Run(() =>
-				{
-					foreach (var activity in AndroidHost.Activities.Reverse())
-						activity.Finish();
-				});
-				Settle();
-			}
+				Command("quit");
 			_outsideShown = AndroidHost.OpenedOutside.Count;
 			_errorsShown = AndroidHost.Errors.Count;
 			AndroidHost.Start(Assembly.Load("Droid.PrivaRel.Free"), uri);
-			// The first start runs much code for the first time (JSON, SQLite): longer pauses between its steps.
-			Settle(1000);
+			Settle();
 			return Screen();
 		}
 
-		// Waits until the UI thread had nothing to do for settleMillis and no answer the app waits for is on its way (30 s at most).
+		// Waits until the UI thread had nothing to do for settleMillis, no answer the app waits for is on its way or came in less than
+		// settleMillis ago, no async method of the app is under way and no work waits for a pool thread (30 s at most).
 		static void Settle(int settleMillis = 500)
 		{
 			var deadline = DateTime.UtcNow.AddSeconds(30);
+			bool Busy() => HttpWatch.Pending > 0 || HttpWatch.QuietMillis < settleMillis || TaskWatch.Busy || ThreadPool.PendingWorkItemCount > 0;
 			do
 			{
 				AndroidHost.WaitIdle(settleMillis);
-				while (HttpWatch.Pending > 0 && DateTime.UtcNow < deadline)
+				while (Busy() && DateTime.UtcNow < deadline)
 					Thread.Sleep(20);
 			}
-			while (DateTime.UtcNow < deadline && (!AndroidHost.WaitIdle(settleMillis) || HttpWatch.Pending > 0));
+			while (DateTime.UtcNow < deadline && (!AndroidHost.WaitIdle(settleMillis) || Busy()));
 		}
 
 		// Carries out one command line and returns the screen after it.
@@ -125,6 +120,14 @@ namespace Launcher
 						return AndroidHost.Run(() => Use<TabLayout>(t => t.GetTabAt(int.Parse(args[0]) - 1)?.Select()));
 					case "push":
 						AndroidHost.Run(() => Gcm.Client.GcmClient.DeliverMessage(Application.Context, Extras(args)));
+						return null;
+					case "quit":
+						// Tests: the app's activities close, as when its task is cleared.
+						AndroidHost.Run(() =>
+						{
+							foreach (var activity in AndroidHost.Activities.Reverse())
+								activity.Finish();
+						});
 						return null;
 					case "notification":
 						AndroidHost.TapNotification(int.Parse(args[0]) - 1);

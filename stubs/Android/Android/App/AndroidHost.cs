@@ -121,6 +121,8 @@ namespace Android.App
 				lock (_outside) _outside.Clear();
 				lock (Looper.MainLooper.Errors) Looper.MainLooper.Errors.Clear();
 				NotificationManager.Instance.Clear();
+				ClearStatics(app);
+				Java.Util.Locale.Default = new Java.Util.Locale("en");
 				Android.Content.Res.Resources.App.SetLanguage(Java.Util.Locale.Default.Language);
 				var type = app.GetTypes().FirstOrDefault(t => typeof(Application).IsAssignableFrom(t) && t.GetCustomAttribute<ApplicationAttribute>() != null);
 				// Xamarin apps may have only the (IntPtr, JniHandleOwnership) constructor.
@@ -135,6 +137,24 @@ namespace Android.App
 				intent.Component = LauncherActivity() ?? throw new InvalidOperationException("No [Activity(MainLauncher = true)] in " + app.GetName().Name);
 				Launch(intent, null, -1);
 			});
+		}
+
+		// A new process: the app's static fields (its singletons) start empty again; those its static constructor sets to a value
+		// (a field initializer other than null or 0) keep it.
+		static void ClearStatics(Assembly app)
+		{
+			foreach (var type in app.GetTypes().Where(t => !t.ContainsGenericParameters))
+			{
+				// Fields its static constructor stores a value in: stsfld after anything but ldnull or ldc.i4.0.
+				var il = type.TypeInitializer?.GetMethodBody()?.GetILAsByteArray() ?? new byte[0];
+				var initialized = new HashSet<int>();
+				for (var i = 1; i + 4 < il.Length; i++)
+					if (il[i] == 0x80 && il[i - 1] != 0x14 && il[i - 1] != 0x16)
+						initialized.Add(BitConverter.ToInt32(il, i + 1));
+				foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!field.IsInitOnly && !field.IsLiteral && !initialized.Contains(field.MetadataToken))
+						field.SetValue(null, null);
+			}
 		}
 
 		// Runs the action on the UI thread and waits for it; its exception comes back to the caller.
