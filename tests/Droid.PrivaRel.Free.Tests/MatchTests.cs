@@ -39,20 +39,22 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Contains("I. Rakitic", app.Do("tab 3"));
 			Assert.Contains("[textViewLeft] 61%", app.Do("tab 4"));
 
-			screen = app.Do("back", "tap textViewTeam1Title 7");
-			Assert.Contains("Barcelona - Real Madrid", screen);
+			screen = app.Do("back", "tap textViewTeam1Title 5");
+			Assert.Contains("Barcelona - Atletico", screen);
+			Assert.Contains("C. Moreno", screen);
 			Assert.DoesNotContain("[autoUpdateProgressBar]", screen);
-			screen = app.Do("tap predictionButton2");
-			Assert.Contains("I predict a draw", screen);
-			Assert.Equal(23, (int)(await Answers(app, "/matches/209", 209, "ResultPredictionPoll"))[1]["Count"]);
-			Assert.Contains("[textViewDays] 7 days", app.Do("tab 2"));
+			Assert.Contains("I predict a draw", app.Do("tap predictionButton2"));
+			Assert.Equal(10, (int)(await Answers(app, "/matches/208", 208, "ResultPredictionPoll"))[1]["Count"]);
+			screen = app.Do("tab 2");
+			Assert.Contains("[textViewTime]", screen);
+			Assert.Contains("Will Barcelona score first?", screen);
 		}
 
 		[Fact]
 		public async Task SeasonListsEachRoundsMatchesFromTheCurrentRound()
 		{
 			await using var app = await AppRun.Start();
-			var screen = app.Do("drawer", "tap textViewTitle 2");
+			var screen = app.Do("drawer", "tap textViewTitle 2", "screen");
 			Assert.Contains("*Matchday 4*", screen);
 			Assert.Contains("Sevilla", screen);
 			screen = app.Do("tab 1", "tap textViewTeam1Title 2");
@@ -60,6 +62,7 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Contains("Match finished", screen);
 			Assert.Contains("[percentCircleProgress] 18%", screen);
 			Assert.Contains("J. Alvarez", screen);
+			Assert.Contains("[toolbar] Matches", app.Do("back"));
 		}
 
 		// The app's options and device without a server, for the rules below.
@@ -105,18 +108,20 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Equal(types, string.Join(",", Enumerable.Range(0, adapter.ItemCount).Select(i => adapter.Find(i).Type)));
 		}
 
-		// The three labels always add up to 100%: the last one takes the rounding remainder.
+		// The labels always add up to 100%, the last one taking the rounding remainder: the prediction's three, a broadcast poll's two.
 		[Theory]
-		[InlineData(1, 1, 1, "33% 33% 34%")]
-		[InlineData(120, 40, 65, "53% 18% 29%")]
-		[InlineData(67, 67, 66, "34% 34% 32%")]
-		[InlineData(1, 0, 0, "100% 0% 0%")]
-		public void PredictionPercentagesAddUpToAHundred(int home, int draw, int away, string labels)
+		[InlineData("1 1 1", "33% 33% 34%")]
+		[InlineData("120 40 65", "53% 18% 29%")]
+		[InlineData("67 67 66", "34% 34% 32%")]
+		[InlineData("1 0 0", "100% 0% 0%")]
+		[InlineData("3 7", "30% 70%")]
+		[InlineData("2 1", "67% 33%")]
+		public void PollPercentagesAddUpToAHundred(string counts, string labels)
 		{
-			var view = new PredictionResultView(null);
-			var label = typeof(PredictionResultView).GetMethod("CutAwayLastZeroAndCorrectFinalValue", BindingFlags.NonPublic | BindingFlags.Instance);
-			float total = home + draw + away;
-			Assert.Equal(labels, string.Join(" ", new[] { home, draw, away }.Select(n => label.Invoke(view, new object[] { n / total }))));
+			var n = counts.Split(' ').Select(float.Parse).ToArray();
+			object view = n.Length == 3 ? new PredictionResultView(null) : new BinaryPollAnswerItemView(null);
+			var label = view.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).First(m => m.Name.StartsWith("CutAway"));
+			Assert.Equal(labels, string.Join(" ", n.Select(c => label.Invoke(view, new object[] { c / n.Sum() }))));
 		}
 	}
 }
