@@ -1,5 +1,5 @@
 // Part of the phone stand-in: counts the app's HTTP requests in flight, so the launcher prints the screen after the answers
-// came back (the chat hub's long-lived transport requests are not counted).
+// came back (the chat hub's long-lived transport requests are not counted, only the time their answers came in).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -33,10 +33,12 @@ namespace Launcher
 				return;
 			var request = e.Value?.GetType().GetProperty("Request")?.GetValue(e.Value) as HttpRequestMessage;
 			var path = request?.RequestUri?.AbsolutePath ?? "";
-			if (path.EndsWith("/connect") || path.EndsWith("/poll") || path.EndsWith("/reconnect"))
-				return;
-			Interlocked.Add(ref _pending, e.Key.EndsWith(".Start") ? 1 : -1);
-			Volatile.Write(ref _lastActive, Environment.TickCount64);
+			// A chat transport request waits for the next message: only its answer (a message) counts, as news just in.
+			var transport = request?.RequestUri?.Query.Contains("transport=") == true && (path.EndsWith("/connect") || path.EndsWith("/poll") || path.EndsWith("/reconnect"));
+			if (!transport)
+				Interlocked.Add(ref _pending, e.Key.EndsWith(".Start") ? 1 : -1);
+			if (!transport || e.Key.EndsWith(".Stop"))
+				Volatile.Write(ref _lastActive, Environment.TickCount64);
 		}
 
 		public void OnCompleted() { }

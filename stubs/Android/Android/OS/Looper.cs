@@ -16,7 +16,6 @@ namespace Android.OS
 		long _seq;
 		bool _running;
 		long _lastActive;
-		int _operations;
 
 		Looper()
 		{
@@ -52,8 +51,7 @@ namespace Android.OS
 				Post(action);
 		}
 
-		// Waits until nothing ran or fell due for settleMillis, and no async void method of the UI thread is still awaiting
-		// (those get at most 3 s of quiet: one may wait for good). Work on the pool may still post later.
+		// Waits until nothing ran or fell due for settleMillis. Work on the pool may still post later.
 		internal bool WaitIdle(int settleMillis, int timeoutMillis)
 		{
 			var end = Now + timeoutMillis;
@@ -63,12 +61,11 @@ namespace Android.OS
 				{
 					var now = Now;
 					var busy = _running || (_queue.Count > 0 && FirstDue() <= now + settleMillis);
-					var needed = _operations > 0 ? Math.Max(settleMillis, 3000) : settleMillis;
-					if (!busy && now - _lastActive >= needed)
+					if (!busy && now - _lastActive >= settleMillis)
 						return true;
 					if (now >= end)
 						return false;
-					Monitor.Wait(_lock, busy ? 20 : (int)Math.Min(needed - (now - _lastActive), end - now) + 1);
+					Monitor.Wait(_lock, busy ? 20 : (int)Math.Min(settleMillis - (now - _lastActive), end - now) + 1);
 				}
 			}
 		}
@@ -111,7 +108,7 @@ namespace Android.OS
 				}
 				catch (Exception ex)
 				{
-					lock (_lock)
+					lock (Errors)
 						Errors.Add(ex);
 					Console.Error.WriteLine("Unhandled exception on the UI thread: " + ex);
 					AndroidEnvironment.Raise(ex);
@@ -142,21 +139,6 @@ namespace Android.OS
 			}
 
 			public override SynchronizationContext CreateCopy() => this;
-
-			// async void methods started on the UI thread, until they end.
-			public override void OperationStarted() => Count(1);
-
-			public override void OperationCompleted() => Count(-1);
-
-			void Count(int change)
-			{
-				lock (_looper._lock)
-				{
-					_looper._operations += change;
-					_looper._lastActive = Now;
-					Monitor.PulseAll(_looper._lock);
-				}
-			}
 		}
 	}
 }
