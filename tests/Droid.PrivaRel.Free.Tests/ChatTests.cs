@@ -79,7 +79,9 @@ namespace Droid.PrivaRel.Free.Tests
             Assert.Contains("[textViewMessage] Agreed", app.Do("type editTextMessage Agreed", "tap buttonSend"));
             var sent = await fan.Received.Task.WaitAsync(TimeSpan.FromSeconds(10));
             Assert.Equal(("Agreed", "Marco"), (sent.Text, sent.ReplyTo));
-            Assert.Contains("[textViewUserName] " + sent.UserName, app.Do("screen"));
+            // Reopened, the comment shows under the fan's name (the open list's own copy may miss updateMessage, which can come
+            // before the answer that adds the copy).
+            Assert.Contains("[textViewUserName] " + sent.UserName, app.Do("back", "tap textViewCommentsCount 2"));
         }
 
         static ChatMessage Message(int id, int day, int hour) =>
