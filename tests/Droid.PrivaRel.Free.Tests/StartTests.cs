@@ -33,13 +33,16 @@ namespace Droid.PrivaRel.Free.Tests
         }
 
         [Theory]
-        [InlineData("https://news.clubportal.example/privarel/en/news/110/")]
-        [InlineData("rmaisportfancom://news/110")]
-        public async Task NewsLinkOpensTheArticle(string link)
+        [InlineData("https://news.clubportal.example/privarel/en/news/110/", "A 3-1 win opens the group stage.")]
+        [InlineData("rmaisportfancom://news/110", "A 3-1 win opens the group stage.")]
+        // A link without an id opens the feed.
+        [InlineData("rmaisportfancom://news/", "Real beat Barcelona in the Clasico")]
+        public async Task NewsLinkOpensTheArticle(string link, string text)
         {
             await using var app = await AppRun.Start(link);
-            Assert.Contains("[textViewTitle] Three goals past Bayern", app.Screen);
-            Assert.Contains("A 3-1 win opens the group stage.", app.Screen);
+            Assert.Contains("== MainActivity", app.Screen);
+            Assert.Contains(text, app.Screen);
+            Assert.DoesNotContain("error:", app.Screen);
         }
 
         [Fact]

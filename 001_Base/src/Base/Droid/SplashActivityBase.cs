@@ -173,15 +173,16 @@ namespace Base.Droid
 		{
 			Uri uri = intent.Data;
 			int newsId = -1;
-			// The whole link is searched, so both "https://host/ru/news/123/" and
-			// "scheme://news/123" give "123". A tail that is not a number makes TryParse set
-			// 0, which callers ignore because they only accept values above 0.
+			// The whole link, its trailing slashes trimmed, is searched, so both "https://host/ru/news/123/"
+			// and "scheme://news/123" give "123", and "scheme://news/" has no id. A tail that is not a number
+			// makes TryParse set 0, which callers ignore because they only accept values above 0.
 			if (uri != null && !string.IsNullOrEmpty(uri.Path))
 			{
-				int index = uri.ToString().IndexOf("news/", StringComparison.OrdinalIgnoreCase);
+				string link = uri.ToString().TrimEnd('/');
+				int index = link.IndexOf("news/", StringComparison.OrdinalIgnoreCase);
 				if (index > 0)
 				{
-					Int32.TryParse(uri.ToString().TrimEnd('/').Substring(index + 5), out newsId);
+					Int32.TryParse(link.Substring(index + 5), out newsId);
 				}
 			}
 			return newsId;
