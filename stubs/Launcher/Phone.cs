@@ -116,6 +116,17 @@ namespace Launcher
 								return "nothing to scroll" + (id == null ? "" : ": " + id);
 							return null;
 						});
+					case "swipe":
+						// One finger from the view's centre by dx, dy, in 200 ms unless the time is given, lifted at once.
+						return AndroidHost.Run(() => Gesture(args[0], args.Length > 3 ? int.Parse(args[3]) : 200, 0,
+							(0, 0, Number(args[1]), Number(args[2]))));
+					case "pinch":
+						// Two fingers 200 px apart about the view's centre spread to factor times that in 300 ms, stay still, lift.
+						return AndroidHost.Run(() =>
+						{
+							var move = 100 * (Number(args[1]) - 1);
+							return Gesture(args[0], 300, 150, (-100, 0, -move, 0), (100, 0, move, 0));
+						});
 					case "tab":
 						return AndroidHost.Run(() => Use<TabLayout>(t => t.GetTabAt(int.Parse(args[0]) - 1)?.Select()));
 					case "push":
@@ -133,7 +144,7 @@ namespace Launcher
 						AndroidHost.TapNotification(int.Parse(args[0]) - 1);
 						return null;
 					default:
-						return "unknown command: " + command + " (tap <id> [n], type <id> <text>, back, up, menu <title>, drawer, refresh, scroll [id] [up], tab <n>, push key=value ..., notification <n>, screen, quit)";
+						return "unknown command: " + command + " (tap <id> [n], type <id> <text>, back, up, menu <title>, drawer, refresh, scroll [id] [up], swipe <id> <dx> <dy> [ms], pinch <id> <factor>, tab <n>, push key=value ..., notification <n>, screen, quit)";
 				}
 			}
 			catch (Exception ex) when (BadInput(ex) || BadInput(ex.InnerException))
@@ -145,6 +156,29 @@ namespace Launcher
 				// The app would have crashed here on a phone; the launcher goes on.
 				return "error: " + ex.InnerException.GetType().Name + ": " + ex.InnerException.Message;
 			}
+		}
+
+		static float Number(string word) => float.Parse(word, System.Globalization.CultureInfo.InvariantCulture);
+
+		// Touches on the first visible view with that id, each finger (place from the view's centre, and its way) going down in
+		// turn, moving in 10 ms steps of the gesture's time, and lifting, the last first, after stillMillis more.
+		static string Gesture(string id, int millis, int stillMillis, params (float x, float y, float dx, float dy)[] fingers)
+		{
+			var view = ViewTree.Find(Root(), id).FirstOrDefault();
+			if (view == null)
+				return "no view " + id + " on screen";
+			var start = Environment.TickCount64;
+			MotionEvent Event(long time, MotionEventActions action, int index, int count, float done) => new MotionEvent(start + time, action, index,
+				Enumerable.Range(0, count).ToArray(), fingers.Take(count).Select(f => view.Width / 2 + f.x + f.dx * done).ToArray(),
+				fingers.Take(count).Select(f => view.Height / 2 + f.y + f.dy * done).ToArray());
+			for (var i = 0; i < fingers.Length; i++)
+				AndroidHost.Touch(view, Event(0, i == 0 ? MotionEventActions.Down : MotionEventActions.PointerDown, i, i + 1, 0));
+			var steps = Math.Max(1, millis / 10);
+			for (var step = 1; step <= steps; step++)
+				AndroidHost.Touch(view, Event(millis * step / steps, MotionEventActions.Move, 0, fingers.Length, step / (float)steps));
+			for (var i = fingers.Length - 1; i >= 0; i--)
+				AndroidHost.Touch(view, Event(millis + stillMillis, i == 0 ? MotionEventActions.Up : MotionEventActions.PointerUp, i, i + 1, 1));
+			return null;
 		}
 
 		static bool BadInput(Exception ex) => ex is IndexOutOfRangeException || ex is ArgumentOutOfRangeException || ex is FormatException;

@@ -47,6 +47,20 @@ namespace Droid.PrivaRel.Free.Tests
         }
 
         [Fact]
+        public async Task GalleryPhotoZoomsAndMovesAndALongFastVerticalSwipeClosesTheGallery()
+        {
+            await using var app = await AppRun.Start("rmaisportfancom://news/102");
+            app.Do("tap imageView");
+            Assert.Contains("[galleryPhotoView] <https://media.example/p/102-1.jpg> scale 2, offset -540,-960", app.Do("pinch galleryPhotoView 2"));
+            Assert.Contains("scale 2, offset -840,-960", app.Do("swipe galleryPhotoView -300 0 3000"));
+
+            // A short swipe and a slow one leave the gallery open.
+            Assert.StartsWith("== GalleryActivity", app.Do("swipe galleryPhotoView 0 200"));
+            Assert.StartsWith("== GalleryActivity", app.Do("swipe galleryPhotoView 0 800 3000"));
+            Assert.Contains("[textViewSmallTitle] Training in pictures", app.Do("swipe galleryPhotoView 0 800"));
+        }
+
+        [Fact]
         public async Task ShareFromTheDrawerAGoalAndAPrediction()
         {
             await using var app = await AppRun.Start();

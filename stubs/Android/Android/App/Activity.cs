@@ -110,7 +110,8 @@ namespace Android.App
 
 		public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
 
-		public virtual bool DispatchTouchEvent(MotionEvent ev) => false;
+		// A touch goes down the window's view tree.
+		public virtual bool DispatchTouchEvent(MotionEvent ev) => Window.DecorView.DispatchTouchEvent(ev);
 
 		// A menu item tapped: the activity first, then its fragments.
 		internal virtual bool PerformOptionsItemSelected(IMenuItem item) => OnOptionsItemSelected(item);

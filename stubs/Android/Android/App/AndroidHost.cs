@@ -197,6 +197,13 @@ namespace Android.App
 			CurrentActivity?.OnBackPressed();
 		});
 
+		// A finger on the view: the top activity gets the touch event and hands it down toward the view.
+		public static bool Touch(Android.Views.View view, Android.Views.MotionEvent ev) => Run(() =>
+		{
+			ev.Target = view;
+			return CurrentActivity?.DispatchTouchEvent(ev) == true;
+		});
+
 		internal static void ShowToast(string text)
 		{
 			lock (_toasts)

@@ -1,4 +1,4 @@
-// Stand-in for Android's View: id, visibility, tag, clicks and focus, layout params kept but unused, no drawing.
+// Stand-in for Android's View: id, visibility, tag, clicks, touches and focus, layout params kept but unused, no drawing.
 using System;
 using Android.Content;
 using Android.Content.Res;
@@ -154,6 +154,9 @@ namespace Android.Views
 		internal void FinishInflate() => OnFinishInflate();
 
 		public virtual bool OnTouchEvent(MotionEvent e) => false;
+
+		// True when the view takes the touch (and so the rest of its stream).
+		public virtual bool DispatchTouchEvent(MotionEvent e) => OnTouchEvent(e);
 
 		// What the screen shows for this view (launcher's print-out): text, image or page; null when nothing.
 		internal virtual string ScreenText => null;

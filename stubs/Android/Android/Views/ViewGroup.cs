@@ -35,6 +35,7 @@ namespace Android.Views
 		}
 
 		readonly List<View> _children = new List<View>();
+		View _touchTarget;
 
 		public ViewGroup(Context context) : base(context) { }
 		public ViewGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -71,6 +72,44 @@ namespace Android.Views
 		public void SetClipToPadding(bool clipToPadding) { }
 
 		public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
+
+		// As Android: the group may take a touch stream over (OnInterceptTouchEvent) before its child toward the touched view gets
+		// each event; the child that takes the down gets the rest of the stream (a cancel when the group takes it over), and
+		// without such a child the group handles the events itself.
+		public override bool DispatchTouchEvent(MotionEvent ev)
+		{
+			if (ev.ActionMasked == MotionEventActions.Down)
+			{
+				_touchTarget = null;
+				var child = _children.Find(c => IsAncestorOf(c, ev.Target));
+				if (!OnInterceptTouchEvent(ev) && child != null && child.DispatchTouchEvent(ev))
+				{
+					_touchTarget = child;
+					return true;
+				}
+				return OnTouchEvent(ev);
+			}
+			var target = _touchTarget;
+			if (target == null)
+				return OnTouchEvent(ev);
+			if (OnInterceptTouchEvent(ev))
+			{
+				_touchTarget = null;
+				target.DispatchTouchEvent(ev.Cancelled());
+				return true;
+			}
+			if (ev.ActionMasked == MotionEventActions.Up || ev.ActionMasked == MotionEventActions.Cancel)
+				_touchTarget = null;
+			return target.DispatchTouchEvent(ev);
+		}
+
+		static bool IsAncestorOf(View view, View descendant)
+		{
+			for (var v = descendant; v != null; v = v.Parent as View)
+				if (v == view)
+					return true;
+			return false;
+		}
 
 		// Whether the child is on screen for the launcher's print-out: a visible child that covers its siblings
 		// (a fragment's view added over another) hides those before it; a pager shows one page of its children.

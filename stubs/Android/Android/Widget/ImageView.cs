@@ -1,4 +1,5 @@
-// Stand-in for Android's ImageView: records what it shows (a drawable resource name or an image address), draws nothing.
+// Stand-in for Android's ImageView: records what it shows (a drawable resource name or an image address) and its image matrix,
+// draws nothing.
 using System;
 using Android.Content;
 using Android.Graphics;
@@ -19,6 +20,8 @@ namespace Android.Widget
 
 		public Drawable Drawable { get; private set; }
 
+		public Matrix ImageMatrix { get; set; }
+
 		public virtual void SetImageResource(int resId) => SetImageDrawable(new ColorDrawable { Source = Resources.GetResourceEntryName(resId) });
 
 		public virtual void SetImageDrawable(Drawable drawable) { Drawable = drawable; }
@@ -30,6 +33,7 @@ namespace Android.Widget
 
 		public void SetColorFilter(Color color) { }
 
-		internal override string ScreenText => Drawable?.Source == null ? null : "<" + Drawable.Source + ">";
+		// A zoomed or moved image shows its matrix beside its address.
+		internal override string ScreenText => Drawable?.Source == null ? null : "<" + Drawable.Source + ">" + (ImageMatrix == null || ImageMatrix.IsIdentity ? "" : " " + ImageMatrix);
 	}
 }
