@@ -39,6 +39,23 @@ namespace Android.Views
 
 		public float GetY(int pointerIndex) => _y[pointerIndex];
 
+		// The index of the finger going up, else -1.
+		internal int LiftedIndex => ActionMasked == MotionEventActions.PointerUp ? ActionIndex : -1;
+
+		// The centre of the fingers that stay down (not the one going up), and how many they are.
+		internal (float x, float y, int count) Centre()
+		{
+			var count = PointerCount - (LiftedIndex < 0 ? 0 : 1);
+			float x = 0, y = 0;
+			for (var i = 0; i < PointerCount; i++)
+				if (i != LiftedIndex)
+				{
+					x += _x[i] / count;
+					y += _y[i] / count;
+				}
+			return (x, y, count);
+		}
+
 		// The same fingers with the stream cancelled (a parent took it over).
 		internal MotionEvent Cancelled() => new MotionEvent(EventTime, MotionEventActions.Cancel, 0, _ids, _x, _y) { Target = Target };
 	}

@@ -35,20 +35,12 @@ namespace Android.Views
 			if (action == MotionEventActions.Up || action == MotionEventActions.Cancel)
 				return true;
 
-			// The centre and span of the fingers that stay down (not the one going up).
-			var lifted = action == MotionEventActions.PointerUp ? ev.ActionIndex : -1;
-			var count = ev.PointerCount - (lifted < 0 ? 0 : 1);
-			float sumX = 0, sumY = 0, deviationX = 0, deviationY = 0;
+			// The centre and span of the fingers that stay down.
+			int count;
+			(FocusX, FocusY, count) = ev.Centre();
+			float deviationX = 0, deviationY = 0;
 			for (var i = 0; i < ev.PointerCount; i++)
-				if (i != lifted)
-				{
-					sumX += ev.GetX(i);
-					sumY += ev.GetY(i);
-				}
-			FocusX = sumX / count;
-			FocusY = sumY / count;
-			for (var i = 0; i < ev.PointerCount; i++)
-				if (i != lifted)
+				if (i != ev.LiftedIndex)
 				{
 					deviationX += Math.Abs(ev.GetX(i) - FocusX);
 					deviationY += Math.Abs(ev.GetY(i) - FocusY);

@@ -29,17 +29,7 @@ namespace Android.Support.V4.View
 			var action = e.ActionMasked;
 			_velocityTracker ??= VelocityTracker.Obtain();
 			_velocityTracker.AddMovement(e);
-
-			// The centre of the fingers that stay down.
-			var lifted = action == MotionEventActions.PointerUp ? e.ActionIndex : -1;
-			var count = e.PointerCount - (lifted < 0 ? 0 : 1);
-			float x = 0, y = 0;
-			for (var i = 0; i < e.PointerCount; i++)
-				if (i != lifted)
-				{
-					x += e.GetX(i) / count;
-					y += e.GetY(i) / count;
-				}
+			var (x, y, _) = e.Centre();
 
 			switch (action)
 			{
