@@ -23,6 +23,8 @@ namespace Droid.PrivaRel.Free.Tests
             Assert.Contains("[layoutCommentsFloatingPanel]" + NL + "[textViewCommentsCount] 4 comments", app.Screen);
             Assert.Contains("-- dialog" + NL + "[textViewTitle] Share with friends", app.Do("menu Share with friends"));
             Assert.Contains("TEXT=Real beat Barcelona in the Clasico https://store.example", app.Do("tap fbButton"));
+            // The article's own panel downloads the text itself and hands on no picture.
+            Assert.EndsWith("SEND type=text/plain TEXT=Real beat Barcelona in the Clasico https://store.example/apps/real-live", app.Do("tap imageViewCloseBtn", "tap fbButton").TrimEnd());
 
             // An auto-post, opened from its link: the "more" link shows its page.
             app.Screen = app.Phone.Start("https://news.clubportal.example/privarel/x/news/106/");
@@ -65,7 +67,8 @@ namespace Droid.PrivaRel.Free.Tests
         {
             await using var app = await AppRun.Start();
             app.Do("drawer", "tap textViewTitle 11", "tap waButton");
-            Assert.Contains("TEXT=Real Live: news, matches and chat of Real Madrid https://store.example/apps/real-live", app.Screen);
+            Assert.Contains("SEND type=image/png TEXT=Real Live: news, matches and chat of Real Madrid https://store.example/apps/real-live STREAM=content://droid.privarel.free.fileprovider/image.png", app.Screen);
+            Assert.Equal("70 bytes", File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("ANDROID_DATA"), "cache", "images", "image.png")));
 
             app.Do("tap imageViewCloseBtn", "tap textViewStatus 4", "tab 2", "tap imageViewShare", "tap twButton");
             Assert.Contains("TEXT=Goal! K. Mbappe (Real Madrid), 18'", app.Screen);

@@ -1,5 +1,7 @@
+using System.IO;
 using System.Threading.Tasks;
 using Android.Content;
+using Android.Graphics;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
@@ -9,7 +11,8 @@ namespace Base.Droid
 {
     /// <summary>
     /// Row of share buttons (Facebook, Twitter, WhatsApp, more). A tap hands the share text and
-    /// link of the item to that app, or to the system chooser when the app is not installed.
+    /// link of the item, with its share picture when the dialog downloaded one, to that app, or to
+    /// the system chooser when the app is not installed.
     /// </summary>
     public class SharePanelView : LinearLayout
     {
@@ -80,6 +83,21 @@ namespace Base.Droid
             var intent = new Intent(Intent.ActionSend);
             intent.SetType("text/plain");
             intent.PutExtra(Intent.ExtraText, $"{ShareData.Data.Text} {ShareData.Data.Url}".Trim());
+            if (ShareData.Image != null)
+            {
+                // As the gallery shares a photo: a PNG in the cache's images folder, read through
+                // the package's FileProvider.
+                var imagePath = new Java.IO.File(Context.CacheDir, "images");
+                imagePath.Mkdirs();
+                using (var stream = new FileStream(System.IO.Path.Combine(imagePath.AbsolutePath, "image.png"), FileMode.Create))
+                {
+                    ShareData.Image.Compress(Bitmap.CompressFormat.Png, 100, stream);
+                }
+                var authority = ApplicationOptions.Current.PackageName + ".fileprovider";
+                intent.AddFlags(ActivityFlags.GrantReadUriPermission);
+                intent.SetType("image/png");
+                intent.PutExtra(Intent.ExtraStream, Android.Support.V4.Content.FileProvider.GetUriForFile(Context, authority, new Java.IO.File(imagePath, "image.png")));
+            }
             if (package != null && UrlScheme.IsAppInstalledOnDevice(package))
             {
                 intent.SetPackage(package);
