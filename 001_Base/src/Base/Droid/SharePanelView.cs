@@ -89,14 +89,15 @@ namespace Base.Droid
                 // the package's FileProvider.
                 var imagePath = new Java.IO.File(Context.CacheDir, "images");
                 imagePath.Mkdirs();
-                using (var stream = new FileStream(System.IO.Path.Combine(imagePath.AbsolutePath, "image.png"), FileMode.Create))
+                var imageFile = new Java.IO.File(imagePath, "image.png");
+                using (var stream = new FileStream(imageFile.AbsolutePath, FileMode.Create))
                 {
                     ShareData.Image.Compress(Bitmap.CompressFormat.Png, 100, stream);
                 }
                 var authority = ApplicationOptions.Current.PackageName + ".fileprovider";
                 intent.AddFlags(ActivityFlags.GrantReadUriPermission);
                 intent.SetType("image/png");
-                intent.PutExtra(Intent.ExtraStream, Android.Support.V4.Content.FileProvider.GetUriForFile(Context, authority, new Java.IO.File(imagePath, "image.png")));
+                intent.PutExtra(Intent.ExtraStream, Android.Support.V4.Content.FileProvider.GetUriForFile(Context, authority, imageFile));
             }
             if (package != null && UrlScheme.IsAppInstalledOnDevice(package))
             {
