@@ -38,6 +38,10 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Equal(13, (int)(await Answers(app, "/match/207/textbroadcast", 414, "Poll"))[0]["Count"]);
 			Assert.Contains("I. Rakitic", app.Do("tab 3"));
 			Assert.Contains("[textViewLeft] 61%", app.Do("tab 4"));
+			// Back from a drawer page builds the match centre's tabs again.
+			screen = app.Do("drawer", "tap textViewTitle 3", "back");
+			Assert.Contains("[tabs] *<ic_match_info_44dp>* | <ic_broadcast_44dp>", screen);
+			Assert.DoesNotContain("error:", screen);
 
 			screen = app.Do("back", "tap textViewTeam1Title 5");
 			Assert.Contains("Barcelona - Atletico", screen);

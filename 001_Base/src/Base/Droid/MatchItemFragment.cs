@@ -81,6 +81,7 @@ namespace Base.Droid
         private void SetupViewPager(Match match)
         {
             _adapter = new ViewPagerAdapter(ChildFragmentManager);
+            _tabIcons.Clear();
             AddPage(SharedMatchEventsFragment.NewInstance(_matchId), Resource.Drawable.ic_match_info_44dp);
             if (match.HasBroadcast)
             {
