@@ -19,9 +19,6 @@ namespace Launcher
 {
 	public class Phone
 	{
-		int _outsideShown;
-		int _errorsShown;
-
 		// Starts the app's launcher activity (with a tapped link when uri is given) and returns the first screen.
 		public string Start(string uri = null)
 		{
@@ -30,8 +27,6 @@ namespace Launcher
 			// Started again in the same process (tests): the app's activities close first, as when its task is cleared.
 			if (AndroidHost.Activities.Count > 0)
 				Command("quit");
-			_outsideShown = AndroidHost.OpenedOutside.Count;
-			_errorsShown = AndroidHost.Errors.Count;
 			AndroidHost.Start(Assembly.Load("Droid.PrivaRel.Free"), uri);
 			Settle();
 			return Screen();
@@ -295,12 +290,8 @@ namespace Launcher
 				lines.Insert(1, "menu: " + string.Join(" | ", menu));
 			lines.AddRange(AndroidHost.TakeToasts().Select(t => "toast: " + t));
 			lines.AddRange(AndroidHost.Notifications.Select((n, i) => "notification " + (i + 1) + ": " + n));
-			var outside = AndroidHost.OpenedOutside;
-			lines.AddRange(outside.Skip(_outsideShown));
-			_outsideShown = outside.Count;
-			var errors = AndroidHost.Errors;
-			lines.AddRange(errors.Skip(_errorsShown).Select(e => "error: " + e.GetType().Name + ": " + e.Message));
-			_errorsShown = errors.Count;
+			lines.AddRange(AndroidHost.TakeOpenedOutside());
+			lines.AddRange(AndroidHost.TakeErrors().Select(e => "error: " + e.GetType().Name + ": " + e.Message));
 			return string.Join(Environment.NewLine, lines);
 		}
 

@@ -31,11 +31,8 @@ namespace Android.App
 			get { lock (_stack) return _stack.LastOrDefault(); }
 		}
 
-		// "opened outside the app: ..." entries, oldest first.
-		public static IReadOnlyList<string> OpenedOutside
-		{
-			get { lock (_outside) return _outside.ToArray(); }
-		}
+		// "opened outside the app: ..." entries since the last call, oldest first (the screen shows each once).
+		public static IReadOnlyList<string> TakeOpenedOutside() => Take(_outside);
 
 		// Dialogs on screen, the newest on top.
 		public static IReadOnlyList<Dialog> Dialogs
@@ -47,13 +44,15 @@ namespace Android.App
 		public static Android.Views.View DialogView(Dialog dialog) => dialog.Window.DecorView;
 
 		// Toasts shown since the last call (the screen shows each once).
-		public static IReadOnlyList<string> TakeToasts()
+		public static IReadOnlyList<string> TakeToasts() => Take(_toasts);
+
+		static T[] Take<T>(List<T> list)
 		{
-			lock (_toasts)
+			lock (list)
 			{
-				var shown = _toasts.ToArray();
-				_toasts.Clear();
-				return shown;
+				var taken = list.ToArray();
+				list.Clear();
+				return taken;
 			}
 		}
 
@@ -100,11 +99,8 @@ namespace Android.App
 			return false;
 		});
 
-		// Exceptions nothing caught on the UI thread (the app would have crashed).
-		public static IReadOnlyList<Exception> Errors
-		{
-			get { lock (Looper.MainLooper.Errors) return Looper.MainLooper.Errors.ToArray(); }
-		}
+		// Exceptions nothing caught on the UI thread (the app would have crashed) since the last call.
+		public static IReadOnlyList<Exception> TakeErrors() => Take(Looper.MainLooper.Errors);
 
 		// Creates the app's [Application] class (or a plain Application) and starts its MainLauncher activity,
 		// with ACTION_VIEW and the given address when one is given (a tapped link).
