@@ -119,17 +119,11 @@ namespace Base.Droid
 			var item = _adapter.Find(clickParameters.Position);
 			if (item?.Entity is Team team)
 			{
-				var favoriteTeams = Settings.FavoriteTeams;
-				if (favoriteTeams.Contains(team.Alias)) { favoriteTeams.Remove(team.Alias); }
-				else { favoriteTeams.Add(team.Alias); }
-				Settings.FavoriteTeams = favoriteTeams;
+				Settings.FavoriteTeams = InitialFavoriteTeamsFragment.ToggleAlias(Settings.FavoriteTeams, team.Alias);
 			}
 			else if (item?.Entity is Competition competition)
 			{
-				var favoriteCompetitions = Settings.FavoriteCompetitions;
-				if (favoriteCompetitions.Contains(competition.Alias)) { favoriteCompetitions.Remove(competition.Alias); }
-				else { favoriteCompetitions.Add(competition.Alias); }
-				Settings.FavoriteCompetitions = favoriteCompetitions;
+				Settings.FavoriteCompetitions = InitialFavoriteTeamsFragment.ToggleAlias(Settings.FavoriteCompetitions, competition.Alias);
 			}
 			else
 			{

@@ -154,6 +154,13 @@ namespace Base.Droid
 			return base.OnCreateOptionsMenu(menu);
 		}
 
+		// The photo view of the page on screen, or null while that page has not been made.
+		private PhotoView CurrentPhotoView()
+		{
+			((GalleryPagerAdapter)_viewPager.Adapter).Pages.TryGetValue(_viewPager.CurrentItem, out var page);
+			return page?.FindViewById<PhotoView>(Resource.Id.galleryPhotoView);
+		}
+
 		public override bool OnOptionsItemSelected(IMenuItem item)
 		{
 			if (item.ItemId == Resource.Id.menu_save_photo)
@@ -163,7 +170,7 @@ namespace Base.Droid
 					return true;
 				}
 
-				var photoView = ((GalleryPagerAdapter)_viewPager.Adapter).Pages[_viewPager.CurrentItem].FindViewById<PhotoView>(Resource.Id.galleryPhotoView);
+				var photoView = CurrentPhotoView();
 				// Nothing is saved if no photo view has been created yet.
 				if (photoView == null)
 				{
@@ -194,7 +201,7 @@ namespace Base.Droid
 					return true;
 				}
 				
-				var photoView = ((GalleryPagerAdapter)_viewPager.Adapter).Pages[_viewPager.CurrentItem].FindViewById<PhotoView>(Resource.Id.galleryPhotoView);
+				var photoView = CurrentPhotoView();
 				if (photoView == null)
 				{
 					return true;

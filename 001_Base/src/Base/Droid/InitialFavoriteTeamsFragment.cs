@@ -280,12 +280,7 @@ namespace Base.Droid
 					// The setting is read, changed and written back whole, so the change is stored
 					// even if the getter returns a copy. Tapping the same item twice adds it and
 					// then removes it again.
-					var favoriteTeams = Settings.FavoriteTeams;
-
-                    if (favoriteTeams.Contains(team.Alias)) { favoriteTeams.Remove(team.Alias); }
-                    else { favoriteTeams.Add(team.Alias); }
-                        
-                    Settings.FavoriteTeams = favoriteTeams;
+					Settings.FavoriteTeams = ToggleAlias(Settings.FavoriteTeams, team.Alias);
 
                     _adapter.NotifyItemChanged(clickParameters.Position);
                     mainActivity.RedrawMenu();
@@ -296,17 +291,22 @@ namespace Base.Droid
 				{
                     var competition = (Competition)item.Entity;
 
-					var favoriteCompetitions = Settings.FavoriteCompetitions;
-
-                    if (favoriteCompetitions.Contains(competition.Alias)) { favoriteCompetitions.Remove(competition.Alias); }
-					else { favoriteCompetitions.Add(competition.Alias); }
-
-					Settings.FavoriteCompetitions = favoriteCompetitions;
+					Settings.FavoriteCompetitions = ToggleAlias(Settings.FavoriteCompetitions, competition.Alias);
 
                     _adapter.NotifyItemChanged(clickParameters.Position);
 					mainActivity.RedrawMenu();
 				}
 			}
+		}
+
+		/// <summary>
+		/// Adds the alias when the list lacks it and removes it when the list has it.
+		/// </summary>
+		internal static List<string> ToggleAlias(List<string> aliases, string alias)
+		{
+			if (aliases.Contains(alias)) { aliases.Remove(alias); }
+			else { aliases.Add(alias); }
+			return aliases;
 		}
 
 		private void HideLoader()

@@ -37,7 +37,6 @@ namespace Base.Droid
 
             var repository = await MenuItemRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
             DrawItems(await repository.GetAllAsync());
-            await UpdateUnseenCount();
 
             // An empty answer means the download failed; the cached menu then stays.
             var apiItems = await repository.DownloadAllAsync();
