@@ -60,19 +60,9 @@ namespace Android.App
 		// The options menu as last built (the toolbar shows it).
 		internal IMenu OptionsMenu { get; private set; }
 
-		public virtual void SetContentView(int layoutResID)
-		{
-			var decor = (ViewGroup)Window.DecorView;
-			decor.RemoveAllViews();
-			LayoutInflater.Inflate(layoutResID, decor, true);
-		}
+		public virtual void SetContentView(int layoutResID) => Window.SetContentView(layoutResID);
 
-		public virtual void SetContentView(View view)
-		{
-			var decor = (ViewGroup)Window.DecorView;
-			decor.RemoveAllViews();
-			decor.AddView(view);
-		}
+		public virtual void SetContentView(View view) => Window.SetContentView(view);
 
 		// The view that has the focus, if any.
 		public View CurrentFocus => Focused(Window.DecorView);

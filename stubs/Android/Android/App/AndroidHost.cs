@@ -90,9 +90,7 @@ namespace Android.App
 				if (item.IsVisible && item.IsEnabled && item.TitleFormatted?.ToString() == title)
 				{
 					activity.PerformOptionsItemSelected(item);
-					// A share provider's item then lists the apps to share with: the user picks one.
-					if (Android.Support.V4.View.MenuItemCompat.GetActionProvider(item) is Android.Support.V7.Widget.ShareActionProvider share && share.ShareIntent != null)
-						OpenOutside(share.ShareIntent);
+					Android.Support.V4.View.MenuItemCompat.GetActionProvider(item)?.OnMenuItemSelected();
 					return true;
 				}
 			}
@@ -314,8 +312,6 @@ namespace Android.App
 			}
 			if (activity.LifecycleState == Activity.State.Paused || activity.LifecycleState == Activity.State.Started)
 				activity.PerformStop();
-			if (activity.LifecycleState == Activity.State.Created)
-				activity.LifecycleState = Activity.State.Stopped;
 			activity.PerformDestroy();
 		}
 	}

@@ -25,19 +25,9 @@ namespace Android.App
 
 		public void SetCancelable(bool flag) => Cancelable = flag;
 
-		public void SetContentView(View view)
-		{
-			var decor = (ViewGroup)Window.DecorView;
-			decor.RemoveAllViews();
-			decor.AddView(view);
-		}
+		public void SetContentView(View view) => Window.SetContentView(view);
 
-		public void SetContentView(int layoutResID)
-		{
-			var decor = (ViewGroup)Window.DecorView;
-			decor.RemoveAllViews();
-			LayoutInflater.From(Context).Inflate(layoutResID, decor, true);
-		}
+		public void SetContentView(int layoutResID) => Window.SetContentView(layoutResID);
 
 		public T FindViewById<T>(int id) where T : View => Window.DecorView.FindViewById<T>(id);
 

@@ -10,8 +10,5 @@ namespace Android.App
 		protected IntentService(string name) { }
 
 		protected abstract void OnHandleIntent(Intent intent);
-
-		// The system hands an intent to the service.
-		internal void HandleIntent(Intent intent) => OnHandleIntent(intent);
 	}
 }

@@ -38,7 +38,7 @@ namespace Android.Content
 
 		public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(Dir("databases"), name);
 
-		static Java.IO.File Dir(string name)
+		internal static Java.IO.File Dir(string name)
 		{
 			var dir = new Java.IO.File(Path.Combine(DataDir, name));
 			dir.Mkdirs();

@@ -1,6 +1,7 @@
 // Stand-in for Android's Looper: the one UI thread, its message queue and its SynchronizationContext.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Android.Runtime;
 
@@ -96,10 +97,9 @@ namespace Android.OS
 							break;
 						Monitor.Wait(_lock, wait > int.MaxValue ? Timeout.Infinite : (int)wait);
 					}
-					var first = default((long, long));
-					foreach (var key in _queue.Keys) { first = key; break; }
-					action = _queue[first];
-					_queue.Remove(first);
+					var first = _queue.First();
+					_queue.Remove(first.Key);
+					action = first.Value;
 					_running = true;
 				}
 				try

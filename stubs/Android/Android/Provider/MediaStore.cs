@@ -13,7 +13,7 @@ namespace Android.Provider
 			{
 				public static string InsertImage(ContentResolver cr, Bitmap source, string title, string description)
 				{
-					var dir = Directory.CreateDirectory(System.IO.Path.Combine(Context.DataDir, "Pictures")).FullName;
+					var dir = Context.Dir("Pictures").AbsolutePath;
 					var path = System.IO.Path.Combine(dir, System.Guid.NewGuid().ToString("N") + ".png");
 					using (var stream = File.Create(path))
 						source.Compress(Bitmap.CompressFormat.Png, 100, stream);

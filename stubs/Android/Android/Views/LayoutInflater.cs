@@ -1,7 +1,6 @@
 // Stand-in for Android's LayoutInflater: builds views from the app's Resources/layout/<name>.xml.
 using System;
 using System.Collections.Concurrent;
-using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Android.Content;
@@ -47,11 +46,7 @@ namespace Android.Views
 			return view;
 		}
 
-		XElement Load(int resource)
-		{
-			var name = Context.Resources.GetResourceEntryName(resource);
-			return XDocument.Load(Path.Combine(Content.Res.Resources.Folder, "layout", name + ".xml")).Root;
-		}
+		XElement Load(int resource) => Context.Resources.LoadXml(resource);
 
 		View CreateView(XElement element, ViewGroup parent)
 		{

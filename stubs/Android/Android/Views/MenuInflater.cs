@@ -1,6 +1,5 @@
 // Stand-in for Android's MenuInflater: adds the items of Resources/menu/<name>.xml (id, title, visible, enabled, action provider).
 using System;
-using System.IO;
 using System.Xml.Linq;
 using Android.Content;
 using Android.Support.V4.View;
@@ -15,8 +14,7 @@ namespace Android.Views
 
 		public void Inflate(int menuRes, IMenu menu)
 		{
-			var name = _context.Resources.GetResourceEntryName(menuRes);
-			var root = XDocument.Load(Path.Combine(Content.Res.Resources.Folder, "menu", name + ".xml")).Root;
+			var root = _context.Resources.LoadXml(menuRes);
 			XNamespace android = LayoutInflater.AndroidNs;
 			foreach (var element in root.Elements("item"))
 			{

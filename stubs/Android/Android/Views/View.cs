@@ -85,7 +85,7 @@ namespace Android.Views
 
 		public virtual bool PerformClick()
 		{
-			if (Click == null && _clickListener == null)
+			if (!HasClickHandler)
 				return false;
 			Click?.Invoke(this, EventArgs.Empty);
 			_clickListener?.OnClick(this);

@@ -45,9 +45,6 @@ namespace Android.Views
 			return view.Enabled || line == null ? line : line + " (disabled)";
 		}
 
-		// The screen print-out of a tree, one line per view that shows something.
-		public static IEnumerable<string> Lines(View root) => Visible(root).Select(Describe).Where(line => !string.IsNullOrEmpty(line));
-
 		// The visible views with that id name, in screen order (the launcher's "tap <id> [n]").
 		public static IList<View> Find(View root, string idName) => Visible(root).Where(v => IdName(v) == idName).ToList();
 	}

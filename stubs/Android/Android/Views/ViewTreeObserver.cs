@@ -1,5 +1,4 @@
-// Stand-in for Android's ViewTreeObserver: listeners are kept; no layout or scrolling happens to call them.
-using System.Collections.Generic;
+// Stand-in for Android's ViewTreeObserver: no layout or scrolling happens to call its listeners.
 
 namespace Android.Views
 {
@@ -15,10 +14,8 @@ namespace Android.Views
 			void OnGlobalLayout();
 		}
 
-		readonly List<object> _listeners = new List<object>();
+		public void AddOnScrollChangedListener(IOnScrollChangedListener listener) { }
 
-		public void AddOnScrollChangedListener(IOnScrollChangedListener listener) => _listeners.Add(listener);
-
-		public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => _listeners.Add(listener);
+		public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) { }
 	}
 }

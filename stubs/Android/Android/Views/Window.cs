@@ -11,6 +11,20 @@ namespace Android.Views
 
 		public View DecorView { get; }
 
+		public void SetContentView(int layoutResID)
+		{
+			var decor = (ViewGroup)DecorView;
+			decor.RemoveAllViews();
+			LayoutInflater.From(DecorView.Context).Inflate(layoutResID, decor, true);
+		}
+
+		public void SetContentView(View view)
+		{
+			var decor = (ViewGroup)DecorView;
+			decor.RemoveAllViews();
+			decor.AddView(view);
+		}
+
 		public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) { }
 
 		public void SetStatusBarColor(Color color) { }

@@ -22,7 +22,7 @@ namespace Android.Widget
 
 		public Matrix ImageMatrix { get; set; }
 
-		public virtual void SetImageResource(int resId) => SetImageDrawable(new ColorDrawable { Source = Resources.GetResourceEntryName(resId) });
+		public virtual void SetImageResource(int resId) => SetImageDrawable(Resources.GetDrawable(resId));
 
 		public virtual void SetImageDrawable(Drawable drawable) { Drawable = drawable; }
 

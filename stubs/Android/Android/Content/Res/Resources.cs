@@ -22,11 +22,9 @@ namespace Android.Content.Res
 		readonly Dictionary<(string type, string name), string> _values = new Dictionary<(string, string), string>();
 		string _language;
 
-		public Resources() : this(Java.Util.Locale.Default.Language) { }
-
-		internal Resources(string language)
+		public Resources()
 		{
-			Load(language);
+			Load(Java.Util.Locale.Default.Language);
 		}
 
 		// The app's one set of resources (Context.Resources).
@@ -67,8 +65,7 @@ namespace Android.Content.Res
 			var hex = Resolve(value).TrimStart('#');
 			if (hex.Length <= 4)
 				hex = string.Concat(hex.Select(c => new string(c, 2)));
-			var argb = uint.Parse(hex, NumberStyles.HexNumber);
-			return (int)(hex.Length == 6 ? argb | 0xFF000000 : argb);
+			return Android.Graphics.Color.ParseColor("#" + hex);
 		}
 
 		public XmlReader GetXml(int id)
@@ -79,6 +76,16 @@ namespace Android.Content.Res
 				throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
 			return XmlReader.Create(path);
 		}
+
+		// The root element of a layout, menu or xml resource.
+		internal XElement LoadXml(int id)
+		{
+			using (var reader = GetXml(id))
+				return XDocument.Load(reader).Root;
+		}
+
+		// A blank drawable that knows its resource name (what the screen shows for an icon or image).
+		internal Android.Graphics.Drawables.Drawable GetDrawable(int id) => new Android.Graphics.Drawables.ColorDrawable { Source = GetResourceEntryName(id) };
 
 		public string GetResourceEntryName(int resid) => Name(resid).name;
 

@@ -31,7 +31,7 @@ namespace Android.Support.Design.Widget
 
 			public Tab SetIcon(int resId)
 			{
-				Icon = new ColorDrawable { Source = Parent.Resources.GetResourceEntryName(resId) };
+				Icon = Parent.Resources.GetDrawable(resId);
 				return this;
 			}
 

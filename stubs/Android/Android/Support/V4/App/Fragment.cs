@@ -96,9 +96,5 @@ namespace Android.Support.V4.App
 			(View?.Parent as ViewGroup)?.RemoveView(View);
 			View = null;
 		}
-
-		internal virtual void PerformStart() => OnStart();
-
-		internal virtual void PerformStop() => OnStop();
 	}
 }

@@ -185,7 +185,7 @@ namespace Android.Support.V4.App
 			}
 			if (f.LifecycleState < Fragment.State.Started && target >= Fragment.State.Started)
 			{
-				f.PerformStart();
+				f.OnStart();
 				f.LifecycleState = Fragment.State.Started;
 				f.ChildManagerOrNull?.DispatchState();
 			}
@@ -205,7 +205,7 @@ namespace Android.Support.V4.App
 			{
 				f.LifecycleState = Fragment.State.ActivityCreated;
 				f.ChildManagerOrNull?.DispatchState();
-				f.PerformStop();
+				f.OnStop();
 			}
 			if (f.LifecycleState == Fragment.State.ActivityCreated && target < Fragment.State.ActivityCreated)
 			{

@@ -6,5 +6,8 @@ namespace Android.Support.V4.View
 	public abstract class ActionProvider : Java.Lang.Object
 	{
 		protected ActionProvider(Context context) { }
+
+		// The user tapped the provider's menu item (the host calls it after the activity's handler).
+		internal virtual void OnMenuItemSelected() { }
 	}
 }

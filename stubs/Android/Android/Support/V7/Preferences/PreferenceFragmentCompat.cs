@@ -11,8 +11,6 @@ namespace Android.Support.V7.Preferences
 {
 	public abstract class PreferenceFragmentCompat : Android.Support.V4.App.Fragment
 	{
-		const string AndroidNs = "http://schemas.android.com/apk/res/android";
-
 		public PreferenceScreen PreferenceScreen { get; private set; }
 
 		public abstract void OnCreatePreferences(Bundle savedInstanceState, string rootKey);
@@ -27,8 +25,7 @@ namespace Android.Support.V7.Preferences
 
 		public void AddPreferencesFromResource(int preferencesResId)
 		{
-			var root = XDocument.Load(Context.Resources.GetXml(preferencesResId)).Root;
-			PreferenceScreen = (PreferenceScreen)Read(root);
+			PreferenceScreen = (PreferenceScreen)Read(Context.Resources.LoadXml(preferencesResId));
 		}
 
 		public Preference FindPreference(string key) => PreferenceScreen?.FindPreference(key);
@@ -53,13 +50,7 @@ namespace Android.Support.V7.Preferences
 		}
 
 		// "@string/name" is looked up in the app's strings.
-		string Text(XElement e, string attribute)
-		{
-			var value = (string)e.Attribute(XName.Get(attribute, AndroidNs));
-			if (value == null || !value.StartsWith("@string/"))
-				return value;
-			return Context.Resources.GetString(Context.Resources.GetIdentifier(value.Substring(8), "string", null));
-		}
+		string Text(XElement e, string attribute) => LayoutInflater.ResourceText(Context, (string)e.Attribute(XName.Get(attribute, LayoutInflater.AndroidNs)));
 
 		// The preference list as the screen shows it.
 		class PreferenceListView : FrameLayout

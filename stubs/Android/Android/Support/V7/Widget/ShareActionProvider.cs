@@ -10,5 +10,12 @@ namespace Android.Support.V7.Widget
 		public Intent ShareIntent { get; private set; }
 
 		public void SetShareIntent(Intent shareIntent) => ShareIntent = shareIntent;
+
+		// The item lists the apps to share with: the user picks one.
+		internal override void OnMenuItemSelected()
+		{
+			if (ShareIntent != null)
+				Android.App.AndroidHost.OpenOutside(ShareIntent);
+		}
 	}
 }

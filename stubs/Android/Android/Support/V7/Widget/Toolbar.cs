@@ -19,7 +19,7 @@ namespace Android.Support.V7.Widget
 
 		internal override string ScreenText => Title;
 
-		public void SetNavigationIcon(int resId) => NavigationIcon = new ColorDrawable { Source = Resources.GetResourceEntryName(resId) };
+		public void SetNavigationIcon(int resId) => NavigationIcon = Resources.GetDrawable(resId);
 
 		public void SetNavigationOnClickListener(View.IOnClickListener listener) => _navigationListener = listener;
 
