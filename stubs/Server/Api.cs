@@ -88,8 +88,9 @@ namespace Server
             Get("/season/{s:int}/standings", c => Of("standings", "SeasonId", R(c, "s")));
             Get("/season/{s:int}/standings/team/{t:int}", c =>
             {
-                var own = Of("standings", "SeasonId", R(c, "s")).FirstOrDefault(o => I(o, "TeamId") == R(c, "t"));
-                return Of("standings", "SeasonId", R(c, "s")).Where(o => own != null && I(o, "GroupId") == I(own, "GroupId"));
+                var standings = Of("standings", "SeasonId", R(c, "s")).ToList();
+                var own = standings.FirstOrDefault(o => I(o, "TeamId") == R(c, "t"));
+                return standings.Where(o => own != null && I(o, "GroupId") == I(own, "GroupId"));
             });
             Get("/season/{s:int}/teams", c => d.L("teams").Where(t => t["Seasons"].AsArray().Any(s => (int)s == R(c, "s"))).Select(t => InSeason(t, R(c, "s"))).OrderBy(t => S(t, "Name")).ToList());
             Get("/season/{s:int}/team/{t:int}/squad", c => Of("squad", "SeasonId", R(c, "s")).Where(o => I(o, "TeamId") == R(c, "t")));
@@ -103,10 +104,14 @@ namespace Server
                     return WithComments(d, One("news", Q(c, "id")));
                 if (T(c, "actualIds") == "true")
                     return news.Select(n => I(n, "Id")).ToList();
+                news = news.OrderByDescending(n => D(n, "Date"));
                 if (c.Request.Query.ContainsKey("matchId"))
                     news = news.Where(n => I(n, "MatchId") == Q(c, "matchId"));
                 if (c.Request.Query.ContainsKey("teamId"))
-                    news = news.Where(n => (S(n, "RelatedTeams") ?? "").Contains(S(d.Team(Q(c, "teamId")), "Alias") ?? "-"));
+                {
+                    var alias = S(d.Team(Q(c, "teamId")), "Alias") ?? "-";
+                    news = news.Where(n => (S(n, "RelatedTeams") ?? "").Contains(alias));
+                }
                 if (c.Request.Query.ContainsKey("seasonId"))
                     news = news.Where(n => I(n, "SeasonId") == Q(c, "seasonId"));
                 if (c.Request.Query.ContainsKey("favTeams"))
@@ -118,9 +123,9 @@ namespace Server
                 if (c.Request.Query.ContainsKey("end"))
                 {
                     var end = DateTime.ParseExact(T(c, "end"), "yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal);
-                    news = news.Where(n => D(n, "Date") < end).OrderByDescending(n => D(n, "Date")).Take(Q(c, "count") > 0 ? Q(c, "count") : 50);
+                    news = news.Where(n => D(n, "Date") < end).Take(Q(c, "count") > 0 ? Q(c, "count") : 50);
                 }
-                return news.OrderByDescending(n => D(n, "Date")).Select(n => WithComments(d, n)).ToList();
+                return news.Select(n => WithComments(d, n)).ToList();
             });
 
             Get("/poll", c =>

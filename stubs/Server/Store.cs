@@ -43,7 +43,7 @@ namespace Server
                     m["Logo" + n] = S(t, "Logo");
                 }
                 var season = L("seasons").First(s => I(s, "SeasonId") == I(m, "SeasonId"));
-                m["CompetitionName"] = S(L("competitions").First(c => I(c, "Id") == I(season, "CompetitionId")), "Name");
+                m["CompetitionName"] = S(season, "CompetitionName");
                 m["RoundName"] = S(L("rounds").FirstOrDefault(r => I(r, "SeasonId") == I(m, "SeasonId") && I(r, "RoundId") == I(m, "RoundId") && I(r, "Gameweek") == I(m, "Gameweek")), "Name");
                 m["ApplicationTeamId"] = I(app, "RelatedTeamId");
                 m["LocalDate"] = S(m, "Date");
@@ -58,8 +58,9 @@ namespace Server
             }
             foreach (var o in L("playerstats"))
             {
-                o["TeamName"] = S(Team(I(o, "TeamId")), "Name");
-                o["TeamLogo"] = S(Team(I(o, "TeamId")), "Logo");
+                var t = Team(I(o, "TeamId"));
+                o["TeamName"] = S(t, "Name");
+                o["TeamLogo"] = S(t, "Logo");
             }
             foreach (var o in L("events").Concat(L("lineups")).Concat(L("bench")))
             {

@@ -21,7 +21,7 @@ namespace Droid.PrivaRel.Free.Tests
         [Fact]
         public async Task SlotsStayCollapsedAndTheSixthLaunchOnRequestsAnInterstitial()
         {
-            var data = Path.Combine(Path.GetTempPath(), "app-test-" + Guid.NewGuid().ToString("N"));
+            var data = AppRun.NewData();
             var stderr = Console.Error;
             var log = new StringWriter();
             Console.SetError(log);

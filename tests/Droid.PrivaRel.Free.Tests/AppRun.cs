@@ -18,10 +18,13 @@ namespace Droid.PrivaRel.Free.Tests
             var run = new AppRun { Server = await ServerRun.Start() };
             Environment.SetEnvironmentVariable("API_URL", run.Server.Url);
             Environment.SetEnvironmentVariable("CHAT_URL", run.Server.Url + "/messenger");
-            Environment.SetEnvironmentVariable("ANDROID_DATA", data ?? Path.Combine(Path.GetTempPath(), "app-test-" + Guid.NewGuid().ToString("N")));
+            Environment.SetEnvironmentVariable("ANDROID_DATA", data ?? NewData());
             run.Screen = run.Phone.Start(uri);
             return run;
         }
+
+        // A new, empty storage folder for the app (ANDROID_DATA).
+        public static string NewData() => Path.Combine(Path.GetTempPath(), "app-test-" + Guid.NewGuid().ToString("N"));
 
         // Carries out the commands one after the other; returns the last screen.
         public string Do(params string[] commands)

@@ -24,8 +24,7 @@ namespace Droid.PrivaRel.Free.Tests
             {
                 var fan = new OtherFan();
                 var token = (await new Session(app.Server.Options).GetSessionTokenAsync(AccountProvider.Google, "other", "d", "d2")).Token;
-                fan.Connection = new HubConnection(app.Server.Url + "/messenger", new Dictionary<string, string> { { "token", token } }, false);
-                fan.Hub = fan.Connection.CreateHubProxy("ChatHub");
+                fan.Connection = app.Server.Hub(token, out fan.Hub);
                 fan.Hub.On<ChatMessage>("broadcastMessage", m => fan.Received.TrySetResult(m));
                 await fan.Connection.Start();
                 await fan.Hub.Invoke<ResponseData>("JoinRoom", room, itemId);

@@ -15,11 +15,11 @@ namespace Droid.PrivaRel.Free.Tests
 	// The match centre (job 9), the season's matches (job 10), and the rules they rest on.
 	public class MatchTests
 	{
-		static async Task<JToken> Answers(AppRun app, string route, int id, string key)
+		static async Task<List<PollAnswerViewModel>> Answers(AppRun app, string route, int id, string key)
 		{
 			var json = JToken.Parse(await new HttpClient().GetStringAsync(app.Server.Url + route));
 			var item = json is JArray list ? list.First(i => (int)i["Id"] == id) : json;
-			return JObject.Parse((string)item[key])["Answers"];
+			return PollViewModel.Get((string)item[key]).Answers;
 		}
 
 		[Fact]
@@ -35,7 +35,7 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Contains("Real keep the ball.", screen);
 			Assert.Contains("[autoUpdateProgressBar] (progress", screen);
 			Assert.Contains("[answerInPercent1] 76%", screen);
-			Assert.Equal(13, (int)(await Answers(app, "/match/207/textbroadcast", 414, "Poll"))[0]["Count"]);
+			Assert.Equal(13, (await Answers(app, "/match/207/textbroadcast", 414, "Poll"))[0].Count);
 			Assert.Contains("I. Rakitic", app.Do("tab 3"));
 			Assert.Contains("[textViewLeft] 61%", app.Do("tab 4"));
 			// Back from a drawer page builds the match centre's tabs again.
@@ -48,7 +48,7 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Contains("C. Moreno", screen);
 			Assert.DoesNotContain("[autoUpdateProgressBar]", screen);
 			Assert.Contains("I predict a draw", app.Do("tap predictionButton2"));
-			Assert.Equal(10, (int)(await Answers(app, "/matches/208", 208, "ResultPredictionPoll"))[1]["Count"]);
+			Assert.Equal(10, (await Answers(app, "/matches/208", 208, "ResultPredictionPoll"))[1].Count);
 			screen = app.Do("tab 2");
 			Assert.Contains("[textViewTime]", screen);
 			Assert.Contains("Will Barcelona score first?", screen);
@@ -72,7 +72,7 @@ namespace Droid.PrivaRel.Free.Tests
 		// The app's options and device without a server, for the rules below.
 		static void Options()
 		{
-			Environment.SetEnvironmentVariable("ANDROID_DATA", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+			Environment.SetEnvironmentVariable("ANDROID_DATA", AppRun.NewData());
 			ApplicationOptions.Current = new ApplicationOptions(new List<string> { "en" }, AppTypes.Club, false, 0,
 				"", "1.0", "rma", "http://127.0.0.1:9", "", "", "", "Test", "Test");
 			Device.Initialize(ApplicationOptions.Current);

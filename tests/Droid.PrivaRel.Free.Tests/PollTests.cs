@@ -38,7 +38,7 @@ namespace Droid.PrivaRel.Free.Tests
         [InlineData(new[] { 27, 0, 73 }, "27% 0% 73%", "100")]
         public void AnsweredPollShowsWholePercentagesAddingUpTo100(int[] counts, string percents, string total)
         {
-            Environment.SetEnvironmentVariable("ANDROID_DATA", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            Environment.SetEnvironmentVariable("ANDROID_DATA", AppRun.NewData());
             PollViewModel.SavePollAnswerIdToSettings(PollType.Feed, 7, 1);
             var context = Application.Context;
             var view = new PollView(context, null);

@@ -11,16 +11,6 @@ namespace Droid.PrivaRel.Free.Tests
 {
     public class ServerChatTests
     {
-        static HubConnection Hub(ServerRun run, string token, out IHubProxy hub)
-        {
-            var query = new Dictionary<string, string> { { "language", "en" }, { "app", "rma" }, { "deviceid", "device" } };
-            if (token != null)
-                query.Add("token", token);
-            var connection = new HubConnection(run.Url + "/messenger", query, false);
-            hub = connection.CreateHubProxy("ChatHub");
-            return connection;
-        }
-
         [Fact]
         public async Task HubSendsToTheOtherMembersAndBackToTheSender()
         {
@@ -29,8 +19,8 @@ namespace Droid.PrivaRel.Free.Tests
             var received = new TaskCompletionSource<ChatMessage>();
             var updated = new TaskCompletionSource<ChatMessage>();
             var echoes = 0;
-            using var writer = Hub(run, token, out var writerHub);
-            using var reader = Hub(run, null, out var readerHub);
+            using var writer = run.Hub(token, out var writerHub);
+            using var reader = run.Hub(null, out var readerHub);
             writerHub.On<ChatMessage>("updateMessage", m => updated.TrySetResult(m));
             writerHub.On<ChatMessage>("broadcastMessage", m => echoes++);
             readerHub.On<ChatMessage>("broadcastMessage", m => received.TrySetResult(m));

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using GalneVel.Shared;
+using Microsoft.AspNet.SignalR.Client;
 using Microsoft.AspNetCore.Builder;
 
 namespace Droid.PrivaRel.Free.Tests
@@ -24,6 +25,17 @@ namespace Droid.PrivaRel.Free.Tests
             // ApiUrl set after construction: the API_URL a test of the app may have left in the environment names another server.
             run.Options = new ApplicationOptions(new List<string> { "en" }, AppTypes.Club, true, 0, "", "7.00.65", "rma", run.Url, "", "", "", "Real Live", "PrivaRel") { ApiUrl = run.Url };
             return run;
+        }
+
+        // A connection to the chat hub as the app opens it, signed in when a session token is given.
+        public HubConnection Hub(string token, out IHubProxy hub)
+        {
+            var query = new Dictionary<string, string> { { "language", "en" }, { "app", "rma" }, { "deviceid", "device" } };
+            if (token != null)
+                query.Add("token", token);
+            var connection = new HubConnection(Url + "/messenger", query, false);
+            hub = connection.CreateHubProxy("ChatHub");
+            return connection;
         }
 
         public string GetDbPath() => _db;

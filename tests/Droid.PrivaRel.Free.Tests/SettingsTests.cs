@@ -24,7 +24,7 @@ namespace Droid.PrivaRel.Free.Tests
         [Fact]
         public async Task ChoicesAreSavedTheLanguageRestartsTheAppAndTheRestOpensOutside()
         {
-            var data = Path.Combine(Path.GetTempPath(), "app-test-" + Guid.NewGuid().ToString("N"));
+            var data = AppRun.NewData();
             Write(data, "cache/images/image.png", new string('x', 1572864));
             await using var app = await AppRun.Start(data: data);
             try
@@ -58,7 +58,7 @@ namespace Droid.PrivaRel.Free.Tests
         [Fact]
         public async Task PartnerAppOpensWhenInstalledElseItsStorePage()
         {
-            var data = Path.Combine(Path.GetTempPath(), "app-test-" + Guid.NewGuid().ToString("N"));
+            var data = AppRun.NewData();
             // The phone has one of them installed (Android lists installed apps in /data/system/packages.list).
             Write(data, "system/packages.list", "com.example.livescores 10123 0 /data/user/0/com.example.livescores\n");
             await using var app = await AppRun.Start(data: data);
@@ -78,7 +78,7 @@ namespace Droid.PrivaRel.Free.Tests
         [InlineData(new[] { "ru" }, "en", "en", "ru")]
         public void LanguageIsTheChosenOrThePhonesElseTheFirstSupported(string[] supported, string chosen, string phone, string language)
         {
-            Environment.SetEnvironmentVariable("ANDROID_DATA", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            Environment.SetEnvironmentVariable("ANDROID_DATA", AppRun.NewData());
             if (chosen != null)
                 CrossSettings.Current.AddOrUpdateValue("DeviceLanguageCode", chosen);
             var phoneBefore = Java.Util.Locale.Default;
@@ -93,7 +93,7 @@ namespace Droid.PrivaRel.Free.Tests
         [Fact]
         public async Task CacheSizeCountsEveryFileInMegabytes()
         {
-            var data = Path.Combine(Path.GetTempPath(), "app-test-" + Guid.NewGuid().ToString("N"));
+            var data = AppRun.NewData();
             await using var app = await AppRun.Start(data: data);
             foreach (var (file, bytes, size) in new[] { ("", 0, "0 MB"), ("cache/a", 1234567, "1.18 MB"), ("cache/b/c/d", 2435449, "3.5 MB") })
             {

@@ -13,7 +13,7 @@ namespace Droid.PrivaRel.Free.Tests
 	{
 		public SharedTests()
 		{
-			Environment.SetEnvironmentVariable("ANDROID_DATA", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+			Environment.SetEnvironmentVariable("ANDROID_DATA", AppRun.NewData());
 			var options = new ApplicationOptions(new List<string> { "en", "ru", "de", "es", "pt" }, AppTypes.Club, true, 0,
 				"", "1.0", "rma", "http://127.0.0.1:9", "", "", "", "Test", "Test");
 			Device.Initialize(options);

@@ -91,7 +91,7 @@ namespace Droid.PrivaRel.Free.Tests
 		[Fact]
 		public void OwnGroupFirst()
 		{
-			Environment.SetEnvironmentVariable("ANDROID_DATA", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+			Environment.SetEnvironmentVariable("ANDROID_DATA", AppRun.NewData());
 			Standing Row(string group, int team, int rank) => new Standing { GroupName = group, TeamId = team, Rank = rank, ApplicationTeamId = 1 };
 			var adapter = new SharedStandingsAdapter(new List<Standing> { Row("C", 5, 1), Row("B", 2, 1), Row("A", 3, 1), Row("B", 1, 2) });
 			var rows = Enumerable.Range(0, adapter.ItemCount).Select(i => adapter.Find(i).Entity).Select(e => e as string ?? ((Standing)e).TeamId.ToString());
