@@ -96,6 +96,13 @@ namespace Droid.PrivaRel.Free.Tests
             await teams.DownloadForSeasonAsync(10);
             Assert.Equal(likes + 1, (await teams.GetAsync(3)).LikesCount);
             Assert.Equal(0, (await teams.GetAsync(4)).LikesCount);
+
+            // The members table holds the app's own club: another club's squad leaves a stored member it lacks in place.
+            var members = await TeamMemberRepository.Create(run.Options, null, run);
+            var own = (await members.DownloadAllAsync()).Count;
+            await db.InsertAsync(new TeamMember { Id = 999, HistoryCounter = "own" });
+            Assert.Equal(own, (await members.DownloadAllAsync("fcb")).Count);
+            Assert.Equal(own + 1, (await members.GetAllAsync()).Count);
         }
 
         [Fact]
@@ -109,6 +116,10 @@ namespace Droid.PrivaRel.Free.Tests
             Assert.Equal(new[] { 205, 211, 203, 201, 207, 209, 213 }, hot.Select(i => i.Id));
             Assert.Equal(hot.Select(i => i.Id), (await matches.GetHotMatchesAsync(0, 1)).Select(i => i.Id));
             Assert.Equal(new[] { 207, 208, 210, 209 }, (await matches.DownloadHotMatchesAsync(10, 0)).Skip(3).Select(i => i.Id));
+            // The server's pick over every season lacks older matches of season 10 that the local pick holds: they stay cached.
+            Assert.Equal(10, (await matches.DownloadAllMatchesForSeasonAsync(10)).Count);
+            await matches.DownloadHotMatchesAsync(0, 0);
+            Assert.Equal(10, (await matches.GetAllMatchesForSeasonAsync(10)).Count);
             Assert.Equal(MatchStatus.Live, (await matches.DownloadMatchByIdAsync(207)).Status);
         }
 
@@ -169,6 +180,10 @@ namespace Droid.PrivaRel.Free.Tests
             Assert.Equal(ResponseStatus.Success, (await session.LogoutUserAsync(opened.Token, "device", "device2")).Status);
             Assert.Null(await session.LogoutUserAsync(opened.Token, "device", "device2"));
             Assert.Null(await session.GetSessionTokenAsync(AccountProvider.None, "", "device", "device2"));
+            // Reserved characters reach the server as they are: "fan+1" and "fan 1" are two accounts.
+            var plus = await session.GetSessionTokenAsync(AccountProvider.Google, "fan+1", "device", "device2");
+            Assert.NotEqual(plus.UserId, (await session.GetSessionTokenAsync(AccountProvider.Google, "fan 1", "device", "device2")).UserId);
+            Assert.Equal(plus.UserId, (await session.GetSessionTokenAsync(AccountProvider.Google, "fan+1", "device", "device2")).UserId);
         }
     }
 }

@@ -57,7 +57,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new System.Net.WebClient();
+                using var client = new System.Net.WebClient();
 
                 var data = await client.DownloadStringTaskAsync(string.Format("{0}/season/{1}/allmatches?payload={2}", appOptions.ApiUrl, seasonId, constants.GetRequestPayload()));
 
@@ -111,7 +111,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new System.Net.WebClient();
+                using var client = new System.Net.WebClient();
 
                 var data = await client.DownloadStringTaskAsync(string.Format("{0}/season/{1}/round/{2}/gameweek/{3}/matches?payload={4}", appOptions.ApiUrl, seasonId, roundId, gameweek, constants.GetRequestPayload()));
 
@@ -157,7 +157,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new System.Net.WebClient();
+                using var client = new System.Net.WebClient();
 
                 var data = await client.DownloadStringTaskAsync(string.Format("{0}/season/{1}/matches?teamId={2}&payload={3}", appOptions.ApiUrl, seasonId, teamId, constants.GetRequestPayload()));
 
@@ -215,7 +215,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new System.Net.WebClient();
+                using var client = new System.Net.WebClient();
 
                 var data = await client.DownloadStringTaskAsync(string.Format("{0}/matches/{1}?payload={2}", appOptions.ApiUrl, matchId, constants.GetRequestPayload()));
 
@@ -317,7 +317,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new System.Net.WebClient();
+                using var client = new System.Net.WebClient();
 
                 var data = await client.DownloadStringTaskAsync(string.Format("{0}/matches/hot?seasonId={1}&teamId={2}&payload={3}", appOptions.ApiUrl, seasonId, teamId, constants.GetRequestPayload()));
 
@@ -329,9 +329,10 @@ namespace GalneVel.Shared
                 if (apiItems != null)
                 {
                     // The cached hot set is picked by local time rules and holds at most seven
-                    // matches. Cached matches outside it are never deleted here, and API matches
-                    // already in it by HistoryCounter are left unwritten.
-                    var dbItems = await GetHotMatchesAsync(seasonId, teamId);
+                    // matches. Only its rows of the downloaded matches take part, so a cached match
+                    // the server's list leaves out (its pick may differ) stays for the season and
+                    // team queries, and API matches already in it by HistoryCounter are left unwritten.
+                    var dbItems = (await GetHotMatchesAsync(seasonId, teamId)).Where(i => apiItems.Any(a => a.Id == i.Id)).ToList();
 
                     await DbSync(_db, apiItems, dbItems);
 
@@ -369,7 +370,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new System.Net.WebClient();
+                using var client = new System.Net.WebClient();
 
                 // This URL has no teamId, unlike DownloadMatchesForTeamInSeasonAsync. The sync
                 // then deletes only those cached rows for the season whose own ApplicationTeamId

@@ -22,10 +22,10 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new WebClient();
-                // Arguments are formatted into the query string as they are, with no URL encoding;
+                using var client = new WebClient();
+                // Arguments are URL-encoded into the query string (a null one as empty);
                 // the provider is sent as its integer value.
-                var data = await client.DownloadStringTaskAsync(string.Format("{0}/user/session?provider={1}&token={2}&deviceId={3}&deviceId2={4}", appOptions.ApiUrl, (int) provider, token, deviceId, deviceId2));
+                var data = await client.DownloadStringTaskAsync(string.Format("{0}/user/session?provider={1}&token={2}&deviceId={3}&deviceId2={4}", appOptions.ApiUrl, (int) provider, WebUtility.UrlEncode(token), WebUtility.UrlEncode(deviceId), WebUtility.UrlEncode(deviceId2)));
                 var responseData = await Task.Run(() => JsonConvert.DeserializeObject<ResponseData>(data));
                 // An error reply is logged with its ErrorCode and turned into null rather than
                 // returned.
@@ -53,8 +53,8 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new WebClient();
-                var data = await client.DownloadStringTaskAsync(string.Format("{0}/user/logout?sessionId={1}&deviceId={2}&deviceId2={3}", appOptions.ApiUrl, sessionId, deviceId, deviceId2));
+                using var client = new WebClient();
+                var data = await client.DownloadStringTaskAsync(string.Format("{0}/user/logout?sessionId={1}&deviceId={2}&deviceId2={3}", appOptions.ApiUrl, WebUtility.UrlEncode(sessionId), WebUtility.UrlEncode(deviceId), WebUtility.UrlEncode(deviceId2)));
                 var responseData = await Task.Run(() => JsonConvert.DeserializeObject<ResponseData>(data));
                 if (responseData.Status == ResponseStatus.Error)
                 {

@@ -79,7 +79,8 @@ namespace GalneVel.Shared
 
         /// <summary>
         /// Returns the downloaded list, not the stored rows; a failure before the sync, or a null
-        /// body, gives an empty list with the database untouched.
+        /// body, gives an empty list with the database untouched. The table holds the app's own
+        /// club only, so another club's squad is returned without a sync.
         /// </summary>
         public async Task<IList<TeamMember>> DownloadAllAsync(string clubAlias = "")
         {
@@ -97,7 +98,7 @@ namespace GalneVel.Shared
                     appOptions.ClubAlias = oldClubAlias;
                 }
 
-                var wc = new System.Net.WebClient();
+                using var wc = new System.Net.WebClient();
                 data = await wc.DownloadStringTaskAsync(
                     $"{appOptions.ApiUrl}/teammember?payload={data}"
                 );
@@ -107,6 +108,8 @@ namespace GalneVel.Shared
                     JsonConvert.DeserializeObject<List<TeamMember>>(data)
                 );
 
+                if (apiItems != null && !string.IsNullOrEmpty(clubAlias) && clubAlias != appOptions.ClubAlias)
+                    return apiItems;
                 if (apiItems != null)
                 {
                     var dbItems = await GetAllAsync();
