@@ -110,7 +110,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                WebClient client = new WebClient();
+                using WebClient client = new WebClient();
                 string url = string.Format("{0}/advert?payload={1}", appOptions.ApiUrl, constants.GetRequestPayload());
                 string data = await client.DownloadStringTaskAsync(url);
 

@@ -71,7 +71,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new WebClient();
+                using var client = new WebClient();
                 // The alias goes into the URL unescaped; the free flag is written with bool's
                 // string form, True or False.
                 var data = await client.DownloadStringTaskAsync(string.Format("{0}/app?alias={1}&version={2}&free={3}", appOptions.ApiUrl, alias, appOptions.AppVersion, appOptions.IsFreeVersion));

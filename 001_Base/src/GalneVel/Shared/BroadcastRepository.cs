@@ -58,7 +58,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new WebClient();
+                using var client = new WebClient();
                 string data = await client.DownloadStringTaskAsync(
                     string.Format(@"{0}/match/{1}/textbroadcast?payload={2}",
                     appOptions.ApiUrl, matchId, constants.GetRequestPayload()));

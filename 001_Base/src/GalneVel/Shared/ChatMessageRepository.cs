@@ -34,7 +34,8 @@ namespace GalneVel.Shared
 		{
 			try
 			{
-				string data = await new System.Net.WebClient().DownloadStringTaskAsync(appOptions.ApiUrl + "/chat/" + route);
+				using var client = new System.Net.WebClient();
+				string data = await client.DownloadStringTaskAsync(appOptions.ApiUrl + "/chat/" + route);
 				return JsonConvert.DeserializeObject<T>(data);
 			}
 			catch (Exception ex)

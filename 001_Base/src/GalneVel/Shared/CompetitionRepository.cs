@@ -58,7 +58,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new WebClient();
+                using var client = new WebClient();
                 var data = await client.DownloadStringTaskAsync(string.Format("{0}/competitions/top?payload={1}", appOptions.ApiUrl, constants.GetRequestPayload()));
                 var apiItems = await Task.Run(() => JsonConvert.DeserializeObject<List<Competition>>(data));
                 // A JSON body of "null" deserializes to null; the database is then left untouched

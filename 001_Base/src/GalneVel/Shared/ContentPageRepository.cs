@@ -85,7 +85,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                WebClient client = new WebClient();
+                using WebClient client = new WebClient();
 
                 string url = string.Format("{0}/contentpage?payload={1}", appOptions.ApiUrl, constants.GetRequestPayload());
                 string data = await client.DownloadStringTaskAsync(url);
@@ -94,7 +94,7 @@ namespace GalneVel.Shared
                 if (apiItems != null)
                 {
                     var dbItems = await GetAllAsync();
-                    await DbSync(_db, apiItems, dbItems);
+                    await _db.RunInTransactionAsync(db => DbSync(db, apiItems, dbItems));
                     return apiItems;
                 }
             }
@@ -110,13 +110,13 @@ namespace GalneVel.Shared
         /// HistoryCounter, not Id, decides what changed: a missing counter means delete, a new
         /// counter means insert, an unchanged one leaves the row as stored.
         /// </summary>
-        private async Task DbSync(SQLiteAsyncConnection db, List<ContentPage> apiItems, List<ContentPage> dbItems)
+        private void DbSync(SQLiteConnection db, List<ContentPage> apiItems, List<ContentPage> dbItems)
         {
             //Delete old items (not in api items)
             List<string> newKeys = apiItems.Select(i => i.HistoryCounter).ToList();
             List<ContentPage> toserv = dbItems.Where(i => !newKeys.Contains(i.HistoryCounter)).ToList();
             foreach (var item in toserv)
-                await db.DeleteAsync(item);
+                db.Delete(item);
 
             //Create new items (not in db items)
             List<string> existingKeys = dbItems.Select(i => i.HistoryCounter).ToList();
@@ -124,7 +124,7 @@ namespace GalneVel.Shared
             // key Id.
             List<ContentPage> newsItems = apiItems.Where(i => !existingKeys.Contains(i.HistoryCounter)).ToList();
             foreach (var newItem in newsItems)
-                await db.InsertOrReplaceAsync(newItem);
+                db.InsertOrReplace(newItem);
         }
     }
 }

@@ -56,7 +56,8 @@ namespace GalneVel.Shared
 		{
 			try
 			{
-				string data = await new System.Net.WebClient().DownloadStringTaskAsync(appOptions.ApiUrl + "/homepage?payload=" + constants.GetRequestPayload());
+				using var client = new System.Net.WebClient();
+				string data = await client.DownloadStringTaskAsync(appOptions.ApiUrl + "/homepage?payload=" + constants.GetRequestPayload());
 				{
 					List<HomepageCard> apiItems = await Task.Run(() =>
 					{

@@ -96,7 +96,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new WebClient();
+                using var client = new WebClient();
                 // The path segment differs from lineups only in its last part; the request is
                 // otherwise the same.
                 var data = await client.DownloadStringTaskAsync(string.Format("{0}/match/{1}/bench?payload={2}", appOptions.ApiUrl, matchId, constants.GetRequestPayload()));

@@ -95,7 +95,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new WebClient();
+                using var client = new WebClient();
                 // The payload from constants is put into the query string as is, without escaping.
                 var data = await client.DownloadStringTaskAsync(string.Format("{0}/match/{1}/events?payload={2}", appOptions.ApiUrl, matchId, constants.GetRequestPayload()));
                 // Parsing runs on a worker thread so a large response does not block the caller's

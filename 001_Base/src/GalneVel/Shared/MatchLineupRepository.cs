@@ -113,7 +113,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new WebClient();
+                using var client = new WebClient();
                 // Failed requests throw and end in the catch, which returns an empty list without
                 // touching stored rows.
                 var data = await client.DownloadStringTaskAsync(string.Format("{0}/match/{1}/lineups?payload={2}", appOptions.ApiUrl, matchId, constants.GetRequestPayload()));

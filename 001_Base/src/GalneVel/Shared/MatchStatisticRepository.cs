@@ -83,7 +83,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new WebClient();
+                using var client = new WebClient();
                 // No response status is checked here; any network or HTTP failure throws and lands
                 // in the catch below.
                 var data = await client.DownloadStringTaskAsync(string.Format("{0}/match/{1}/statistics?payload={2}", appOptions.ApiUrl, matchId, constants.GetRequestPayload()));

@@ -52,7 +52,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var webClient = new WebClient();
+                using var webClient = new WebClient();
                 var json = await webClient.DownloadStringTaskAsync($"{appOptions.ApiUrl}/menu?payload={constants.GetRequestPayload()}");
                 var apiItems = await Task.Run(() => JsonConvert.DeserializeObject<List<MenuItem>>(json));
 

@@ -191,7 +191,7 @@ namespace GalneVel.Shared {
         /// </summary>
         public async Task<IList<News>> DownloadDateRangeAsync(DateTime startDate, int? takeCount = null) {
             try {
-                var webClient = new WebClient();
+                using var webClient = new WebClient();
 
                 var url = $"{appOptions.ApiUrl}/news?end={DateUtility.PrepareApiRequestDateString(startDate)}&payload={constants.GetRequestPayload()}";
 
@@ -246,7 +246,7 @@ namespace GalneVel.Shared {
         /// </summary>
         public async Task<IList<News>> DownloadForTeamDateRangeAsync(int teamId, DateTime startDate, int? takeCount = null) {
             try {
-                var webClient = new WebClient();
+                using var webClient = new WebClient();
 
                 var url = $"{appOptions.ApiUrl}/news?teamId={teamId}&end={DateUtility.PrepareApiRequestDateString(startDate)}&payload={constants.GetRequestPayload()}";
 
@@ -285,7 +285,7 @@ namespace GalneVel.Shared {
         /// </summary>
         public async Task<IList<News>> DownloadForSeasonDateRangeAsync(int seasonId, DateTime startDate, int? takeCount = null) {
             try {
-                var webClient = new WebClient();
+                using var webClient = new WebClient();
 
                 var url = $"{appOptions.ApiUrl}/news?seasonId={seasonId}&end={DateUtility.PrepareApiRequestDateString(startDate)}&payload={constants.GetRequestPayload()}";
 
@@ -325,7 +325,7 @@ namespace GalneVel.Shared {
         public async Task<int> SendPollAnswerToServer(PollType pollType, int pollId, int answerId) {
             // There is no try/catch here, so network and parse errors propagate to the caller,
             // unlike the other download methods.
-            var webClient = new WebClient();
+            using var webClient = new WebClient();
 
             var url = $"{appOptions.ApiUrl}/poll?pollType={(int)pollType}&pollId={pollId}&answerId={answerId}&payload={constants.GetRequestPayload()}";
 
@@ -342,7 +342,7 @@ namespace GalneVel.Shared {
         /// </summary>
         public async Task<IList<News>> DownloadForMatchAllAsync(int matchId) {
             try {
-                var webClient = new WebClient();
+                using var webClient = new WebClient();
 
                 var url = $"{appOptions.ApiUrl}/news?matchId={matchId}&payload={constants.GetRequestPayload()}";
 
@@ -390,7 +390,7 @@ namespace GalneVel.Shared {
         /// </summary>
         public async Task<News> DownloadAsync(int newsId) {
             try {
-                var webClient = new WebClient();
+                using var webClient = new WebClient();
                 var url = $"{appOptions.ApiUrl}/news?id={newsId}&payload={constants.GetRequestPayload()}";
                 var data = await webClient.DownloadStringTaskAsync(url);
 
@@ -412,7 +412,7 @@ namespace GalneVel.Shared {
         /// </summary>
         public async Task<IList<int>> DownloadActualIdsAndRemoveAsync() {
             try {
-                var webClient = new WebClient();
+                using var webClient = new WebClient();
 
                 var url = $"{appOptions.ApiUrl}/news?actualIds=true&payload={constants.GetRequestPayload()}";
 

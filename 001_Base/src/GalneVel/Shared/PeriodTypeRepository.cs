@@ -59,7 +59,8 @@ namespace GalneVel.Shared
 		{
 			try
 			{
-				string data = await new System.Net.WebClient().DownloadStringTaskAsync(appOptions.ApiUrl + "/season/" + seasonId + "/periodtypes?payload=" + constants.GetRequestPayload());
+				using var client = new System.Net.WebClient();
+				string data = await client.DownloadStringTaskAsync(appOptions.ApiUrl + "/season/" + seasonId + "/periodtypes?payload=" + constants.GetRequestPayload());
 				{
 					List<PeriodType> apiItems = await Task.Run(() =>
 					{

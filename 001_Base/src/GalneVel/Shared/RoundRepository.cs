@@ -54,7 +54,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new WebClient();
+                using var client = new WebClient();
                 string data = await client.DownloadStringTaskAsync(
                      string.Format(@"{0}/season/{1}/rounds?payload={2}",
                      appOptions.ApiUrl, seasonId, constants.GetRequestPayload()));

@@ -48,7 +48,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new WebClient();
+                using var client = new WebClient();
                 string data = await client.DownloadStringTaskAsync(
                      string.Format(@"{0}/competition/{1}/seasons?payload={2}",
                      appOptions.ApiUrl, competitionId, constants.GetRequestPayload()));
@@ -91,7 +91,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var client = new WebClient();
+                using var client = new WebClient();
                 string data = await client.DownloadStringTaskAsync(
                        string.Format(@"{0}/seasons/{1}/?payload={2}",
                        appOptions.ApiUrl, seasonId, constants.GetRequestPayload()));

@@ -43,7 +43,7 @@ namespace GalneVel.Shared
 
             try
             {
-                var webClient = new WebClient();
+                using var webClient = new WebClient();
                 // Poll answer id defaults to 0 for share types that are not polls.
                 var json = await webClient.DownloadStringTaskAsync($"{appOptions.ApiUrl}/share?payload={constants.GetRequestPayload()}&shareType={(int)shareType}&socialNetwork={(int)socialNetwork}&itemId={itemId}&answerId={pollAnswerId}");
                 // Deserialization runs off the calling thread.

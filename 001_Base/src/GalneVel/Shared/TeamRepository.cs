@@ -63,7 +63,8 @@ namespace GalneVel.Shared
 		{
 			try
 			{
-				string data = await new System.Net.WebClient().DownloadStringTaskAsync(appOptions.ApiUrl + "/season/" + seasonId + "/teams?payload=" + constants.GetRequestPayload());
+				using var client = new System.Net.WebClient();
+				string data = await client.DownloadStringTaskAsync(appOptions.ApiUrl + "/season/" + seasonId + "/teams?payload=" + constants.GetRequestPayload());
 				{
 					List<Team> apiItems = await Task.Run(() =>
 					{
@@ -178,7 +179,8 @@ namespace GalneVel.Shared
 				}
 				// Runs even when the team is not stored locally, so the server still receives the
 				// like.
-				await new System.Net.WebClient().DownloadStringTaskAsync(appOptions.ApiUrl + "/team?payload=" + constants.GetRequestPayload() + "&teamId=" + teamId + "&incrementlikes=" + increment);
+				using var client = new System.Net.WebClient();
+				await client.DownloadStringTaskAsync(appOptions.ApiUrl + "/team?payload=" + constants.GetRequestPayload() + "&teamId=" + teamId + "&incrementlikes=" + increment);
 			}
 			catch (Exception ex)
 			{
@@ -195,7 +197,8 @@ namespace GalneVel.Shared
 		{
 			try
 			{
-				string data = await new System.Net.WebClient().DownloadStringTaskAsync(appOptions.ApiUrl + "/teams/top?payload=" + constants.GetRequestPayload());
+				using var client = new System.Net.WebClient();
+				string data = await client.DownloadStringTaskAsync(appOptions.ApiUrl + "/teams/top?payload=" + constants.GetRequestPayload());
 				{
 					List<Team> apiItems = await Task.Run(() =>
 					{

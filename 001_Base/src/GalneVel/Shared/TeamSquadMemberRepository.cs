@@ -57,7 +57,8 @@ namespace GalneVel.Shared
 		{
 			try
 			{
-				string data = await new System.Net.WebClient().DownloadStringTaskAsync(appOptions.ApiUrl + "/season/" + seasonId + "/team/" + teamId + "/squad?payload=" + constants.GetRequestPayload());
+				using var client = new System.Net.WebClient();
+				string data = await client.DownloadStringTaskAsync(appOptions.ApiUrl + "/season/" + seasonId + "/team/" + teamId + "/squad?payload=" + constants.GetRequestPayload());
 				{
 					List<TeamSquadMember> apiItems = await Task.Run(() =>
 					{

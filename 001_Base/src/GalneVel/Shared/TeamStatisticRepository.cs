@@ -58,7 +58,8 @@ namespace GalneVel.Shared
 		{
 			try
 			{
-				string data = await new System.Net.WebClient().DownloadStringTaskAsync(appOptions.ApiUrl + "/season/" + seasonId + "/teamstats/type/" + (int)type + "?payload=" + constants.GetRequestPayload());
+				using var client = new System.Net.WebClient();
+				string data = await client.DownloadStringTaskAsync(appOptions.ApiUrl + "/season/" + seasonId + "/teamstats/type/" + (int)type + "?payload=" + constants.GetRequestPayload());
 				{
 					List<TeamStatistic> apiItems = await Task.Run(() =>
 					{
