@@ -20,10 +20,9 @@ namespace Base.Droid
     {
         /// <summary>
         /// Answer ids are 1-based and also index the answers list: answer N is found by skipping N
-        /// - 1 entries.
+        /// - 1 entries. The second button stands for the last answer, so its id is the answer count.
         /// </summary>
         private const int Answer1Id = 1;
-        private const int Answer2Id = 2;
 
         private View _view;
 
@@ -122,7 +121,7 @@ namespace Base.Droid
 
                 _answerButton2.Click += (sender, e) =>
                 {
-                    AnswerPoll(_item, _pollType, _poll, Answer2Id);
+                    AnswerPoll(_item, _pollType, _poll, _poll.Answers.Count);
                     _pollController.BindData(_item, _match, withAnimation: true);
                 };
 
@@ -223,7 +222,7 @@ namespace Base.Droid
                     }
 
                     _icAnswerVote1.Visibility = (PollViewModel.GetPollAnswerIdFromSettings(pollType, item.Id) == Answer1Id ? ViewStates.Visible : ViewStates.Invisible);
-                    _icAnswerVote2.Visibility = (PollViewModel.GetPollAnswerIdFromSettings(pollType, item.Id) == Answer2Id ? ViewStates.Visible : ViewStates.Invisible);
+                    _icAnswerVote2.Visibility = (PollViewModel.GetPollAnswerIdFromSettings(pollType, item.Id) == poll.Answers.Count ? ViewStates.Visible : ViewStates.Invisible);
 
                     // When both answers have votes the larger one gets the highlight; a tie
                     // highlights the first.
@@ -282,6 +281,7 @@ namespace Base.Droid
 
         //Для корректного отображения вычисления десятичных чисел каждого ответа.
         private float _totalSum;
+        private float _shareSum;
         private int _cnt;
         private float _roundedValue;
         private float _remain;
@@ -295,23 +295,24 @@ namespace Base.Droid
             _cnt++;
             _roundedValue = (float)Math.Round(answerOfFloat, 2);
             _totalSum += _roundedValue;
+            _shareSum += answerOfFloat;
             if (_cnt == 2)
             {
                 _remain = 1 - _totalSum;
                 // When the rounded pair already adds to 1 no correction is made and the counters
-                // are just reset.
-                if (!_remain.Equals(0))
+                // are just reset; nor when the two shares are not all the votes (middle answers
+                // hold some, or there are none), as each side then shows its own share.
+                if (!_remain.Equals(0) && Math.Round(_shareSum, 2) == 1)
                 {
                     _valueWithCorrection = answerOfFloat + _remain;
                     string valueInPercents = string.Format("{0:0}%", _valueWithCorrection * 100);
-                    _valueWithCorrection = 0; _remain = 0; _totalSum = 0; _cnt = 0;
+                    _valueWithCorrection = 0; _remain = 0; _totalSum = 0; _shareSum = 0; _cnt = 0;
                     return valueInPercents;
                 }
-                _totalSum = 0; _cnt = 0;
+                _totalSum = 0; _shareSum = 0; _cnt = 0;
             }
-            // Zero votes give "0%" for both sides, since a remainder of 1 shown as 100% would be
-            // wrong; the correction is skipped because the remain then equals 1, not 0... the
-            // first call returns here before any correction.
+            // Zero votes give "0%" for both sides, as the shares then add to 0, not 1; the first
+            // call returns here before any correction.
             return string.Format("{0:0}%", _roundedValue * 100);
         }
     }
