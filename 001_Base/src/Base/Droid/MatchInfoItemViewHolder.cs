@@ -43,11 +43,16 @@ namespace Base.Droid
 
         public void Bind(Match item)
         {
-            // Visibility is only ever switched to Visible here, never back to Gone, so the
-            // layout's initial state decides what a row with missing data shows.
+            // A recycled row may still show another match's venue and referee, so all is hidden
+            // first and only what this match has is shown again.
+            MatchInfoContainer.Visibility = ViewStates.Gone;
+            TitleVenue.Visibility = ViewStates.Gone;
+            CurrentVenue.Visibility = ViewStates.Gone;
+            TitleReferee.Visibility = ViewStates.Gone;
+            CurrentReferee.Visibility = ViewStates.Gone;
             if (!string.IsNullOrEmpty(item.Team1Name) && !string.IsNullOrEmpty(item.Team2Name))
             {
-                // With neither venue nor referee, the container keeps its layout default.
+                // With neither venue nor referee, the container stays hidden.
                 if (string.IsNullOrEmpty(item.VenueName) && string.IsNullOrEmpty(item.RefereeName))
                 {
                     return;

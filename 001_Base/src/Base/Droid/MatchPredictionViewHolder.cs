@@ -76,6 +76,9 @@ namespace Base.Droid
             _poll = PollViewModel.Get(item.ResultPredictionPoll);
             // Status 2 is the only status for which the question itself can be shown.
             bool PredictionCameFromWS = item.Status == MatchStatus.Fixture;
+            // A recycled row may still show another match's result; only the result branch below
+            // shows it again.
+            PredictionResult.Visibility = ViewStates.Gone;
 
             // Voting and results need exactly three answers; any other count hides the question on
             // click.
@@ -110,6 +113,7 @@ namespace Base.Droid
                             // mark the user's choice.
                             int result = PollViewModel.GetPollAnswerIdFromSettings(PollType.MatchPrediction, _match.Id);
                             PredictionResult.BindData(_match, _pollType, _poll,false, result);
+                            PredictionResult.Visibility = ViewStates.Visible;
                             QuestionContainer.Visibility = ViewStates.Gone;
                         }
                         else
@@ -150,6 +154,7 @@ namespace Base.Droid
                 AnswerPoll(_match, _pollType, _poll, answerId);
                 PredictionResult.Initialize($"match/{_match.Id}/info");
                 PredictionResult.BindData(_match, _pollType, _poll, true, answerId);
+                PredictionResult.Visibility = ViewStates.Visible;
                 QuestionContainer.Visibility = ViewStates.Gone;
             }
             else

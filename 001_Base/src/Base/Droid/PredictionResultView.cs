@@ -150,6 +150,13 @@ namespace Base.Droid
 				_predictionAnswerLeft.Text = item.Team1Name;
 				_predictionAnswerRight.Text = item.Team2Name;
 				_predictionAnswerCenter.Text = Localization.Get("draw");
+				// A reused view may hold another pick, so its text, share button and bold team are
+				// cleared first.
+				_userPredictionResult.Visibility = ViewStates.Gone;
+				_sharePredictionButton.Visibility = ViewStates.Gone;
+				_predictionAnswerLeft.SetTypeface(Font.RobotoRegular, TypefaceStyle.Normal);
+				_predictionAnswerCenter.SetTypeface(Font.RobotoRegular, TypefaceStyle.Normal);
+				_predictionAnswerRight.SetTypeface(Font.RobotoRegular, TypefaceStyle.Normal);
 				// The answerId values 1, 2 and 3 match SelectedAnswer and the answer order above.
 				// The value 0 means the user made no pick.
 				if (answerId != 0)
