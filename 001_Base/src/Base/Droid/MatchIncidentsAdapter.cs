@@ -158,6 +158,20 @@ namespace Base.Droid
                     return vhStart;
                 case BroadcastCellStyle.Countdown:
                     var vhCountdown = new MatchItemIncidentCountdownViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchItemIncidentUnitCountdown, parent, false), OnClick);
+                    // The handler goes on the holder's timer once, when the holder is made, so
+                    // binding it again adds none; a bind only starts the timer.
+                    vhCountdown.Timer.Elapsed += (object sender, ElapsedEventArgs e) =>
+                    {
+                        Activity activity;
+                        // Skipped quietly once the Activity has been collected.
+                        _activity.TryGetTarget(out activity);
+                        if (activity != null)
+                            activity.RunOnUiThread(() =>
+                            {
+                                vhCountdown.Bind(_match);
+                            });
+
+                    };
                     return vhCountdown;
                 default:
                     return new DefaultEmptyViewHolder(new View(parent.Context));
@@ -218,21 +232,6 @@ namespace Base.Droid
                             case BroadcastCellStyle.Countdown:
                                 var vhCountdown = holder as MatchItemIncidentCountdownViewHolder;
                                 vhCountdown.Bind(_match);
-                                // A handler is added each time the holder is bound. A recycled
-                                // countdown holder therefore collects extra handlers on the same
-                                // timer.
-                                vhCountdown.Timer.Elapsed += (object sender, ElapsedEventArgs e) =>
-                                {
-                                    Activity activity;
-                                    // Skipped quietly once the Activity has been collected.
-                                    _activity.TryGetTarget(out activity);
-                                    if (activity != null)
-                                        activity.RunOnUiThread(() =>
-                                        {
-                                            vhCountdown.Bind(_match);
-                                        });
-
-                                };
                                 vhCountdown.Timer.Start();
                                 break;
          
