@@ -52,6 +52,9 @@ namespace Droid.PrivaRel.Free.Tests
 			screen = app.Do("tab 2");
 			Assert.Contains("[textViewTime]", screen);
 			Assert.Contains("Will Barcelona score first?", screen);
+			// The second button of a poll with a middle answer votes for the last answer it shows.
+			app.Do("tap answerButton2 2");
+			Assert.Equal(new[] { 6, 2, 5 }, (await Answers(app, "/match/208/textbroadcast", 422, "Poll")).Select(a => a.Count));
 		}
 
 		[Fact]
@@ -126,6 +129,57 @@ namespace Droid.PrivaRel.Free.Tests
 			object view = n.Length == 3 ? new PredictionResultView(null) : new BinaryPollAnswerItemView(null);
 			var label = view.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance).First(m => m.Name.StartsWith("CutAway"));
 			Assert.Equal(labels, string.Join(" ", n.Select(c => label.Invoke(view, new object[] { c / n.Sum() }))));
+		}
+
+		static Android.Views.View Inflate(int layout) => Android.Views.LayoutInflater.From(Android.App.Application.Context).Inflate(layout, null, false);
+
+		static bool Shown(Android.Views.View view) => view.Visibility == Android.Views.ViewStates.Visible;
+
+		// A row bound again for another match shows that match's venue and referee only, and none without both teams.
+		[Theory]
+		[InlineData("Atletico", "Estadi del Mar", null, "Estadi del Mar")]
+		[InlineData("Atletico", null, "C. Moreno", "C. Moreno")]
+		[InlineData("Atletico", null, null, "")]
+		[InlineData(null, "Estadi del Mar", "C. Moreno", "")]
+		public void RecycledInfoRowShowsOnlyTheNewMatchsVenueAndReferee(string team2, string venue, string referee, string shown)
+		{
+			Options();
+			var row = new MatchInfoItemViewHolder(Inflate(Resource.Layout.MatchInfoItem));
+			row.Bind(new Match { Team1Name = "Real Madrid", Team2Name = "Sevilla", VenueName = "Estadio Central", RefereeName = "M. Ortega" });
+			row.Bind(new Match { Team1Name = "Barcelona", Team2Name = team2, VenueName = venue, RefereeName = referee });
+			Assert.Equal(shown, string.Join(" ", new[] { row.CurrentVenue, row.CurrentReferee }.Where(v => Shown(row.MatchInfoContainer) && Shown(v)).Select(v => v.Text)));
+		}
+
+		// A row that showed a match's prediction result, bound again for a match to vote on or without votes, hides that result.
+		[Theory]
+		[InlineData(MatchStatus.Fixture)]
+		[InlineData(MatchStatus.Played)]
+		public void RecycledPredictionRowDropsTheOldResult(int status)
+		{
+			Options();
+			var row = new MatchPredictionViewHolder(Inflate(Resource.Layout.MatchPredictionUnit));
+			const string poll = "{\"Answers\":[{\"Title\":\"1\",\"Count\":COUNT},{\"Title\":\"X\",\"Count\":0},{\"Title\":\"2\",\"Count\":0}]}";
+			row.Bind(new Match { Id = 1, Status = MatchStatus.Played, Team1Name = "Real Madrid", Team2Name = "Sevilla", ResultPredictionPoll = poll.Replace("COUNT", "5") });
+			Assert.True(Shown(row.PredictionResult) && Shown(row.PredictionResult.FindViewById(Resource.Id.resultContainer)));
+			row.Bind(new Match { Id = 2, Status = status, Team1Name = "Barcelona", Team2Name = "Atletico", ResultPredictionPoll = poll.Replace("COUNT", "0") });
+			Assert.False(Shown(row.PredictionResult) && Shown(row.PredictionResult.FindViewById(Resource.Id.resultContainer)));
+		}
+
+		// The countdown row's timer carries one handler, however often and by whichever list the row is bound.
+		[Fact]
+		public void CountdownRowTicksOnceHoweverOftenItIsBound()
+		{
+			Options();
+			var match = new Match { Status = MatchStatus.Fixture, Date = DateTime.UtcNow.AddHours(2) };
+			var first = new MatchIncidentsAdapter(match, new List<MatchBroadcast>(), null);
+			var second = new MatchIncidentsAdapter(match, new List<MatchBroadcast>(), null);
+			var row = (MatchItemIncidentCountdownViewHolder)first.OnCreateViewHolder(new Android.Support.V7.Widget.RecyclerView(Android.App.Application.Context), first.GetItemViewType(0));
+			first.OnBindViewHolder(row, 0);
+			first.OnBindViewHolder(row, 0);
+			second.OnBindViewHolder(row, 0);
+			row.Timer.Stop();
+			var handlers = (Delegate)typeof(System.Timers.Timer).GetField("_onIntervalElapsed", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(row.Timer);
+			Assert.Single(handlers.GetInvocationList());
 		}
 	}
 }
