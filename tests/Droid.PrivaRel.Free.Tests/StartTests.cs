@@ -1,4 +1,11 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
+using Android.App;
+using Android.Support.V7.Widget;
+using Base.Droid;
 using GalneVel.Shared;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
@@ -55,7 +62,24 @@ namespace Droid.PrivaRel.Free.Tests
             // Another fan votes; pull to refresh shows it. The first page holds 50 news, the end of the list asks for older ones.
             await (await NewsRepository.Create(app.Server.Options, null, app.Server)).SendPollAnswerToServer(PollType.Feed, 104, 2);
             Assert.Contains("[textViewPollCount] 366", app.Do("refresh"));
-            Assert.Contains("[textViewTitle] From the archive, part 40", app.Do("scroll"));
+            // The hot-match strip, bound again on each redraw, keeps one scroll handler.
+            var strip = AndroidHost.Run(() => AndroidHost.CurrentActivity.FindViewById<SnappyRecyclerView>(Resource.Id.recyclerViewHotMatches));
+            Assert.Single(((Delegate)typeof(SnappyRecyclerView).GetField("ScrollStateChanged", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(strip)).GetInvocationList());
+
+            // An older news item the app has not stored yet comes with the page the server gives at the end of the list.
+            var store = app.Server.App.Services.GetRequiredService<Server.Store>();
+            store.Add("news", new JsonObject { ["Id"] = 153, ["HistoryCounter"] = "n53", ["Type"] = 10, ["Title"] = "From the archive, part 41",
+                ["Date"] = Server.Store.Iso(Server.Store.D(store.L("news").Last(), "Date").AddHours(-12)), ["IsMain"] = true });
+            var screen = app.Do("scroll");
+            Assert.Contains("[textViewTitle] From the archive, part 40", screen);
+            Assert.Contains("[textViewTitle] From the archive, part 41", screen);
+            // The adverts stay every tenth row from the fourth: the appended rows get theirs, the older rows no more.
+            var ads = AndroidHost.Run(() =>
+            {
+                var list = AndroidHost.CurrentActivity.FindViewById<RecyclerView>(Resource.Id.recyclerView);
+                return Enumerable.Range(0, list.ChildCount).Where(i => list.GetChildAt(i) is MoPubBigNativeAdView).ToList();
+            });
+            Assert.Equal(Enumerable.Range(0, 7).Select(i => 3 + 10 * i), ads);
         }
 
         [Fact]

@@ -19,6 +19,8 @@ namespace Base.Droid
         public SnappyRecyclerView PagerRecyclerView { get; private set; }
         public LinePageIndicator PageIndicator { get; private set; }
 
+        private EventHandler<int> _scrollStateChangedHandler;
+
         public FeedMatchesViewHolder(View itemView) : base(itemView)
         {
             PagerRecyclerView = itemView.FindViewById<SnappyRecyclerView>(Resource.Id.recyclerViewHotMatches);
@@ -60,9 +62,10 @@ namespace Base.Droid
             PageIndicator.LineWidth = 12 * scale;
             PageIndicator.GapWidth = 3 * scale;
 
-            // A handler is added on every bind, so a recycled holder reports each scroll once per
-            // bind it has had.
-            PagerRecyclerView.ScrollStateChanged += (sender, state) =>
+            // The previous bind's handler is removed first, so a recycled holder reports each
+            // scroll once, to the listener of its current bind.
+            PagerRecyclerView.ScrollStateChanged -= _scrollStateChangedHandler;
+            _scrollStateChangedHandler = (sender, state) =>
             {
                 scrollStateChangedListener(state);
                 if (state == 0) //RecyclerView.ScrollStateIdle
@@ -81,6 +84,7 @@ namespace Base.Droid
                     }
                 }
             };
+            PagerRecyclerView.ScrollStateChanged += _scrollStateChangedHandler;
         }
     }
 }

@@ -210,195 +210,206 @@ namespace Base.Droid
                 return;
             }
 
-            // The flag is cleared only at the end of the method; if any awaited repository call
-            // throws, it stays true and every later load returns at once.
+            // A call that throws is logged at the end of the method and the flag is still cleared,
+            // so later loads run again.
             _loadingNow = true;
-            var startDate = DateUtility.NSNow.ToUniversalTime();
-
-            if (loadMore)
+            try
             {
-                // Load-more pages backwards from the oldest real item. Filtering out MinValue and
-                // MaxValue skips ad rows (MinValue) and the hot-matches block (MaxValue), which
-                // would otherwise be picked as the oldest date or hide it.
-                var lastDataItem = _dataItems.Where(item => item.Date > DateTime.MinValue && item.Date < DateTime.MaxValue).OrderBy(item => item.Date).FirstOrDefault();
-                if (lastDataItem != null)
-                {
-                    startDate = lastDataItem.Date;
-                }
-            }
+                var startDate = DateUtility.NSNow.ToUniversalTime();
 
-            NewsRepository newsRepository = await NewsRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-            MatchRepository matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-
-            if (fromDb)
-            {
-                IList<News> news = new List<News>();
-                IList<Match> hotMatches = new List<Match>();
-                IList<Match> finishedMatches = new List<Match>();
-
-                switch (_placement)
-                {
-                case FeedPlacement.Main:
-                    news = await newsRepository.GetDateRangeAsync(startDate, 50);
-                    break;
-                case FeedPlacement.Season:
-                    news = await newsRepository.GetForSeasonAllAsync(_entityId, startDate, 50);
-                    break;
-                case FeedPlacement.Team:
-                    news = await newsRepository.GetForTeamAllAsync(_entityId, startDate, 50);
-                    break;
-                case FeedPlacement.Match:
-                    news = await newsRepository.GetForMatchAllAsync(_entityId);
-                    break;
-                }
-
-                // Finished matches are only looked up for the main feed and only across the span
-                // from the oldest to the newest loaded news item, so they interleave with the news
-                // by date.
-                if (_placement == FeedPlacement.Main && news != null && news.Any())
-                {
-                    //find finished matches for news to hot blocks
-                    var dateStart = news.Min(i => i.Date);
-                    var dateEnd = news.Max(i => i.Date);
-                    finishedMatches = await matchRepository.GetFinishedDateRangeAsync(dateStart, dateEnd);
-                }
-
-                // Hot matches belong only to the top of the feed, so appended pages never add
-                // another hot block.
-                if (!loadMore)
-                {
-                    //load superhot matches
-                    switch (_placement)
-                    {
-                    case FeedPlacement.Main:
-                        if (ApplicationOptions.Current.AppType == AppTypes.Club)
-                        {
-                            hotMatches = await matchRepository.GetHotMatchesAsync(0, Settings.AppRelatedTeamId);
-                        }
-                        else if (ApplicationOptions.Current.AppType == AppTypes.Competition)
-                        {
-                            hotMatches = await matchRepository.GetHotMatchesAsync(Settings.AppRelatedSeasonId, 0);
-                        }
-                        else
-                        {
-                            hotMatches = await matchRepository.GetHotMatchesAsync(0, 0);
-                        }
-                        break;
-                    case FeedPlacement.Season:
-                        hotMatches = await matchRepository.GetHotMatchesAsync(_entityId, 0);
-                        break;
-                    case FeedPlacement.Team:
-                        hotMatches = await matchRepository.GetHotMatchesAsync(Settings.AppRelatedSeasonId, _entityId);
-                        break;
-                    case FeedPlacement.Match:
-                        hotMatches = new List<Match>();
-                        break;
-                    }
-                }
-
-                //draw news
                 if (loadMore)
                 {
-                    _dataItems.AddRange(PrepareDataForAdapter(news, hotMatches, finishedMatches));
-                }
-                else
-                {
-                    _dataItems = PrepareDataForAdapter(news, hotMatches, finishedMatches);
-                }
-                DrawData();
-            }
-            if (fromApi && Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
-            {
-                IList<News> news = new List<News>();
-                IList<Match> hotMatches = new List<Match>();
-                IList<Match> finishedMatches = new List<Match>();
-
-                switch (_placement)
-                {
-                case FeedPlacement.Main:
-                    news = await newsRepository.DownloadDateRangeAsync(startDate, 100);
-                    break;
-                case FeedPlacement.Season:
-                    news = await newsRepository.DownloadForSeasonDateRangeAsync(_entityId, startDate, 100);
-                    break;
-                case FeedPlacement.Team:
-                    news = await newsRepository.DownloadForTeamDateRangeAsync(_entityId, startDate, 100);
-                    break;
-                case FeedPlacement.Match:
-                    news = await newsRepository.DownloadForMatchAllAsync(_entityId);
-                    break;
+                    // Load-more pages backwards from the oldest real item. Filtering out MinValue and
+                    // MaxValue skips ad rows (MinValue) and the hot-matches block (MaxValue), which
+                    // would otherwise be picked as the oldest date or hide it.
+                    var lastDataItem = _dataItems.Where(item => item.Date > DateTime.MinValue && item.Date < DateTime.MaxValue).OrderBy(item => item.Date).FirstOrDefault();
+                    if (lastDataItem != null)
+                    {
+                        startDate = lastDataItem.Date;
+                    }
                 }
 
-                // Appended pages from the server are only stored by the repository and are not
-                // drawn here; the rows reach the screen from the database read done in the same
-                // load-more call.
-                if (!loadMore)
-                {
-                    //hack for main
-                    news = news.Take(50).ToList();
+                NewsRepository newsRepository = await NewsRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+                MatchRepository matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
 
-                    //load superhot matches
+                if (fromDb)
+                {
+                    IList<News> news = new List<News>();
+                    IList<Match> hotMatches = new List<Match>();
+                    IList<Match> finishedMatches = new List<Match>();
+
                     switch (_placement)
                     {
                     case FeedPlacement.Main:
-                        if (ApplicationOptions.Current.AppType == AppTypes.Club)
-                        {
-                            hotMatches = await matchRepository.DownloadHotMatchesAsync(0, Settings.AppRelatedTeamId);
-                        }
-                        else if (ApplicationOptions.Current.AppType == AppTypes.Competition)
-                        {
-                            hotMatches = await matchRepository.DownloadHotMatchesAsync(Settings.AppRelatedSeasonId, 0);
-                        }
-                        else
-                        {
-                            hotMatches = await matchRepository.DownloadHotMatchesAsync(0, 0);
-                        }
+                        news = await newsRepository.GetDateRangeAsync(startDate, 50);
                         break;
                     case FeedPlacement.Season:
-                        hotMatches = await matchRepository.DownloadHotMatchesAsync(_entityId, 0);
+                        news = await newsRepository.GetForSeasonAllAsync(_entityId, startDate, 50);
                         break;
                     case FeedPlacement.Team:
-                        hotMatches = await matchRepository.DownloadHotMatchesAsync(Settings.AppRelatedSeasonId, _entityId);
+                        news = await newsRepository.GetForTeamAllAsync(_entityId, startDate, 50);
                         break;
                     case FeedPlacement.Match:
-                        hotMatches = new List<Match>();
+                        news = await newsRepository.GetForMatchAllAsync(_entityId);
                         break;
                     }
 
-                    //hack for main about out of range hot matches
-                    if (news != null && news.Any() && hotMatches != null && hotMatches.Any())
+                    // Finished matches are only looked up for the main feed and only across the span
+                    // from the oldest to the newest loaded news item, so they interleave with the news
+                    // by date.
+                    if (_placement == FeedPlacement.Main && news != null && news.Any())
                     {
+                        //find finished matches for news to hot blocks
                         var dateStart = news.Min(i => i.Date);
                         var dateEnd = news.Max(i => i.Date);
-                        finishedMatches = hotMatches.Where(i => i.Date >= dateStart && i.Date <= dateEnd).ToList();
+                        finishedMatches = await matchRepository.GetFinishedDateRangeAsync(dateStart, dateEnd);
                     }
 
-                    _dataItems = PrepareDataForAdapter(news, hotMatches, finishedMatches);
+                    // Hot matches belong only to the top of the feed, so appended pages never add
+                    // another hot block.
+                    if (!loadMore)
+                    {
+                        //load superhot matches
+                        switch (_placement)
+                        {
+                        case FeedPlacement.Main:
+                            if (ApplicationOptions.Current.AppType == AppTypes.Club)
+                            {
+                                hotMatches = await matchRepository.GetHotMatchesAsync(0, Settings.AppRelatedTeamId);
+                            }
+                            else if (ApplicationOptions.Current.AppType == AppTypes.Competition)
+                            {
+                                hotMatches = await matchRepository.GetHotMatchesAsync(Settings.AppRelatedSeasonId, 0);
+                            }
+                            else
+                            {
+                                hotMatches = await matchRepository.GetHotMatchesAsync(0, 0);
+                            }
+                            break;
+                        case FeedPlacement.Season:
+                            hotMatches = await matchRepository.GetHotMatchesAsync(_entityId, 0);
+                            break;
+                        case FeedPlacement.Team:
+                            hotMatches = await matchRepository.GetHotMatchesAsync(Settings.AppRelatedSeasonId, _entityId);
+                            break;
+                        case FeedPlacement.Match:
+                            hotMatches = new List<Match>();
+                            break;
+                        }
+                    }
+
+                    //draw news
+                    if (loadMore)
+                    {
+                        _dataItems.AddRange(PrepareDataForAdapter(news, hotMatches, finishedMatches));
+                    }
+                    else
+                    {
+                        _dataItems = PrepareDataForAdapter(news, hotMatches, finishedMatches);
+                    }
                     DrawData();
                 }
-
-                // The timestamp is set whenever the server branch runs, including load-more, so a
-                // scroll-triggered append also postpones the next timed refresh.
-                _lastDataUpdate = DateUtility.NSNow;
-            }
-
-            // The loader is hidden even when there is no connection and only database data was
-            // shown.
-            Activity?.RunOnUiThread(() =>
-            {
-                if (_swipeRefreshLayout != null)
+                if (fromApi && Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
                 {
-                    _swipeRefreshLayout.Refreshing = false;
+                    IList<News> news = new List<News>();
+                    IList<Match> hotMatches = new List<Match>();
+                    IList<Match> finishedMatches = new List<Match>();
+
+                    switch (_placement)
+                    {
+                    case FeedPlacement.Main:
+                        news = await newsRepository.DownloadDateRangeAsync(startDate, 100);
+                        break;
+                    case FeedPlacement.Season:
+                        news = await newsRepository.DownloadForSeasonDateRangeAsync(_entityId, startDate, 100);
+                        break;
+                    case FeedPlacement.Team:
+                        news = await newsRepository.DownloadForTeamDateRangeAsync(_entityId, startDate, 100);
+                        break;
+                    case FeedPlacement.Match:
+                        news = await newsRepository.DownloadForMatchAllAsync(_entityId);
+                        break;
+                    }
+
+                    // A load-more page from the server is stored by the repository and its rows that
+                    // the database read above did not have yet are appended to the screen.
+                    if (!loadMore)
+                    {
+                        //hack for main
+                        news = news.Take(50).ToList();
+
+                        //load superhot matches
+                        switch (_placement)
+                        {
+                        case FeedPlacement.Main:
+                            if (ApplicationOptions.Current.AppType == AppTypes.Club)
+                            {
+                                hotMatches = await matchRepository.DownloadHotMatchesAsync(0, Settings.AppRelatedTeamId);
+                            }
+                            else if (ApplicationOptions.Current.AppType == AppTypes.Competition)
+                            {
+                                hotMatches = await matchRepository.DownloadHotMatchesAsync(Settings.AppRelatedSeasonId, 0);
+                            }
+                            else
+                            {
+                                hotMatches = await matchRepository.DownloadHotMatchesAsync(0, 0);
+                            }
+                            break;
+                        case FeedPlacement.Season:
+                            hotMatches = await matchRepository.DownloadHotMatchesAsync(_entityId, 0);
+                            break;
+                        case FeedPlacement.Team:
+                            hotMatches = await matchRepository.DownloadHotMatchesAsync(Settings.AppRelatedSeasonId, _entityId);
+                            break;
+                        case FeedPlacement.Match:
+                            hotMatches = new List<Match>();
+                            break;
+                        }
+
+                        //hack for main about out of range hot matches
+                        if (news != null && news.Any() && hotMatches != null && hotMatches.Any())
+                        {
+                            var dateStart = news.Min(i => i.Date);
+                            var dateEnd = news.Max(i => i.Date);
+                            finishedMatches = hotMatches.Where(i => i.Date >= dateStart && i.Date <= dateEnd).ToList();
+                        }
+
+                        _dataItems = PrepareDataForAdapter(news, hotMatches, finishedMatches);
+                        DrawData();
+                    }
+                    else
+                    {
+                        _dataItems.AddRange(PrepareDataForAdapter(news.Take(50).Where(n => _dataItems.All(i => (i.Entity as News)?.Id != n.Id)).ToList(), hotMatches, finishedMatches));
+                        DrawData();
+                    }
+
+                    // The timestamp is set whenever the server branch runs, including load-more, so a
+                    // scroll-triggered append also postpones the next timed refresh.
+                    _lastDataUpdate = DateUtility.NSNow;
                 }
 
-                HideLoader();
-            });
+                // The loader is hidden even when there is no connection and only database data was
+                // shown.
+                Activity?.RunOnUiThread(() =>
+                {
+                    if (_swipeRefreshLayout != null)
+                    {
+                        _swipeRefreshLayout.Refreshing = false;
+                    }
 
-            // Removing stale news runs after the spinner is hidden, so its cost does not hold the
-            // refresh indicator; _loadingNow stays set until it finishes.
-            if (cleanNonActualNews)
+                    HideLoader();
+                });
+
+                // Removing stale news runs after the spinner is hidden, so its cost does not hold the
+                // refresh indicator; _loadingNow stays set until it finishes.
+                if (cleanNonActualNews)
+                {
+                    await newsRepository.DownloadActualIdsAndRemoveAsync();
+                }
+            }
+            catch (Exception e)
             {
-                await newsRepository.DownloadActualIdsAndRemoveAsync();
+                ErrorLog.Log(e);
             }
 
             _loadingNow = false;
@@ -487,9 +498,9 @@ namespace Base.Droid
 
         private void HandleMoPubNativeAd()
         {
-            // This inserts into _dataItems itself, so after an append the previous ads are still
-            // present and the index pattern restarts at 3 over the whole list, adding more ads
-            // into older rows.
+            // This inserts into _dataItems itself; after an append the previous ads are still
+            // present, so a position that already holds an ad is skipped and only the new rows get
+            // ads.
             var itemsCount = _dataItems.Count;
             var adStartPosition = _placement == FeedPlacement.Match ? 1 : 3; //первый блок рекламы для матча - 1-й, остальные - 3й;
             var adStep = _placement == FeedPlacement.Match ? 5 : 10; //шаг между блоками рекламы для матча - 5, остальные - 10;
@@ -501,7 +512,10 @@ namespace Base.Droid
                 // before inserting. With 25 items on Main, ads go at 3, 13 and 23 and the list
                 // grows to 28. Ad rows are dated MinValue so load-more ignores them when finding
                 // the oldest item.
-                _dataItems.Insert(i, new FeedItem() { Date = DateTime.MinValue, CellStyle = FeedCellStyle.MoPubAdvertBig, Entity = null });
+                if (_dataItems[i].CellStyle != FeedCellStyle.MoPubAdvertBig)
+                {
+                    _dataItems.Insert(i, new FeedItem() { Date = DateTime.MinValue, CellStyle = FeedCellStyle.MoPubAdvertBig, Entity = null });
+                }
             }
         }
 
