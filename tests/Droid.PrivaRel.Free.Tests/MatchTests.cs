@@ -69,6 +69,21 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Contains("[toolbar] Matches", app.Do("back"));
 		}
 
+		// A match row bound again shows only its new match: the scorers and the winner's bold of the last one go.
+		[Fact]
+		public void MatchRowBoundAgainKeepsNothingOfTheLastMatch()
+		{
+			Options();
+			var row = new MatchUnitItemViewHolder(Android.Views.LayoutInflater.From(Android.App.Application.Context).Inflate(Resource.Layout.MatchUnitItem, null, false), p => { });
+			row.Bind(new Match { Team1Id = 1, Team2Id = 2, Goals1 = 1, Status = MatchStatus.Played }, activity: new Android.Support.V4.App.FragmentActivity(),
+				goalMatchEvents: new List<MatchEvent> { new MatchEvent { TeamId = 1, Title1 = "K. Mbappe", Minute = 12 } });
+			Assert.Equal(Android.Views.ViewStates.Visible, row.MatchScorerContainer.Visibility);
+			Assert.Equal(Android.Graphics.TypefaceStyle.Bold, row.Team1Title.Typeface.Style);
+			row.Bind(new Match { Team1Id = 3, Team2Id = 4, Goals1 = 2, Goals2 = 2, Status = MatchStatus.Played });
+			Assert.Equal(Android.Views.ViewStates.Gone, row.MatchScorerContainer.Visibility);
+			Assert.Equal(Android.Graphics.TypefaceStyle.Normal, row.Team1Title.Typeface.Style);
+		}
+
 		// The app's options and device without a server, for the rules below.
 		static void Options()
 		{

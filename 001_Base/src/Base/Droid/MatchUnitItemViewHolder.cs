@@ -237,8 +237,8 @@ namespace Base.Droid
                     break;
             }
 
-            // The scorer container is only made visible here and never hidden in this method. A
-            // row bound without events keeps whatever visibility it had before.
+            // A row bound without events or without an activity hides the container, so a
+            // recycled row never shows the scorers of its previous match.
             if (goalMatchEvents != null && goalMatchEvents.Any() && activity != null)
             {
                 Team1ScorersContainer.RemoveAllViews();
@@ -382,16 +382,20 @@ namespace Base.Droid
 
                 
             }
+            else
+            {
+                MatchScorerContainer.Visibility = ViewStates.Gone;
+            }
         }
 
         /// <summary>
-        /// The current typeface is reused so that only the style changes and the custom font set in
-        /// the constructor is kept.
+        /// The constructor's font is set again first, so a bold face left by a previous match is
+        /// dropped; the winner's bold is then made from that font.
         /// </summary>
         private void MarkWinner(Match item)
         {
-            Team1Title.SetTypeface(Team1Title.Typeface, TypefaceStyle.Normal);
-            Team2Title.SetTypeface(Team2Title.Typeface, TypefaceStyle.Normal);
+            Team1Title.SetTypeface(Font.RobotoRegular, TypefaceStyle.Normal);
+            Team2Title.SetTypeface(Font.RobotoRegular, TypefaceStyle.Normal);
 
             if (item.Goals1 > item.Goals2)
             {

@@ -131,22 +131,22 @@ namespace Base.Droid
         }
 
         /// <summary>
-        /// Passing a null typeface to SetTypeface replaces the font set in the constructor with the
-        /// default family in the requested style.
+        /// The constructor's font is set again first and the winner's bold is made from it, so
+        /// the team titles keep that font on every bind.
         /// </summary>
         private void MarkWinner(Match item)
         {
-            Team1Title.SetTypeface(null, Android.Graphics.TypefaceStyle.Normal);
-            Team2Title.SetTypeface(null, Android.Graphics.TypefaceStyle.Normal);
+            Team1Title.SetTypeface(Font.RobotoRegular, Android.Graphics.TypefaceStyle.Normal);
+            Team2Title.SetTypeface(Font.RobotoRegular, Android.Graphics.TypefaceStyle.Normal);
 
             if (item.Goals1 > item.Goals2)
             {
-                Team1Title.SetTypeface(null, Android.Graphics.TypefaceStyle.Bold);
+                Team1Title.SetTypeface(Team1Title.Typeface, Android.Graphics.TypefaceStyle.Bold);
             }
 
             if (item.Goals2 > item.Goals1)
             {
-                Team2Title.SetTypeface(null, Android.Graphics.TypefaceStyle.Bold);
+                Team2Title.SetTypeface(Team2Title.Typeface, Android.Graphics.TypefaceStyle.Bold);
             }
         }
 

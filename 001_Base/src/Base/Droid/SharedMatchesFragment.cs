@@ -249,47 +249,54 @@ namespace Base.Droid
 
             _updatingRoundsNow = true;
 
-            // With fromDb false and the server returning nothing, rounds stays empty, currentRound
-            // is null and the spinner is left as it was.
-            var roundRepository = await RoundRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-            var rounds = new List<Round>();
-            Round currentRound;
-
-            // Get data from database
-            // Stage 1
-            if (fromDb)
+            try
             {
-                rounds = await roundRepository.GetAllRoundsForSeasonAsync(_seasonId);
-                Log.WriteLine("Got season rounds from db: {0}", rounds.Count);
-            }
+                // With fromDb false and the server returning nothing, rounds stays empty, currentRound
+                // is null and the spinner is left as it was.
+                var roundRepository = await RoundRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+                var rounds = new List<Round>();
+                Round currentRound;
 
-            // Get data from server
-            // Stage 2
-            if (fromApi)
-            {
-                var roundsFromApi = await roundRepository.DownloadAllRoundsForSeasonAsync(_seasonId);
-                Log.WriteLine("Updated season rounds from api: {0}", rounds.Count);
-                // An empty or null server reply keeps whatever came from the database instead of
-                // clearing the list.
-                if (roundsFromApi != null && roundsFromApi.Any())
+                // Get data from database
+                // Stage 1
+                if (fromDb)
                 {
-                    rounds = roundsFromApi;
+                    rounds = await roundRepository.GetAllRoundsForSeasonAsync(_seasonId);
+                    Log.WriteLine("Got season rounds from db: {0}", rounds.Count);
+                }
+
+                // Get data from server
+                // Stage 2
+                if (fromApi)
+                {
+                    var roundsFromApi = await roundRepository.DownloadAllRoundsForSeasonAsync(_seasonId);
+                    Log.WriteLine("Updated season rounds from api: {0}", rounds.Count);
+                    // An empty or null server reply keeps whatever came from the database instead of
+                    // clearing the list.
+                    if (roundsFromApi != null && roundsFromApi.Any())
+                    {
+                        rounds = roundsFromApi;
+                    }
+                }
+
+                _allRounds = rounds;
+                currentRound = _allRounds
+                    .Where(i => i.EndDate > DateTime.UtcNow)
+                    .OrderBy(i => i.EndDate)
+                    .FirstOrDefault();
+                if (currentRound == null)
+                    currentRound = _allRounds.LastOrDefault();
+
+                if (currentRound != null)
+                {
+                    _roundId = currentRound.RoundId;
+                    _gameWeek = currentRound.Gameweek;
+                    DrawRoundsSpinner(_allRounds, currentRound);
                 }
             }
-
-            _allRounds = rounds;
-            currentRound = _allRounds
-                .Where(i => i.EndDate > DateTime.UtcNow)
-                .OrderBy(i => i.EndDate)
-                .FirstOrDefault();
-            if (currentRound == null)
-                currentRound = _allRounds.LastOrDefault();
-
-            if (currentRound != null)
+            catch (Exception e)
             {
-                _roundId = currentRound.RoundId;
-                _gameWeek = currentRound.Gameweek;
-                DrawRoundsSpinner(_allRounds, currentRound);
+                ErrorLog.Log(e);
             }
 
             _updatingRoundsNow = false;
@@ -306,77 +313,82 @@ namespace Base.Droid
 
             _loadingNow = true;
 
-            var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-            var roundRepository = await RoundRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-
-            // Get data from database
-            // Stage 1
-            if (fromDb)
+            try
             {
-                IList<Match> matches = null;
-                if (_roundId > 0 && _gameWeek >= 0)
+                var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+                var roundRepository = await RoundRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+
+                // Get data from database
+                // Stage 1
+                if (fromDb)
                 {
-                    var round = await roundRepository.GetRoundByIdAndGameWeekAsync(_roundId, _gameWeek);
-                    if (round != null)
-                        matches = await matchRepository.GetAllMatchesBySeasonRoundAndGameweekAsync(round.SeasonId, round.RoundId, round.Gameweek);
-                }
-
-                if (matches == null || !matches.Any())
-                    matches = _teamId > 0 ? await matchRepository.GetMatchesForTeamInSeasonAsync(_seasonId, _teamId) : await matchRepository.GetMatchesForCurrentAppInSeasonAsync(_seasonId);
-
-                if (matches != null && matches.Any())
-                    DrawData(matches);
-            }
-
-            // Get data from server
-            // Stage 2
-            if (fromApi)
-            {
-                IList<Match> matches = null;
-                if (_roundId > 0 && _gameWeek >= 0)
-                {
-                    var round = await roundRepository.GetRoundByIdAndGameWeekAsync(_roundId, _gameWeek);
-                    if (round != null)
-                        matches = await matchRepository.DownloadAllMatchesBySeasonRoundAndGameweekAsync(round.SeasonId, round.RoundId, round.Gameweek);
-                }
-
-                if (matches == null || !matches.Any())
-                    matches = _teamId > 0 ? await matchRepository.DownloadMatchesForTeamInSeasonAsync(_seasonId, _teamId) : await matchRepository.DownloadMatchesForCurrentAppInSeasonAsync(_seasonId);
-
-                // A null server result means nothing is drawn and no event fires. Only a non-null
-                // empty list raises NoItemsFoundEvent, and the existing list stays on screen.
-                if (matches != null)
-                {
-                    if (matches.Any())
+                    IList<Match> matches = null;
+                    if (_roundId > 0 && _gameWeek >= 0)
                     {
+                        var round = await roundRepository.GetRoundByIdAndGameWeekAsync(_roundId, _gameWeek);
+                        if (round != null)
+                            matches = await matchRepository.GetAllMatchesBySeasonRoundAndGameweekAsync(round.SeasonId, round.RoundId, round.Gameweek);
+                    }
+
+                    if (matches == null || !matches.Any())
+                        matches = _teamId > 0 ? await matchRepository.GetMatchesForTeamInSeasonAsync(_seasonId, _teamId) : await matchRepository.GetMatchesForCurrentAppInSeasonAsync(_seasonId);
+
+                    if (matches != null && matches.Any())
                         DrawData(matches);
-                    }
-                    else
-                    {
-                        var handler = NoItemsFoundEvent;
-                        if (handler != null)
-                            handler(this, null);
-                    }
                 }
-                // The timestamp is set even when the download returned null, so a failed request
-                // still holds back the next automatic refresh for the full interval.
-                lastDataUpdate = DateUtility.NSNow;
-            }
 
-            // Hide loaders
-            if (Activity != null)
-            {
-                // ReSharper disable once PossibleNullReferenceException
-                Activity.RunOnUiThread(() =>
+                // Get data from server
+                // Stage 2
+                if (fromApi)
                 {
-                    if (_swipeRefreshLayout != null)
-                        _swipeRefreshLayout.Refreshing = false;
-                    HideLoader();
-                });
+                    IList<Match> matches = null;
+                    if (_roundId > 0 && _gameWeek >= 0)
+                    {
+                        var round = await roundRepository.GetRoundByIdAndGameWeekAsync(_roundId, _gameWeek);
+                        if (round != null)
+                            matches = await matchRepository.DownloadAllMatchesBySeasonRoundAndGameweekAsync(round.SeasonId, round.RoundId, round.Gameweek);
+                    }
+
+                    if (matches == null || !matches.Any())
+                        matches = _teamId > 0 ? await matchRepository.DownloadMatchesForTeamInSeasonAsync(_seasonId, _teamId) : await matchRepository.DownloadMatchesForCurrentAppInSeasonAsync(_seasonId);
+
+                    // A null server result means nothing is drawn and no event fires. Only a non-null
+                    // empty list raises NoItemsFoundEvent, and the existing list stays on screen.
+                    if (matches != null)
+                    {
+                        if (matches.Any())
+                        {
+                            DrawData(matches);
+                        }
+                        else
+                        {
+                            var handler = NoItemsFoundEvent;
+                            if (handler != null)
+                                handler(this, null);
+                        }
+                    }
+                    // The timestamp is set even when the download returned null, so a failed request
+                    // still holds back the next automatic refresh for the full interval.
+                    lastDataUpdate = DateUtility.NSNow;
+                }
+
+                // Hide loaders
+                if (Activity != null)
+                {
+                    // ReSharper disable once PossibleNullReferenceException
+                    Activity.RunOnUiThread(() =>
+                    {
+                        if (_swipeRefreshLayout != null)
+                            _swipeRefreshLayout.Refreshing = false;
+                        HideLoader();
+                    });
+                }
+            }
+            catch (Exception e)
+            {
+                ErrorLog.Log(e);
             }
 
-            // If any await above throws, this line is never reached and every later load returns
-            // at once.
             _loadingNow = false;
         }
 

@@ -118,11 +118,11 @@ namespace Base.Droid
 				//Fits in the screen by width but same fling direction
 				else if (velocityX > 0)
 				{
-					SmoothScrollBy(-rightShift, 0);
+					SmoothScrollBy(leftShift, 0);
 				}
 				else
 				{
-					SmoothScrollBy(leftShift, 0);
+					SmoothScrollBy(-rightShift, 0);
 				}
 
 				return true;

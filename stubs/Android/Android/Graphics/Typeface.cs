@@ -8,5 +8,7 @@ namespace Android.Graphics
 		public TypefaceStyle Style { get; }
 
 		public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface(style);
+
+		public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface(style);
 	}
 }

@@ -64,7 +64,8 @@ namespace Android.Widget
 
 		public void SetText(int resid) => Text = Resources.GetString(resid);
 
-		public void SetTypeface(Typeface tf, TypefaceStyle style) { Typeface = tf; }
+		// As on Android: a style above normal is made from the face; normal keeps the face as it is.
+		public void SetTypeface(Typeface tf, TypefaceStyle style) { Typeface = style > TypefaceStyle.Normal ? Typeface.Create(tf, style) : tf; }
 
 		public void SetTextColor(Color color) { }
 
