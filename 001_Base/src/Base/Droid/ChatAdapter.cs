@@ -443,10 +443,10 @@ namespace Base.Droid
                 });
             }
 
-            if (_chatDisplayType == ChatDispalyType.Messages)
+            if (toBeginning && _chatDisplayType == ChatDispalyType.Messages)
             {
-                // Only the first header in the current list is checked, because the batch is meant
-                // to join the list at its start.
+                // Only the first header in the current list is checked, because only a batch going
+                // in front joins the list at its start.
                 var dateHeader = _items.FirstOrDefault(i => i.CellStyle == ChatCellStyle.DateHeader);
 
                 if (dateHeader != null)
@@ -506,8 +506,17 @@ namespace Base.Droid
                     // so "STARTED" is usually logged before "FINISHED".
                     ThreadPool.QueueUserWorkItem(async state =>
                     {
-                        var repo = await DbSettingsRepository.Create(C.Instance);
-                        await repo.SetChatLastSeenMessageId(_chatRoomType, _chatRoomItemId, lastMessageId);
+                        try
+                        {
+                            var repo = await DbSettingsRepository.Create(C.Instance);
+                            await repo.SetChatLastSeenMessageId(_chatRoomType, _chatRoomItemId, lastMessageId);
+                        }
+                        catch (Exception e)
+                        {
+                            // Nothing on this pool thread would catch it, and the app would crash.
+                            ErrorLog.Log(e);
+                            return;
+                        }
 
                         Log.WriteLine("Save last message {0}: FINISHED", lastMessageId);
 
@@ -667,6 +676,7 @@ namespace Base.Droid
             }
             else
             {
+                Picasso.With(ProfileImage.Context).CancelRequest(ProfileImage);
                 ProfileImage.SetImageResource(Resource.Drawable.ic_player_default);
             }
 
@@ -727,6 +737,7 @@ namespace Base.Droid
             }
             else
             {
+                Picasso.With(ProfileImage.Context).CancelRequest(ProfileImage);
                 ProfileImage.SetImageResource(Resource.Drawable.ic_player_default);
             }
 

@@ -163,6 +163,8 @@ namespace Base.Droid
 			}
 			else
 			{
+				// A load still pending for the message this row showed before would replace the default image.
+				Picasso.With(ProfileImage.Context).CancelRequest(ProfileImage);
 				ProfileImage.SetImageResource(Resource.Drawable.ic_player_default);
 			}
 			UserName.Text = message.UserName;
@@ -195,7 +197,8 @@ namespace Base.Droid
 
 		/// <summary>
 		/// async void: the count is shown at once, but the liked styling is applied after the
-		/// stored like state loads, possibly after the holder was rebound to another message.
+		/// stored like state loads; a load that ends after the holder was rebound to another
+		/// message is dropped.
 		/// </summary>
 		async void DrawLikesCount(int likesCount)
 		{
@@ -203,8 +206,21 @@ namespace Base.Droid
 			{
 				LikesCount.Text = likesCount.ToString();
 
-				var settings = await DbSettingsRepository.Create(C.Instance);
-				_likedThisMessage = await settings.GetChatMessageLike(_message.Id);
+				var message = _message;
+				bool liked;
+				try
+				{
+					var settings = await DbSettingsRepository.Create(C.Instance);
+					liked = await settings.GetChatMessageLike(message.Id);
+				}
+				catch (Exception e)
+				{
+					ErrorLog.Log(e);
+					return;
+				}
+				if (message != _message)
+					return;
+				_likedThisMessage = liked;
 
 				// The like icon goes on the start side: left drawable in left-to-right, right
 				// drawable in right-to-left.

@@ -16,5 +16,10 @@ namespace Square.Picasso
 		{
 			return new RequestCreator(path);
 		}
+
+		// Nothing is ever loading here, so there is nothing to cancel.
+		public void CancelRequest(Android.Widget.ImageView view)
+		{
+		}
 	}
 }
