@@ -58,6 +58,17 @@ namespace Droid.PrivaRel.Free.Tests
         }
 
         [Fact]
+        public async Task AMessageTheChatServiceDidNotTakeStaysInTheInput()
+        {
+            await using var app = await AppRun.Start();
+            app.Do("drawer", "tap textViewTitle 10", "type editTextMessage Hi", "tap buttonSend");
+            // The chat service can't be reached (nothing answers on port 9): the text stays, to be sent again.
+            Environment.SetEnvironmentVariable("CHAT_URL", "http://127.0.0.1:9/messenger");
+            SignIn(app);
+            Assert.Contains("[editTextMessage] Hi", app.Do("type editTextMessage Hi", "tap buttonSend"));
+        }
+
+        [Fact]
         public async Task CommentsLikeUnlikeAndReplyWhenSignedIn()
         {
             await using var app = await AppRun.Start();

@@ -452,8 +452,8 @@ namespace Base.Droid
                 await SignalRConnect(true);
             }
 
-            // If the reconnect still fails or no token was available, the message is silently not
-            // sent. Its text was already cleared from the input in OnSendClicked.
+            // If the reconnect still fails or no token was available, the message is not sent and
+            // its text, already cleared from the input in OnSendClicked, is put back.
             if (_hubConnection != null && _hubConnection.State == ConnectionState.Connected && _chatHubProxy != null && _signalRUserAuthenticated)
             {
                 try
@@ -504,6 +504,10 @@ namespace Base.Droid
                     _editTextMessage.Text = chatMessage.Text;
                     System.Console.WriteLine("{0} {1}", err.Message, err.InnerException);
                 }
+            }
+            else
+            {
+                _editTextMessage.Text = chatMessage.Text;
             }
         }
 
@@ -978,8 +982,16 @@ namespace Base.Droid
                                 {
                                     // The like state is stored locally only after the server has
                                     // accepted it and returned the new count.
-                                    var dbSettingRepository = await DbSettingsRepository.Create(C.Instance);
-                                    await dbSettingRepository.SetChatMessageLike(message.Id, args.IsLiked);
+                                    try
+                                    {
+                                        var dbSettingRepository = await DbSettingsRepository.Create(C.Instance);
+                                        await dbSettingRepository.SetChatMessageLike(message.Id, args.IsLiked);
+                                    }
+                                    catch (Exception err)
+                                    {
+                                        ErrorLog.Log(err);
+                                        return;
+                                    }
 
                                     message.LikeCount = likesCount;
                                     _adapter.UpdateMessage(message);
