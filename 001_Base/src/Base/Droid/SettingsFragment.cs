@@ -161,6 +161,8 @@ namespace Base.Droid
                 // timer thread.
                 Activity.RunOnUiThread(() =>
                 {
+                    // Paused since the timer fired: OnPause has unbound already, the next resume binds.
+                    if (!IsResumed) return;
                     SetupPreferences();
                     BindHandlers();
                 });
