@@ -1,5 +1,5 @@
 // Settings (job 20) and partner apps (job 22), then the rules they rest on: the language falls back to a supported one, the
-// cache size is the sum of every file under the cache folder.
+// phone's screen counts as retina above 300 dpi, the cache size is the sum of every file under the cache folder.
 using System;
 using System.IO;
 using System.Linq;
@@ -88,6 +88,15 @@ namespace Droid.PrivaRel.Free.Tests
             var device = (Device)Activator.CreateInstance(typeof(Device), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { options }, null);
             Assert.Equal(language, device.Language);
             Java.Util.Locale.Default = phoneBefore;
+        }
+
+        [Fact]
+        public void TheStandInPhonesScreenOf480DpiIsRetina()
+        {
+            Environment.SetEnvironmentVariable("ANDROID_DATA", AppRun.NewData());
+            var options = new ApplicationOptions(new[] { "en" }.ToList(), AppTypes.Club, true, 0, "", "1.0", "rma", "", "", "", "", "Test", "Test");
+            var device = (Device)Activator.CreateInstance(typeof(Device), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { options }, null);
+            Assert.True(device.IsRetina);
         }
 
         [Fact]

@@ -171,8 +171,8 @@ namespace Base.Droid
 
         public bool IsRetina
         {
-            // Density is a scale factor, not dpi.
-            get { return Android.Content.Res.Resources.System.DisplayMetrics.Density > 300; }
+            // DensityDpi is in dots per inch (Density is only the scale factor): xhdpi (320) and above.
+            get { return Android.Content.Res.Resources.System.DisplayMetrics.DensityDpi > 300; }
         }
 
         private float _cachedScreenScale = 0;
