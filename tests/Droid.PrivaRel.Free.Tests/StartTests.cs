@@ -37,6 +37,7 @@ namespace Droid.PrivaRel.Free.Tests
         [InlineData("rmaisportfancom://news/110", "A 3-1 win opens the group stage.")]
         // A link without an id opens the feed.
         [InlineData("rmaisportfancom://news/", "Real beat Barcelona in the Clasico")]
+        [InlineData("https://news.clubportal.example/privarel/en/news/", "Real beat Barcelona in the Clasico")]
         public async Task NewsLinkOpensTheArticle(string link, string text)
         {
             await using var app = await AppRun.Start(link);
