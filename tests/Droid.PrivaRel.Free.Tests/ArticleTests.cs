@@ -1,6 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Threading.Tasks;
+using Android.App;
+using Android.Views;
+using Android.Widget;
+using Base.Droid;
+using GalneVel.Shared;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Droid.PrivaRel.Free.Tests
@@ -45,7 +53,23 @@ namespace Droid.PrivaRel.Free.Tests
             var data = Environment.GetEnvironmentVariable("ANDROID_DATA");
             Assert.Equal("https://media.example/p/102-2.jpg", File.ReadAllText(Directory.GetFiles(Path.Combine(data, "Pictures"))[0]));
             Assert.Equal("https://media.example/p/102-2.jpg", File.ReadAllText(Path.Combine(data, "cache", "images", "image.png")));
+
+            // Shared while the photo on screen has no picture yet, as while it loads: nothing is shared, nothing fails.
+            AndroidHost.Run(() => ((ImageView)ViewTree.Find(AndroidHost.CurrentActivity.Window.DecorView, "galleryPhotoView")[0]).SetImageDrawable(null));
+            Assert.DoesNotContain("error:", app.Do("menu Share with friends"));
+
+            // Back on the feed its video players run again.
             Assert.StartsWith("== MainActivity", app.Do("back"));
+            Assert.DoesNotContain("(paused)", app.Screen);
+        }
+
+        [Fact]
+        public void GalleryWithoutAnActionBarTitlesOnePhoto()
+        {
+            // A layout without a toolbar leaves the gallery no action bar.
+            var gallery = new GalleryActivity();
+            typeof(GalleryActivity).GetField("_photos", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(gallery, new List<Photo> { new Photo() });
+            typeof(GalleryActivity).GetMethod("SetupToolbarTitle", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(gallery, new object[] { 0 });
         }
 
         [Fact]
@@ -75,6 +99,10 @@ namespace Droid.PrivaRel.Free.Tests
 
             app.Do("tap imageViewCloseBtn", "back", "tap textViewCountdown 3", "tap predictionButton3", "tap sharePredictionButton", "tap amButton");
             Assert.Contains("TEXT=My prediction for Barcelona - Real Madrid: 2", app.Screen);
+
+            // A share answer without a picture still reaches the dialog's panel: it stops loading.
+            app.Server.App.Services.GetRequiredService<Server.Store>().Obj("app").Parent["shareImage"] = null;
+            Assert.DoesNotContain("(loading)", app.Do("tap imageViewCloseBtn", "drawer", "tap textViewTitle 11"));
         }
 
         [Fact]

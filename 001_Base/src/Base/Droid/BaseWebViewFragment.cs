@@ -28,9 +28,12 @@ namespace Base.Droid
         {
             base.OnViewCreated(view, savedInstanceState);
 
-            // The view setup waits for InitAsync; the fragment may already be detached by then,
-            // which would make Activity null.
+            // The view setup waits for InitAsync; a fragment detached by then sets up nothing.
             _params = await InitAsync();
+            if (Activity == null)
+            {
+                return;
+            }
             Activity.Title = _params.Title;
 
             _bgProgressBar = view.FindViewById<ProgressBar>(Resource.Id.bgProgressBar);
@@ -50,7 +53,7 @@ namespace Base.Droid
                 HideLoader();
                 // Local HTML is loaded directly, so the loader is hidden immediately instead of
                 // waiting for PageLoaded.
-                _webView.LoadData(_params.Content, "text/html; charset=UTF-8", "UTF-8");
+                _webView.LoadDataWithBaseURL(null, _params.Content, "text/html; charset=UTF-8", "UTF-8", null);
             }
             else
             {
@@ -104,8 +107,6 @@ namespace Base.Droid
         {
             base.OnDestroy();
 
-            // OnDestroy can be called by hand from MainActivity.OnBackPressed as well as by the
-            // framework.
             if (_webView != null)
             {
                 _webView.ClearHistory();

@@ -172,6 +172,12 @@ namespace Base.Droid
             // section to the "write the first comment" prompt.
             var topMessages = await commentsRepository.GetTopLikedMessages(Settings.AppId, ChatRoomType.News, _newsId, Device.Instance.Language, 3);
 
+            // The user may have left the screen while the item was loading.
+            if (Context == null)
+            {
+                return;
+            }
+
             var dateStr = DateUtility.Format(DateUtility.ConvertToLocalTimeZone(newsItem.Date), DateUtility.DateFormat.NewsDateTime);
             // Web-content items show the large title with date and source above the body. Other
             // items use the small title with date and source below.
@@ -314,7 +320,8 @@ namespace Base.Droid
                 annotation,
                 newsItem.Text);
 
-            webView.LoadData(htmlData, "text/html; charset=UTF-8", "UTF-8");
+            // LoadData would read the HTML as a data: address, cut at the first '#' and decoding '%'.
+            webView.LoadDataWithBaseURL(null, htmlData, "text/html; charset=UTF-8", "UTF-8", null);
 
             // Only auto-posted items link to the original page, which opens inside the app in a
             // web fragment.

@@ -215,7 +215,12 @@ namespace Base.Droid
 					return true;
 				}
 				
-				var viewBitmap = ((BitmapDrawable)photoView.Drawable).Bitmap;
+				// While the photo is still loading its view holds no bitmap yet, and nothing is shared.
+				var viewBitmap = (photoView.Drawable as BitmapDrawable)?.Bitmap;
+				if (viewBitmap == null)
+				{
+					return true;
+				}
 				
 				var imagePath = new Java.IO.File(CacheDir, "images");
 
@@ -268,7 +273,7 @@ namespace Base.Droid
 			{
 				SupportActionBar.Title = $"{photoIndex + 1} {Resources.GetString(Resource.String.of)} {_photos.Count}";
 			}
-			else
+			else if (SupportActionBar != null)
 			{
 				SupportActionBar.Title = string.Empty;
 			}

@@ -56,6 +56,12 @@ namespace Base.Droid
 			}
 		}
 
+		// With stable ids each photo needs an id of its own; its position gives one.
+		public override long GetItemId(int position)
+		{
+			return position;
+		}
+
 		void OnClick(ClickParameters clickParameters)
 		{
 			if (ItemClick != null)

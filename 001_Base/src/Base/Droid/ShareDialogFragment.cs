@@ -110,8 +110,8 @@ namespace Base.Droid
 			};
 
 			var shareData = await this.GetShareData();
-			// Data without an image keeps the progress bar visible and never reaches the panel.
-			if (shareData != null && shareData.Image != null)
+			// Data without an image still reaches the panel, which then shares the text alone.
+			if (shareData != null)
 			{
 				image.SetImageBitmap(shareData.Image);
 

@@ -11,6 +11,7 @@ namespace Android.Webkit
 	public class WebView : Android.Views.View
 	{
 		WebViewClient _client;
+		bool _paused;
 
 		public WebView(Context context) : base(context) { }
 		public WebView(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -28,7 +29,8 @@ namespace Android.Webkit
 
 		public virtual void LoadUrl(string url) => Load(url, null);
 
-		public virtual void LoadData(string data, string mimeType, string encoding) => Load("about:blank", data);
+		// As Android's data: address: the data ends at the first '#' and %xx stands for the character it encodes.
+		public virtual void LoadData(string data, string mimeType, string encoding) => Load("about:blank", Uri.UnescapeDataString(data.Split('#')[0]));
 
 		public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) => Load(baseUrl, data);
 
@@ -39,9 +41,9 @@ namespace Android.Webkit
 			Post(() => _client?.OnPageFinished(this, url));
 		}
 
-		public virtual void OnPause() { }
+		public virtual void OnPause() { _paused = true; }
 
-		public virtual void OnResume() { }
+		public virtual void OnResume() { _paused = false; }
 
 		public virtual void ClearHistory() { }
 
@@ -49,14 +51,14 @@ namespace Android.Webkit
 
 		public virtual void Destroy() { }
 
-		// The page's text without its tags; for a page without text (an embedded player) the address it embeds; else the address loaded.
+		// The page's text without its tags; for a page without text (an embedded player) the address it embeds; else the address loaded. A paused page says so.
 		internal override string ScreenText
 		{
 			get
 			{
 				var text = Data == null ? "" : WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(Data, "<(script|style)[^>]*>.*?</\\1>|<[^>]+>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase), "\\s+", " ")).Trim();
 				var embedded = Data == null ? null : Regex.Match(Data, "src=[\"']([^\"']+)").Groups[1].Value;
-				return text.Length > 0 ? text : "<" + (string.IsNullOrEmpty(embedded) ? Url : embedded) + ">";
+				return (text.Length > 0 ? text : "<" + (string.IsNullOrEmpty(embedded) ? Url : embedded) + ">") + (_paused ? " (paused)" : "");
 			}
 		}
 	}

@@ -6,7 +6,7 @@ namespace Android.Graphics.Drawables
 		public BitmapDrawable(Bitmap bitmap)
 		{
 			Bitmap = bitmap;
-			Source = bitmap.Source;
+			Source = bitmap?.Source;
 		}
 
 		public Bitmap Bitmap { get; }

@@ -22,6 +22,8 @@ namespace Android.Support.V7.Widget
 			public bool HasStableIds { get; set; }
 
 			public virtual int GetItemViewType(int position) => 0;
+			// Android's NO_ID; stable ids are not used here.
+			public virtual long GetItemId(int position) => -1;
 			public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
 			public abstract void OnBindViewHolder(ViewHolder holder, int position);
 			public virtual void OnViewAttachedToWindow(Java.Lang.Object holder) { }
