@@ -123,22 +123,7 @@ namespace Base.Droid
             // The web views paused in OnPause run again.
             if (View != null)
             {
-                ResumeAllChildWebViews(View);
-            }
-        }
-
-        private static void ResumeAllChildWebViews(View view)
-        {
-            if (view is Android.Webkit.WebView webView)
-            {
-                webView.OnResume();
-            }
-            else if (view is ViewGroup viewGroup)
-            {
-                for (var i = 0; i < viewGroup.ChildCount; i++)
-                {
-                    ResumeAllChildWebViews(viewGroup.GetChildAt(i));
-                }
+                ViewHelper.ResumeAllChildWebViews(View);
             }
         }
     }

@@ -107,6 +107,8 @@ namespace Base.Droid
         {
             base.OnDestroy();
 
+            // OnDestroy can be called by hand from MainActivity.OnBackPressed as well as by the
+            // framework.
             if (_webView != null)
             {
                 _webView.ClearHistory();

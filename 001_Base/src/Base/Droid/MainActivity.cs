@@ -455,9 +455,11 @@ namespace Base.Droid
             if (SupportFragmentManager != null && SupportFragmentManager.BackStackEntryCount > 1)
             {
                 HideKeyboard();
-                // Popping destroys the top fragment; a web item's OnDestroy then clears and
-                // releases its WebView.
                 SupportFragmentManager.PopBackStack();
+                var webItemFragment = SupportFragmentManager.FindFragmentByTag(FeedWebItemFragment.FEED_WEB_ITEM_FRAGMENT_TAG);
+                // The web item fragment is destroyed directly so that its WebView is cleared and
+                // released.
+                webItemFragment?.OnDestroy();
             }
             else
             {

@@ -28,6 +28,24 @@ namespace Base.Droid
             }
         }
 
+        /// <summary>
+        /// Resumes every web view under the given view, the ones paused when the screen went away.
+        /// </summary>
+        public static void ResumeAllChildWebViews(View view)
+        {
+            if (view is WebView webView)
+            {
+                webView.OnResume();
+            }
+            else if (view is ViewGroup viewGroup)
+            {
+                for (var i = 0; i < viewGroup.ChildCount; i++)
+                {
+                    ResumeAllChildWebViews(viewGroup.GetChildAt(i));
+                }
+            }
+        }
+
         public static void TintTextViewDrawables(TextView textView, Color color)
         {
             foreach (var drawable in textView.GetCompoundDrawables())
