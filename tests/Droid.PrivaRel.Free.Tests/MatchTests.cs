@@ -93,6 +93,56 @@ namespace Droid.PrivaRel.Free.Tests
 				Assert.Equal(updates, page.GetMethod("IsAutoUpdateAllowed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Activator.CreateInstance(page), new object[] { match }));
 		}
 
+		// A load that fails (here the stored data cannot be read) lets no error out and leaves the page free to load again;
+		// a page paused while its automatic download runs does not start its countdown again (its next visit does).
+		[Fact]
+		public async Task LivePagesLoadAgainAfterAFailureAndStayStillWhenPaused()
+		{
+			var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+			foreach (var broken in new[] { true, false })
+			{
+				Options();
+				C.Initialize(ApplicationOptions.Current, Device.Instance);
+				if (broken)
+					File.WriteAllText(C.Instance.GetDbPath(), "not a database");
+				foreach (var page in new[] { typeof(SharedMatchEventsFragment), typeof(SharedMatchBroadcastFragment), typeof(SharedMatchLineupsFragment), typeof(SharedMatchStatsFragment) })
+				{
+					var fragment = Activator.CreateInstance(page);
+					var timer = new System.Timers.Timer();
+					page.GetField("_autoUpdateTimer", flags).SetValue(fragment, timer);
+					if (broken)
+						await (Task)page.GetMethod("LoadData", flags).Invoke(fragment, new object[] { true, true });
+					else
+						page.GetMethod("AutoUpdateTimerElapsed", flags).Invoke(fragment, new object[] { null, null });
+					for (var i = 0; i < 50 && (bool)page.GetField("_loadingNow", flags).GetValue(fragment); i++)
+						await Task.Delay(20);
+					await Task.Delay(100);
+					Assert.False((bool)page.GetField("_loadingNow", flags).GetValue(fragment));
+					Assert.False(timer.Enabled);
+				}
+			}
+		}
+
+		// Opened while the API is out of reach, the live pages keep their match and show what they have, and draw again once it
+		// answers; line-ups of a match gone from storage still show.
+		[Fact]
+		public async Task LivePagesOutlastAFailedDownload()
+		{
+			await using var app = await AppRun.Start();
+			ApplicationOptions.Current.ApiUrl = "http://127.0.0.1:9";
+			foreach (var command in new[] { "tap textViewTeam1Title 4", "tab 2", "refresh", "tab 3", "refresh" })
+				Assert.DoesNotContain("error:", app.Do(command));
+			ApplicationOptions.Current.ApiUrl = app.Server.Url;
+			var screen = app.Do("refresh");
+			Assert.Contains("[textViewTeam1Title] Real Madrid", screen);
+			Assert.Contains("T. Courtois", screen);
+			Assert.DoesNotContain("error:", screen);
+			await new SQLite.SQLiteAsyncConnection(C.Instance.GetDbPath()).DeleteAsync<Match>(207);
+			screen = app.Do("tab 6", "tab 3");
+			Assert.Contains("T. Courtois", screen);
+			Assert.DoesNotContain("error:", screen);
+		}
+
 		// Newest first while the match is on, oldest first once it is long over; the bet offer leads, the countdown comes before kick-off.
 		[Theory]
 		[InlineData(MatchStatus.Live, 60, null, "1,9")]

@@ -220,7 +220,9 @@ namespace Base.Droid
                 // reloads.
                 _autoUpdateTimer?.Stop();
                 await LoadData(false, true);
-                _autoUpdateTimer?.Start();
+                // A page paused meanwhile stays still; its next visit starts the timer.
+                if (IsResumed)
+                    _autoUpdateTimer?.Start();
             }
             _currentSecond = current;
 
@@ -253,27 +255,35 @@ namespace Base.Droid
 
             _loadingNow = true;
 
-            var incidentRepository = await BroadcastRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-            var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-
-            if (fromDb)
+            // A failed load is logged; the spinner and the flag are still cleared below.
+            try
             {
-                _match = await matchRepository.GetMatchByIdAsync(_matchId);
-                if (_match != null)
+                var incidentRepository = await BroadcastRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+                var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+
+                if (fromDb)
                 {
-                    var incidents = await incidentRepository.GetMatchTextBroadcastByMatchIdAsync(_matchId);
+                    _match = await matchRepository.GetMatchByIdAsync(_matchId);
+                    if (_match != null)
+                    {
+                        var incidents = await incidentRepository.GetMatchTextBroadcastByMatchIdAsync(_matchId);
+                        DrawData(incidents);
+                    }
+                }
+                if (fromApi)
+                {
+                    // A failed download gives no match; the one read before stays, and the
+                    // incidents are drawn with it.
+                    _match = await matchRepository.DownloadMatchByIdAsync(_matchId) ?? _match;
+
+                    var incidents = await incidentRepository.DownloadMatchTextBroadcastByMatchIdAsync(_matchId);
                     DrawData(incidents);
+                    _lastDataUpdate = DateUtility.NSNow;
                 }
             }
-            if (fromApi)
+            catch (Exception e)
             {
-                // Unlike the local branch, incidents are drawn even if the downloaded match is
-                // null.
-                _match = await matchRepository.DownloadMatchByIdAsync(_matchId);
-
-                var incidents = await incidentRepository.DownloadMatchTextBroadcastByMatchIdAsync(_matchId);
-                DrawData(incidents);
-                _lastDataUpdate = DateUtility.NSNow;
+                ErrorLog.Log(e);
             }
 
             if (Activity != null)

@@ -216,14 +216,14 @@ namespace Base.Droid
 			{
 				count = AUTO_UPDATE_INTERVAL;//refresh interval
 				// The timer is stopped while the download is awaited, so ticks do not pile up
-				// during a slow request. It is started again afterwards even if OnPause stopped it
-				// during the await.
+				// during a slow request. It is started again afterwards unless OnPause came during
+				// the await; the next visit starts it then.
 				if (_autoUpdateTimer != null)
 				{
 					_autoUpdateTimer.Stop();
 				}
 				await LoadData(fromDb: false, fromApi: true);
-				if (_autoUpdateTimer != null)
+				if (_autoUpdateTimer != null && IsResumed)
 				{
 					_autoUpdateTimer.Start();
 				}
@@ -260,34 +260,40 @@ namespace Base.Droid
 			{
 				return;
 			}
-			// Only this method clears the flag, at its end. If a repository call throws, the flag
-			// stays set and every later load returns at once.
 			_loadingNow = true;
 
-			var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-			var matchEventRepository = await MatchEventRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+			// A failed load is logged; the spinner and the flag are still cleared below.
+			try
+			{
+				var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+				var matchEventRepository = await MatchEventRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
 
-			IList<MatchEvent> matchEvents;
-			Match match;
+				IList<MatchEvent> matchEvents;
+				Match match;
 
-			//get matchevents and matches from database
-			if(fromDb)
-			{			
+				//get matchevents and matches from database
+				if(fromDb)
+				{			
 
-				match = await matchRepository.GetMatchByIdAsync(_matchId);
-				matchEvents = await matchEventRepository.GetMatchEventsByMatchIdAsync(_matchId);
+					match = await matchRepository.GetMatchByIdAsync(_matchId);
+					matchEvents = await matchEventRepository.GetMatchEventsByMatchIdAsync(_matchId);
 
-				DrawData(matchEvents, match);
-			}
+					DrawData(matchEvents, match);
+				}
 
-			//get matchevents and matches from API
-			if(fromApi) {			
+				//get matchevents and matches from API
+				if(fromApi) {			
 			
-				match = await matchRepository.DownloadMatchByIdAsync(_matchId);			
-				matchEvents = await matchEventRepository.DownloadMatchEventsByMatchIdAsync(_matchId);
+					match = await matchRepository.DownloadMatchByIdAsync(_matchId);			
+					matchEvents = await matchEventRepository.DownloadMatchEventsByMatchIdAsync(_matchId);
 					
-				DrawData(matchEvents, match);
-				_lastDataUpdate = DateUtility.NSNow;
+					DrawData(matchEvents, match);
+					_lastDataUpdate = DateUtility.NSNow;
+				}
+			}
+			catch (Exception e)
+			{
+				ErrorLog.Log(e);
 			}
 
 			if (Activity != null)

@@ -186,8 +186,8 @@ namespace Base.Droid
             _team1Formation.SetTypeface(Font.RobotoRegular, TypefaceStyle.Normal);
             _team2Formation.SetTypeface(Font.RobotoRegular, TypefaceStyle.Normal);
 
-            // If this returns null, auto-update stays off and DrawData would fail reading team
-            // names, so the page relies on the match being in local storage.
+            // If this returns null, auto-update stays off and DrawData leaves the team names
+            // blank.
             _match = await (await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance)).GetMatchByIdAsync(_matchId);
 
             if (IsAutoUpdateAllowed(_match))
@@ -257,8 +257,8 @@ namespace Base.Droid
 
         /// <summary>
         /// Counts _currentSecond down from 20; when it drops below 0 the timer is stopped during
-        /// the server load so ticks cannot overlap, then restarted. Example: after 5 ticks t is 15
-        /// and progress is (20 - 15) / 20 * 100 = 25.
+        /// the server load so ticks cannot overlap, then restarted unless the page was paused
+        /// meanwhile. Example: after 5 ticks t is 15 and progress is (20 - 15) / 20 * 100 = 25.
         /// </summary>
         private async void AutoUpdateTimerElapsed(object sender, ElapsedEventArgs e)
         {
@@ -278,7 +278,7 @@ namespace Base.Droid
                 // writes t, which is also 20 here.
                 await LoadData(fromDb: false, fromApi: true);
 
-                if (_autoUpdateTimer != null)
+                if (_autoUpdateTimer != null && IsResumed)
                 {
                     _autoUpdateTimer.Start();
                 }
@@ -313,42 +313,51 @@ namespace Base.Droid
             }
             _loadingNow = true;
 
-            var matchLineupRepository = await MatchLineupRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-            var matchBenchRepository = await MatchBenchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-            var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-
-            if (fromDb)
+            // A failed load is logged; the spinner and the flag are still cleared below.
+            try
             {
-                var matchLineups = await matchLineupRepository.GetMatchLineupsByMatchIdAsync(_matchId);
-                var matchBenches = await matchBenchRepository.GetMatchBenchByMatchIdAsync(_matchId);
+                var matchLineupRepository = await MatchLineupRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+                var matchBenchRepository = await MatchBenchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+                var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
 
-                // Empty or missing lineups leave the previous drawing in place instead of clearing
-                // it; a null bench blocks drawing but an empty bench is allowed.
-                if (matchLineups != null && matchLineups.Any() && matchBenches != null)
+                if (fromDb)
                 {
-                    DrawData(matchLineups, matchBenches);
+                    var matchLineups = await matchLineupRepository.GetMatchLineupsByMatchIdAsync(_matchId);
+                    var matchBenches = await matchBenchRepository.GetMatchBenchByMatchIdAsync(_matchId);
+
+                    // Empty or missing lineups leave the previous drawing in place instead of clearing
+                    // it; a null bench blocks drawing but an empty bench is allowed.
+                    if (matchLineups != null && matchLineups.Any() && matchBenches != null)
+                    {
+                        DrawData(matchLineups, matchBenches);
+                    }
+
+                    // _match is replaced after drawing, so team names and the bench header use the
+                    // match loaded before this call.
+                    _match = await matchRepository.GetMatchByIdAsync(_matchId);
                 }
 
-                // _match is replaced after drawing, so team names and the bench header use the
-                // match loaded before this call.
-                _match = await matchRepository.GetMatchByIdAsync(_matchId);
+                if (fromApi)
+                {
+                    var matchLineups = await matchLineupRepository.DownloadMatchLineupsByMatchIdAsync(_matchId);
+                    var matchBenches = await matchBenchRepository.DownloadMatchBenchByMatchIdAsync(_matchId);
+
+                    if (matchLineups != null && matchLineups.Any() && matchBenches != null)
+                    {
+                        DrawData(matchLineups, matchBenches);
+                    }
+
+                    // A failed download gives no match; the one read before stays.
+                    _match = await matchRepository.DownloadMatchByIdAsync(_matchId) ?? _match;
+
+                    // Set even when the downloads return nothing, so a failed fetch still delays the
+                    // next ten-minute check.
+                    _lastDataUpdate = DateUtility.NSNow;
+                }
             }
-
-            if (fromApi)
+            catch (Exception e)
             {
-                var matchLineups = await matchLineupRepository.DownloadMatchLineupsByMatchIdAsync(_matchId);
-                var matchBenches = await matchBenchRepository.DownloadMatchBenchByMatchIdAsync(_matchId);
-
-                if (matchLineups != null && matchLineups.Any() && matchBenches != null)
-                {
-                    DrawData(matchLineups, matchBenches);
-                }
-
-                _match = await matchRepository.DownloadMatchByIdAsync(_matchId);
-
-                // Set even when the downloads return nothing, so a failed fetch still delays the
-                // next ten-minute check.
-                _lastDataUpdate = DateUtility.NSNow;
+                ErrorLog.Log(e);
             }
 
             if (Activity != null)
@@ -383,8 +392,8 @@ namespace Base.Droid
                     _adapter = new LineupBenchAdapter(_match, benchItems);
                     _recyclerView.SwapAdapter(_adapter, false); // no need notify, because of SwapAdapter
 
-                    _team1Title.Text = _match.Team1Name;
-                    _team2Title.Text = _match.Team2Name;
+                    _team1Title.Text = _match?.Team1Name;
+                    _team2Title.Text = _match?.Team2Name;
 
                     _lineupUnitCounter = 0;
 

@@ -209,7 +209,9 @@ namespace Base.Droid
                 // Stopped during the load so ticks don't pile up while the download is in flight.
                 _autoUpdateTimer?.Stop();
                 await LoadData(false, true);
-                _autoUpdateTimer?.Start();
+                // A page paused meanwhile stays still; its next visit starts the timer.
+                if (IsResumed)
+                    _autoUpdateTimer?.Start();
             }
             _currentSecond = count;
             Activity?.RunOnUiThread(() =>
@@ -233,23 +235,31 @@ namespace Base.Droid
                 return;
             _loadingNow = true;
 
-			var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-
-			var matchStatisticRepository = await MatchStatisticRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-
-            if (fromDb)
+            // A failed load is logged; the spinner and the flag are still cleared below.
+            try
             {
-                _match = await matchRepository.GetMatchByIdAsync(_matchId);
-                var items = await matchStatisticRepository.GetMatchStatisticsByMatchIdAsync(_matchId);
-                DrawData(items);
+				var matchRepository = await MatchRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+
+				var matchStatisticRepository = await MatchStatisticRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+
+                if (fromDb)
+                {
+                    _match = await matchRepository.GetMatchByIdAsync(_matchId);
+                    var items = await matchStatisticRepository.GetMatchStatisticsByMatchIdAsync(_matchId);
+                    DrawData(items);
+                }
+                if (fromApi)
+                {
+                    _match = await matchRepository.GetMatchByIdAsync(_matchId);
+                    var items = await matchStatisticRepository.DownloadMatchStatisticsByMatchIdAsync(_matchId);
+                    DrawData(items);
+                    // Set only after an API load, so cache reads never count as fresh data.
+                    _lastDataUpdate = DateUtility.NSNow;
+                }
             }
-            if (fromApi)
+            catch (Exception e)
             {
-                _match = await matchRepository.GetMatchByIdAsync(_matchId);
-                var items = await matchStatisticRepository.DownloadMatchStatisticsByMatchIdAsync(_matchId);
-                DrawData(items);
-                // Set only after an API load, so cache reads never count as fresh data.
-                _lastDataUpdate = DateUtility.NSNow;
+                ErrorLog.Log(e);
             }
 
             if (Activity != null)

@@ -43,6 +43,8 @@ namespace Android.Support.V4.App
 
 		public bool IsRemoving { get; internal set; }
 
+		public bool IsResumed => LifecycleState == State.Resumed;
+
 		public bool HasOptionsMenu { get; set; }
 
 		public virtual bool UserVisibleHint { get; set; } = true;
