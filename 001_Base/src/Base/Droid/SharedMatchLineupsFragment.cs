@@ -405,6 +405,12 @@ namespace Base.Droid
                     var awayLineups = items.Where(i => i.IsAwayTeam == true).OrderByDescending(i => i.PositionX).ToList();
                     string team2Formation = DrawTeamLineups(awayLineups, isHomeTeam: false);
 
+                    // Player views left over from a longer earlier draw leave the field
+                    foreach (var unit in _lineupUnits.Skip(_lineupUnitCounter))
+                    {
+                        _fieldContainer.RemoveView(unit);
+                    }
+
                     if (_team1Formation != null && _team2Formation != null)
                     {
                         _team1Formation.Text = team1Formation;
@@ -477,8 +483,8 @@ namespace Base.Droid
                                 var rect = new Rect(left, top, left + playerAreaWidth, top + playerAreaHeight);
 
                                 // Reuses the player view at this index if one exists, creating one
-                                // only when the pool is short. Views beyond the new count are not
-                                // removed from the field.
+                                // only when the pool is short. Views beyond the new count are
+                                // removed from the field by DrawData.
                                 var item = _lineupUnits.Skip(_lineupUnitCounter).FirstOrDefault();
                                 if (item == null)
                                 {
