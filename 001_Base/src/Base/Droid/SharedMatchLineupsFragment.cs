@@ -405,7 +405,7 @@ namespace Base.Droid
                     var awayLineups = items.Where(i => i.IsAwayTeam == true).OrderByDescending(i => i.PositionX).ToList();
                     string team2Formation = DrawTeamLineups(awayLineups, isHomeTeam: false);
 
-                    // Player views left over from a longer earlier draw leave the field
+                    // Player views left over from a longer earlier draw leave the field.
                     foreach (var unit in _lineupUnits.Skip(_lineupUnitCounter))
                     {
                         _fieldContainer.RemoveView(unit);
