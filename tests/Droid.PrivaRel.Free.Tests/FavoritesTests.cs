@@ -8,6 +8,7 @@ using Android.App;
 using Android.Content;
 using Base.Droid;
 using GalneVel.Shared;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Droid.PrivaRel.Free.Tests
@@ -34,6 +35,10 @@ namespace Droid.PrivaRel.Free.Tests
             Assert.EndsWith(list, app.Do("menu Done").Trim());
             app.Screen = app.Phone.Start();
             Assert.EndsWith(list, app.Do("drawer", "tap textViewTitle 6").Trim());
+
+            // A pull to refresh brings what changed on the server.
+            app.Server.App.Services.GetRequiredService<Server.Store>().Team(1)["Name"] = "Real Madrid CF";
+            Assert.EndsWith("[textViewTitle] Real Madrid CF", app.Do("refresh").Trim());
         }
 
         [Fact]

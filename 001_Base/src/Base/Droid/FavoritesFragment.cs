@@ -166,10 +166,13 @@ namespace Base.Droid
 				}
 			}
 
-			// The second pass reads the same local lookups but also draws empty lists. After it,
-			// the screen always reflects the saved favourites, even when there are none.
+			// The second pass first brings the top competitions and teams from the server into the
+			// local store, then reads the same lookups and also draws empty lists. After it, the
+			// screen always reflects the saved favourites, even when there are none.
 			if (fromApi)
 			{
+				await competitionRepository.DownloadTopCompetitionsAsync().ConfigureAwait(false);
+				await teamRepository.DownloadTopTeamsAsync().ConfigureAwait(false);
 				var teams = await teamRepository.GetListByAliasesAsync(favoriteTeamAliases).ConfigureAwait(false);
 				var competitions = await competitionRepository.GetListByAliasesAsync(favoriteCompetitionAliases).ConfigureAwait(false);
 
