@@ -48,6 +48,9 @@ namespace Droid.PrivaRel.Free.Tests
             // This flavour's SetAppOptions gives TaldalinSport. A Complex (then a Competition) flavour's gives that app type
             // instead, and its splash then opens MainActivity, as here.
             ApplicationOptions.Current.AppType = AppTypes.Complex;
+            // A tournament not stored yet is looked up on the server, and its teams are listed.
+            AndroidHost.Run(() => ((MainActivity)AndroidHost.CurrentActivity).PushFragment(InitialFavoriteTeamsFragment.NewInstance(2), "initial-teams"));
+            Assert.Contains("[textView] Bayern", app.Do("screen"));
             void OpenMain() => AndroidHost.Run(() => Application.Context.StartActivity(
                 new Intent(Application.Context, typeof(MainActivity)).AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask)));
             OpenMain();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Android.OS;
 using Android.Support.V4.Widget;
@@ -89,14 +90,15 @@ namespace Base.Droid
 		}
 
 		/// <summary>
-		/// The teams of the competition's active season, from the database or the server. An
+		/// The teams of the competition's active season, from the database or the server; a
+		/// competition not stored yet is looked up among the top competitions on the server. An
 		/// empty answer keeps the list on screen.
 		/// </summary>
 		private async Task LoadData(bool fromApi)
 		{
 			var competitionRepository = await CompetitionRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
 			var teamRepository = await TeamRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-			var competition = await competitionRepository.GetAsync(_competitionId);
+			var competition = await competitionRepository.GetAsync(_competitionId) ?? (await competitionRepository.DownloadTopCompetitionsAsync()).FirstOrDefault(c => c.Id == _competitionId);
 			if (competition != null)
 			{
 				var teams = fromApi

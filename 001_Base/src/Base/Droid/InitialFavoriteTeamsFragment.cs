@@ -195,12 +195,13 @@ namespace Base.Droid
 
             if (ApplicationOptions.Current.AppType == AppTypes.Complex)
 			{
-                competition = await competitionRepository.GetAsync(_competitionId).ConfigureAwait(false);
-                // In Complex apps the season comes from the stored competition. If that
-                // competition is not in the database, the method returns before the refresh
-                // indicator and loader are cleared.
-                if (competition == null) { return; }
-                seasonId = competition.ActiveSeasonId;
+                competition = await competitionRepository.GetAsync(_competitionId).ConfigureAwait(false)
+                    ?? (await competitionRepository.DownloadTopCompetitionsAsync().ConfigureAwait(false)).FirstOrDefault(c => c.Id == _competitionId);
+                // In Complex apps the season comes from the competition, looked up among the top
+                // competitions on the server when it is not stored yet. Without it nothing is
+                // loaded, but the refresh indicator and loader are still cleared below.
+                if (competition == null) { fromDb = fromApi = false; }
+                else { seasonId = competition.ActiveSeasonId; }
 			}
 
             if (fromDb)
@@ -226,8 +227,8 @@ namespace Base.Droid
             }
 
 
-			// Always reached when the competition lookup succeeds, even if nothing was drawn, so
-			// pull-to-refresh and the loader never stay stuck.
+			// Always reached, even if nothing was drawn, so pull-to-refresh and the loader never
+			// stay stuck.
 			if (Activity != null)
 			{
 				Activity.RunOnUiThread(() =>
