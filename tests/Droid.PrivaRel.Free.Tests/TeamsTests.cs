@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
+using Android.App;
 using Base.Droid;
 using GalneVel.Shared;
 using Xunit;
@@ -45,6 +47,18 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Contains("[textViewPoints] 9", app.Do("tab 3"));
 			var screen = app.Do("tab 4");
 			Assert.True(screen.IndexOf("Goalkeepers") < screen.IndexOf("T. Courtois") && screen.IndexOf("Forwards") < screen.IndexOf("K. Mbappe"));
+		}
+
+		// Left before the team is read: the screen no longer there builds no pages.
+		[Fact]
+		public async Task TeamLeftBeforeItLoadsBuildsNoPages()
+		{
+			await using var app = await AppRun.Start();
+			var team = TeamItemFragment.NewInstance(1);
+			AndroidHost.Run(() => ((MainActivity)AndroidHost.CurrentActivity).PushFragment(team, "team-1"));
+			AndroidHost.Back();
+			Assert.DoesNotContain("error:", app.Do("screen"));
+			Assert.Null(typeof(TeamItemFragment).GetField("_adapter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(team));
 		}
 
 		[Fact]

@@ -82,7 +82,8 @@ namespace Base.Droid
             var teamRepository = await TeamRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
             var team = await teamRepository.GetAsync(_teamId) ?? (await teamRepository.DownloadForSeasonAsync(Settings.AppRelatedSeasonId)).FirstOrDefault(t => t.Id == _teamId);
 
-            if (team != null)
+            // A screen the user left while the team loaded is no longer added: it builds no pages.
+            if (team != null && IsAdded)
             {
                 if (Activity != null)
                 {
