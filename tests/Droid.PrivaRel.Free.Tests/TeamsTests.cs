@@ -74,6 +74,16 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Contains("[textViewPoints] 88", app.Do("menu La Liga 2024/25", "tab 3"));
 		}
 
+		// The Champions Cup has goals only: assists show none, not the goals left from before.
+		[Fact]
+		public async Task CompetitionTypeWithoutRowsShowsNoneOfThePreviousType()
+		{
+			await using var app = await AppRun.Start();
+			AndroidHost.Run(() => ((MainActivity)AndroidHost.CurrentActivity).PushFragment(CompetitionFragment.NewInstance(20), "competition-20"));
+			Assert.Contains("K. Mbappe", app.Do("screen", "tab 4"));
+			Assert.DoesNotContain("K. Mbappe", app.Do("tap spinner 2"));
+		}
+
 		[Fact]
 		public async Task PlayerStatsHaveThreeTypes()
 		{

@@ -191,33 +191,42 @@ namespace Base.Droid
                 return;
             }
             _loadingNow = true;
+            // The type this load is for: a type picked while it runs is loaded when it ends.
+            var type = _type;
 
-            var statisticsRepository = await PlayerStatisticRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
-
-            IList<PlayerStatistic> statistics;
-
-            if (fromDb)
+            try
             {
-                statistics = await statisticsRepository.GetPlayerStatisticsForSeasonAsync(_seasonId, _type);
-                // A null or empty result does not redraw, so whatever list is already shown stays,
-                // and so does the empty-state view.
-                if (statistics != null && statistics.Any())
+                var statisticsRepository = await PlayerStatisticRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
+
+                IList<PlayerStatistic> statistics;
+
+                if (fromDb)
                 {
-                    DrawData(statistics);
+                    statistics = await statisticsRepository.GetPlayerStatisticsForSeasonAsync(_seasonId, type);
+                    // A null or empty result does not redraw, so whatever list is already shown stays,
+                    // and so does the empty-state view.
+                    if (statistics != null && statistics.Any())
+                    {
+                        DrawData(statistics, type);
+                    }
+                }
+
+                if (fromApi)
+                {
+                    statistics = await statisticsRepository.DownloadPlayerStatisticsForSeasonAsync(_seasonId, type);
+                    if (statistics != null && statistics.Any())
+                    {
+                        DrawData(statistics, type);
+                    }
+
+                    // The timestamp moves forward even when the download returns nothing, so an empty
+                    // server reply still delays the next automatic refresh by the full interval.
+                    lastDataUpdate = DateUtility.NSNow;
                 }
             }
-
-            if (fromApi)
+            catch (Exception e)
             {
-                statistics = await statisticsRepository.DownloadPlayerStatisticsForSeasonAsync(_seasonId, _type);
-                if (statistics != null && statistics.Any())
-                {
-                    DrawData(statistics);
-                }
-
-                // The timestamp moves forward even when the download returns nothing, so an empty
-                // server reply still delays the next automatic refresh by the full interval.
-                lastDataUpdate = DateUtility.NSNow;
+                ErrorLog.Log(e);
             }
 
             // The refresh spinner and loader are cleared whatever was loaded. If the fragment is
@@ -231,15 +240,27 @@ namespace Base.Droid
                 HideLoader();
             });
 
-            // The guard is cleared only on the normal path. An exception above would leave it set
-            // and block every later load.
+            // A failure above is logged and caught, so the guard is always cleared here.
             _loadingNow = false;
+
+            if (type != _type)
+            {
+                await LoadData(fromDb: true, fromApi: true);
+            }
         }
 
-        private void DrawData(IList<PlayerStatistic> items)
+        /// <summary>
+        /// Rows of a type no longer selected are not drawn.
+        /// </summary>
+        private void DrawData(IList<PlayerStatistic> items, PlayerStatisticType type)
         {
             Activity?.RunOnUiThread(() =>
             {
+                if (type != _type)
+                {
+                    return;
+                }
+
                 // A new adapter is built on every draw, and the list is replaced with SwapAdapter
                 // rather than updated in place.
                 _adapter = new PlayerStatsAdapter(items, _type);
@@ -293,9 +314,16 @@ namespace Base.Droid
             // The inverse of the mapping above: position 2 maps to type 3. The "bookings" entry
             // therefore always selects whichever type has value 3.
             var selectedTypePrev = (PlayerStatisticType)(e.Position + 1);
+            var typeChanged = selectedTypePrev != _type;
             _type = selectedTypePrev;
+            // Another type takes the previous type's rows off at once: its empty list shows until
+            // its own rows are drawn.
+            if (typeChanged)
+            {
+                DrawData(new List<PlayerStatistic>(), _type);
+            }
             // The load runs unawaited, so the analytics report below does not wait for the data.
-            // If a load is already running, this one is skipped even though _type has changed.
+            // If a load is already running, it loads the new _type when it ends.
             LoadData(fromDb: true, fromApi: true).Forget();
 
             statType = string.Empty;
