@@ -109,6 +109,11 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Contains("[webView] <https://wiki.example/ancelotti>", app.Do("back", "menu Wikipedia"));
 			// No biography, no menu item.
 			Assert.DoesNotContain("menu: Wikipedia", app.Do("back", "back", "tap textView 3"));
+
+			// A member not stored: an empty profile, whose menu takes a tap too.
+			AndroidHost.Run(() => ((MainActivity)AndroidHost.CurrentActivity).PushFragment(TeamMemberFragment.NewInstance(999), "member-999"));
+			Assert.DoesNotContain("error:", app.Do("screen"));
+			Assert.DoesNotContain("error:", app.Do("menu Wikipedia"));
 		}
 
 		// The club's group comes first, the others by name; rows keep their rank order.

@@ -85,8 +85,8 @@ namespace Base.Droid
         }
 
         /// <summary>
-        /// async void: the exception thrown below for an unknown ID is not caught by any caller and
-        /// ends the app.
+        /// async void: an unknown ID is logged and leaves the profile empty, as nothing above
+        /// could catch an exception.
         /// </summary>
         public override async void OnViewCreated(View view, Bundle savedInstanceState)
         {
@@ -120,7 +120,8 @@ namespace Base.Droid
             _teamMember = await teamMemberRepository.GetAsync(_teamMemberId);
             if (_teamMember == null)
             {
-                throw new Exception($"TeamMemberFragment: Can't get team member for ID: {_teamMemberId}");
+                ErrorLog.Log(new Exception($"TeamMemberFragment: Can't get team member for ID: {_teamMemberId}"));
+                return;
             }
 
             if (Activity != null)
@@ -135,7 +136,8 @@ namespace Base.Droid
             // Makes the title photo square, with the screen width used as its height.
             imageView.LayoutParameters.Height = Device.Instance.ScreenWidth;
             var photo = Photo.ParseOne(_teamMember.TitlePhoto);
-            if (photo != null && imageView != null)
+            // A profile left while the member was read has no context to load the photo with.
+            if (photo != null && imageView != null && Context != null)
             {
                 Picasso.With(Context).Load(photo.ImageUrl).Into(imageView);
             }
@@ -206,9 +208,9 @@ namespace Base.Droid
 
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
-            // This event is reported for any menu item, before the item check, and reads
-            // _teamMember without checking it for null.
-            YandexMetrikaHelper.ReportEvent("wiki", _teamMember.Id.ToString(), YandexMetrikaScreenName);
+            // This event is reported for any menu item, before the item check; with no member
+            // loaded it goes without a value.
+            YandexMetrikaHelper.ReportEvent("wiki", _teamMember?.Id.ToString(), YandexMetrikaScreenName);
 
             if (item.ItemId == Resource.Id.menu_wiki && _teamMember != null)
             {
