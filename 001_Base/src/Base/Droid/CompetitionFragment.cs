@@ -129,9 +129,8 @@ namespace Base.Droid
                 if (Activity is MainActivity mainActivity)
                 {
                     this._seasonId = season.SeasonId;
-                    // Runs fire-and-forget. If a load is already running, this request is dropped
-                    // by the guard in LoadSeasons, and the new _seasonId is only picked up by the
-                    // next load.
+                    // Runs fire-and-forget. If a load is already running, the guard in LoadSeasons
+                    // drops this request, and that load runs once more for the new _seasonId.
                     this.LoadSeasons(fromDb: true, fromApi: true).Forget();
                 }
 
@@ -154,6 +153,7 @@ namespace Base.Droid
                 return;
             }
             _updatingSeasonsNow = true;
+            var seasonId = _seasonId;
 
             var seasonRepository = await SeasonRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance);
 
@@ -214,6 +214,12 @@ namespace Base.Droid
             }
 
             _updatingSeasonsNow = false;
+
+            // Another season picked while this load ran: it is loaded now.
+            if (seasonId != _seasonId)
+            {
+                await LoadSeasons(fromDb, fromApi);
+            }
         }
 
         /// <summary>
