@@ -8,6 +8,7 @@ using Android.App;
 using Android.Content;
 using Base.Droid;
 using GalneVel.Shared;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Droid.PrivaRel.Free.Tests
@@ -34,6 +35,10 @@ namespace Droid.PrivaRel.Free.Tests
             Assert.EndsWith(list, app.Do("menu Done").Trim());
             app.Screen = app.Phone.Start();
             Assert.EndsWith(list, app.Do("drawer", "tap textViewTitle 6").Trim());
+
+            // A pull to refresh brings what changed on the server.
+            app.Server.App.Services.GetRequiredService<Server.Store>().Team(1)["Name"] = "Real Madrid CF";
+            Assert.EndsWith("[textViewTitle] Real Madrid CF", app.Do("refresh").Trim());
         }
 
         [Fact]
@@ -43,6 +48,9 @@ namespace Droid.PrivaRel.Free.Tests
             // This flavour's SetAppOptions gives TaldalinSport. A Complex (then a Competition) flavour's gives that app type
             // instead, and its splash then opens MainActivity, as here.
             ApplicationOptions.Current.AppType = AppTypes.Complex;
+            // A tournament not stored yet is looked up on the server, and its teams are listed.
+            AndroidHost.Run(() => ((MainActivity)AndroidHost.CurrentActivity).PushFragment(InitialFavoriteTeamsFragment.NewInstance(2), "initial-teams"));
+            Assert.Contains("[textView] Bayern", app.Do("screen"));
             void OpenMain() => AndroidHost.Run(() => Application.Context.StartActivity(
                 new Intent(Application.Context, typeof(MainActivity)).AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask)));
             OpenMain();

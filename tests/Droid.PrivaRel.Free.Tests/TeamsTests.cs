@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
+using Android.App;
 using Base.Droid;
 using GalneVel.Shared;
 using Xunit;
@@ -47,6 +49,18 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.True(screen.IndexOf("Goalkeepers") < screen.IndexOf("T. Courtois") && screen.IndexOf("Forwards") < screen.IndexOf("K. Mbappe"));
 		}
 
+		// Left before the team is read: the screen no longer there builds no pages.
+		[Fact]
+		public async Task TeamLeftBeforeItLoadsBuildsNoPages()
+		{
+			await using var app = await AppRun.Start();
+			var team = TeamItemFragment.NewInstance(1);
+			AndroidHost.Run(() => ((MainActivity)AndroidHost.CurrentActivity).PushFragment(team, "team-1"));
+			AndroidHost.Back();
+			Assert.DoesNotContain("error:", app.Do("screen"));
+			Assert.Null(typeof(TeamItemFragment).GetField("_adapter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(team));
+		}
+
 		[Fact]
 		public async Task CompetitionTabsSpinnerAndSeasonMenu()
 		{
@@ -58,6 +72,16 @@ namespace Droid.PrivaRel.Free.Tests
 			app.Do("tab 4", "tap spinner 2");
 			Assert.Contains("J. Bellamy", app.Screen);
 			Assert.Contains("[textViewPoints] 88", app.Do("menu La Liga 2024/25", "tab 3"));
+		}
+
+		// The Champions Cup has goals only: assists show none, not the goals left from before.
+		[Fact]
+		public async Task CompetitionTypeWithoutRowsShowsNoneOfThePreviousType()
+		{
+			await using var app = await AppRun.Start();
+			AndroidHost.Run(() => ((MainActivity)AndroidHost.CurrentActivity).PushFragment(CompetitionFragment.NewInstance(20), "competition-20"));
+			Assert.Contains("K. Mbappe", app.Do("screen", "tab 4"));
+			Assert.DoesNotContain("K. Mbappe", app.Do("tap spinner 2"));
 		}
 
 		[Fact]
@@ -85,6 +109,11 @@ namespace Droid.PrivaRel.Free.Tests
 			Assert.Contains("[webView] <https://wiki.example/ancelotti>", app.Do("back", "menu Wikipedia"));
 			// No biography, no menu item.
 			Assert.DoesNotContain("menu: Wikipedia", app.Do("back", "back", "tap textView 3"));
+
+			// A member not stored: an empty profile, whose menu takes a tap too.
+			AndroidHost.Run(() => ((MainActivity)AndroidHost.CurrentActivity).PushFragment(TeamMemberFragment.NewInstance(999), "member-999"));
+			Assert.DoesNotContain("error:", app.Do("screen"));
+			Assert.DoesNotContain("error:", app.Do("menu Wikipedia"));
 		}
 
 		// The club's group comes first, the others by name; rows keep their rank order.
