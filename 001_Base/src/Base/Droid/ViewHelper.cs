@@ -13,35 +13,24 @@ namespace Base.Droid
         /// Pauses every web view under the given view, so videos stop playing when the screen
         /// goes away.
         /// </summary>
-        public static void PauseAllChildWebViews(View view)
-        {
-            if (view is WebView webView)
-            {
-                webView.OnPause();
-            }
-            else if (view is ViewGroup viewGroup)
-            {
-                for (var i = 0; i < viewGroup.ChildCount; i++)
-                {
-                    PauseAllChildWebViews(viewGroup.GetChildAt(i));
-                }
-            }
-        }
+        public static void PauseAllChildWebViews(View view) => ForAllChildWebViews(view, webView => webView.OnPause());
 
         /// <summary>
         /// Resumes every web view under the given view, the ones paused when the screen went away.
         /// </summary>
-        public static void ResumeAllChildWebViews(View view)
+        public static void ResumeAllChildWebViews(View view) => ForAllChildWebViews(view, webView => webView.OnResume());
+
+        private static void ForAllChildWebViews(View view, System.Action<WebView> action)
         {
             if (view is WebView webView)
             {
-                webView.OnResume();
+                action(webView);
             }
             else if (view is ViewGroup viewGroup)
             {
                 for (var i = 0; i < viewGroup.ChildCount; i++)
                 {
-                    ResumeAllChildWebViews(viewGroup.GetChildAt(i));
+                    ForAllChildWebViews(viewGroup.GetChildAt(i), action);
                 }
             }
         }
