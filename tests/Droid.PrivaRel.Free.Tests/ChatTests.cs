@@ -106,9 +106,9 @@ namespace Droid.PrivaRel.Free.Tests
         {
             await using var app = await AppRun.Start();
             // One header a day, messages in date order, whatever order they came in; comments have no headers.
-            var chat = new ChatAdapter(new[] { Message(1, 3, 10), Message(2, 4, 12), Message(3, 3, 11) }, ChatDispalyType.Messages, ChatRoomType.News, 1);
+            var chat = new ChatAdapter(new[] { Message(1, 3, 10), Message(2, 4, 12), Message(3, 3, 11) }, ChatDisplayType.Messages, ChatRoomType.News, 1);
             Assert.Equal("3. 1 3 4. 2", Rows(chat));
-            Assert.Equal("1 3 2", Rows(new ChatAdapter(new[] { Message(1, 3, 10), Message(3, 3, 11), Message(2, 4, 12) }, ChatDispalyType.Comments, ChatRoomType.News, 1)));
+            Assert.Equal("1 3 2", Rows(new ChatAdapter(new[] { Message(1, 3, 10), Message(3, 3, 11), Message(2, 4, 12) }, ChatDisplayType.Comments, ChatRoomType.News, 1)));
 
             // An older page goes in front; the day it shares with the list keeps one header.
             chat.InsertRange(new List<ChatMessage> { Message(-2, 2, 8), Message(0, 3, 9) });

@@ -37,7 +37,7 @@ namespace Base.Droid
             if (_chatFragment == null)
             {
                 var loadFromMessageId = Arguments?.GetInt(LOAD_FROM_MESSAGE_ID_BUNDLE_KEY, 0) ?? 0;
-                _chatFragment = SharedChatFragment.NewInstance(ChatDispalyType.Messages, ChatRoomType.App, Settings.AppId, loadFromMessageId);
+                _chatFragment = SharedChatFragment.NewInstance(ChatDisplayType.Messages, ChatRoomType.App, Settings.AppId, loadFromMessageId);
                 var transaction = ChildFragmentManager.BeginTransaction();
                 transaction.Add(Resource.Id.coordinatorLayout, _chatFragment, BaseActivity.GenerateFragmentTag(_chatFragment));
                 transaction.CommitAllowingStateLoss();

@@ -32,11 +32,11 @@ namespace Base.Droid
         public event EventHandler NewMessagesItemVisible;
 
         private readonly List<ChatListItem> _items;
-        private ChatDispalyType _chatDisplayType;
+        private ChatDisplayType _chatDisplayType;
         private ChatRoomType _chatRoomType;
         private int _chatRoomItemId;
 
-        public ChatAdapter(IList<ChatMessage> messages, ChatDispalyType chatDisplayType, ChatRoomType chatRoomType, int chatRoomItemId)
+        public ChatAdapter(IList<ChatMessage> messages, ChatDisplayType chatDisplayType, ChatRoomType chatRoomType, int chatRoomItemId)
         {
             _items = new List<ChatListItem>();
             _chatDisplayType = chatDisplayType;
@@ -57,7 +57,7 @@ namespace Base.Droid
 
             foreach (var message in messages)
             {
-                if (_chatDisplayType == ChatDispalyType.Messages)
+                if (_chatDisplayType == ChatDisplayType.Messages)
                 {
                     var localTime = DateUtility.ConvertToLocalTimeZone(message.Date);
                     // This packs the local calendar day into one int for comparison. For example,
@@ -123,11 +123,11 @@ namespace Base.Droid
             switch (itemStyle)
             {
                 case ChatCellStyle.IncomingMessage:
-                    if (_chatDisplayType == ChatDispalyType.Messages)
+                    if (_chatDisplayType == ChatDisplayType.Messages)
                     {
                         return new ChatIncomingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.ChatUnitIncoming, parent, false), OnClick, OnUsernameClick);
                     }
-                    else if (_chatDisplayType == ChatDispalyType.Comments)
+                    else if (_chatDisplayType == ChatDisplayType.Comments)
                     {
                         return new ChatFeedIncomingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.ChatUnitFeedIncoming, parent, false), OnClick, OnUsernameClick, OnLikesClick);
                     }
@@ -136,11 +136,11 @@ namespace Base.Droid
                     return new DefaultEmptyViewHolder(new View(parent.Context));
 
                 case ChatCellStyle.OutgoingMessage:
-                    if (_chatDisplayType == ChatDispalyType.Messages)
+                    if (_chatDisplayType == ChatDisplayType.Messages)
                     {
                         return new ChatOutgoingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.ChatUnitOutgoing, parent, false));
                     }
-                    else if (_chatDisplayType == ChatDispalyType.Comments)
+                    else if (_chatDisplayType == ChatDisplayType.Comments)
                     {
                         return new ChatFeedOutgoingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.ChatUnitFeedOutgoing, parent, false), null);
                     }
@@ -171,7 +171,7 @@ namespace Base.Droid
             switch (item.CellStyle)
             {
                 case ChatCellStyle.IncomingMessage:
-                    if (_chatDisplayType == ChatDispalyType.Messages)
+                    if (_chatDisplayType == ChatDisplayType.Messages)
                     {
                         var incomingHolder = holder as ChatIncomingMessageViewHolder;
                         var message = item.Entity as ChatMessage;
@@ -181,7 +181,7 @@ namespace Base.Droid
                             incomingHolder.Bind(message);
                         }
                     }
-                    else if (_chatDisplayType == ChatDispalyType.Comments)
+                    else if (_chatDisplayType == ChatDisplayType.Comments)
                     {
                         var feedIncomingHolder = holder as ChatFeedIncomingMessageViewHolder;
                         var message = item.Entity as ChatMessage;
@@ -194,7 +194,7 @@ namespace Base.Droid
                     break;
 
                 case ChatCellStyle.OutgoingMessage:
-                    if (_chatDisplayType == ChatDispalyType.Messages)
+                    if (_chatDisplayType == ChatDisplayType.Messages)
                     {
                         var outgoingHolder = holder as ChatOutgoingMessageViewHolder;
                         var message = item.Entity as ChatMessage;
@@ -204,7 +204,7 @@ namespace Base.Droid
                             outgoingHolder.Bind(message);
                         }
                     }
-                    else if (_chatDisplayType == ChatDispalyType.Comments)
+                    else if (_chatDisplayType == ChatDisplayType.Comments)
                     {
                         var feedOutgoingHolder = holder as ChatFeedOutgoingMessageViewHolder;
                         var message = item.Entity as ChatMessage;
@@ -330,7 +330,7 @@ namespace Base.Droid
 
         public void AddMessage(ChatMessage message)
         {
-            if (_chatDisplayType == ChatDispalyType.Messages)
+            if (_chatDisplayType == ChatDisplayType.Messages)
             {
                 // Only the newest header is compared, because a new message goes at the end of the
                 // list. A header is added only when the message's local day differs from the last
@@ -416,7 +416,7 @@ namespace Base.Droid
 
             foreach (var message in messages)
             {
-                if (_chatDisplayType == ChatDispalyType.Messages)
+                if (_chatDisplayType == ChatDisplayType.Messages)
                 {
                     var localTime = DateUtility.ConvertToLocalTimeZone(message.Date);
                     var value = localTime.Year * 10000 + localTime.Month * 100 + localTime.Day;
@@ -443,7 +443,7 @@ namespace Base.Droid
                 });
             }
 
-            if (toBeginning && _chatDisplayType == ChatDispalyType.Messages)
+            if (toBeginning && _chatDisplayType == ChatDisplayType.Messages)
             {
                 // Only the first header in the current list is checked, because only a batch going
                 // in front joins the list at its start.

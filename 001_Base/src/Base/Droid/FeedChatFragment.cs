@@ -37,7 +37,7 @@ namespace Base.Droid
             // The chat is added once per instance, so a recreated view does not stack a second one.
             if (_chatFragment == null)
             {
-                _chatFragment = SharedChatFragment.NewInstance(ChatDispalyType.Comments, ChatRoomType.News, _newsId, Arguments.GetInt(LOAD_FROM_MESSAGE_ID_BUNDLE_KEY, 0));
+                _chatFragment = SharedChatFragment.NewInstance(ChatDisplayType.Comments, ChatRoomType.News, _newsId, Arguments.GetInt(LOAD_FROM_MESSAGE_ID_BUNDLE_KEY, 0));
                 var transaction = ChildFragmentManager.BeginTransaction();
                 transaction.Add(Resource.Id.coordinatorLayout, _chatFragment, BaseActivity.GenerateFragmentTag(_chatFragment, _newsId.ToString()));
                 transaction.CommitAllowingStateLoss();

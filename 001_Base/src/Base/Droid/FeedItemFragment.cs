@@ -382,7 +382,7 @@ namespace Base.Droid
                     _rvTopComments.HasFixedSize = true;
                     _rvTopComments.Visibility = ViewStates.Visible;
 
-                    _adapter = new TopCommentsAdapter(topMessages, ChatDispalyType.Comments, ChatRoomType.News, _newsId, _allCommentsCount);
+                    _adapter = new TopCommentsAdapter(topMessages, ChatDisplayType.Comments, ChatRoomType.News, _newsId, _allCommentsCount);
                     _adapter.ItemClick += OnItemClick;
                     _adapter.ItemLikesClick += OnItemLikesClick;
 

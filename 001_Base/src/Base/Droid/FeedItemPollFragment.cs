@@ -210,7 +210,7 @@ namespace Base.Droid
 					this._rvTopComments.HasFixedSize = true;
 					this._rvTopComments.Visibility = ViewStates.Visible;
 
-					this._adapter = new TopCommentsAdapter(messages, ChatDispalyType.Comments, ChatRoomType.News, this._newsId, _allCommentsCount);
+					this._adapter = new TopCommentsAdapter(messages, ChatDisplayType.Comments, ChatRoomType.News, this._newsId, _allCommentsCount);
 					this._adapter.ItemClick += this.OnItemClick;
 					this._adapter.ItemLikesClick += this.OnItemLikesClick;
 					// SwapAdapter with false drops the recycled views of any earlier adapter.

@@ -99,7 +99,7 @@ namespace Base.Droid
             {
                 AddPage(SharedFeedFragment.NewInstance(FeedPlacement.Match, _matchId), Resource.Drawable.ic_feed_44dp);
             }
-            AddPage(SharedChatFragment.NewInstance(ChatDispalyType.Comments, ChatRoomType.Match, _matchId), Resource.Drawable.ic_match_chat_44dp);
+            AddPage(SharedChatFragment.NewInstance(ChatDisplayType.Comments, ChatRoomType.Match, _matchId), Resource.Drawable.ic_match_chat_44dp);
 
             _viewPager.OffscreenPageLimit = 1;
             _viewPager.Adapter = _adapter;

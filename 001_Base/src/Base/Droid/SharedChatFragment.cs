@@ -25,7 +25,7 @@ namespace Base.Droid
         const string LOAD_FROM_MESSAGE_ID_BUNDLE_KEY = "LoadFromMessageId";
         const string UPDATE_DATE = "UpdateDate";
 
-        ChatDispalyType _chatDisplayType;
+        ChatDisplayType _chatDisplayType;
         ChatRoomType _chatRoomType;
         int _chatRoomItemId;
         bool _loadingNow;
@@ -85,7 +85,7 @@ namespace Base.Droid
         /// Parameters travel in the arguments bundle so they survive the fragment being recreated
         /// by the system. A loadFromMessageId of 0 means no anchor message.
         /// </summary>
-        public static SharedChatFragment NewInstance(ChatDispalyType chatDisplayType, ChatRoomType chatRoomType, int chatRoomItemId, int loadFromMessageId = 0)
+        public static SharedChatFragment NewInstance(ChatDisplayType chatDisplayType, ChatRoomType chatRoomType, int chatRoomItemId, int loadFromMessageId = 0)
         {
             var fragment = new SharedChatFragment();
             Bundle args = new Bundle();
@@ -207,7 +207,7 @@ namespace Base.Droid
 
             if (Arguments != null)
             {
-                _chatDisplayType = (ChatDispalyType)Arguments.GetInt(CHAT_DISPLAY_TYPE_BUNDLE_KEY, 0);
+                _chatDisplayType = (ChatDisplayType)Arguments.GetInt(CHAT_DISPLAY_TYPE_BUNDLE_KEY, 0);
                 _chatRoomType = (ChatRoomType)Arguments.GetInt(CHAT_ROOM_TYPE_BUNDLE_KEY, 0);
                 _chatRoomItemId = Arguments.GetInt(CHAT_ROOM_ITEM_ID_BUNDLE_KEY, 0);
 
@@ -252,7 +252,7 @@ namespace Base.Droid
 
             _recyclerView.HasFixedSize = true;
 
-            if (_chatDisplayType == ChatDispalyType.Section)
+            if (_chatDisplayType == ChatDisplayType.Section)
             {
                 // The Section display type adds 12 dp of bottom padding. Turning off clipping lets
                 // items scroll through that padding.

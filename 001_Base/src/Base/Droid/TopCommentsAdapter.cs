@@ -16,12 +16,12 @@ namespace Base.Droid
     public class TopCommentsAdapter : RecyclerView.Adapter
     {
         private readonly List<ChatListItem> _items;
-        private ChatDispalyType _chatDisplayType;
+        private ChatDisplayType _chatDisplayType;
         private int _commentsCount;
         public event EventHandler<ClickParameters> ItemClick;
         public event EventHandler<LikesClickEventArgs> ItemLikesClick;
 
-        public TopCommentsAdapter(IList<ChatMessage> messages, ChatDispalyType chatDisplayType, ChatRoomType chatRoomType, int chatRoomItemId, int commentsCount)
+        public TopCommentsAdapter(IList<ChatMessage> messages, ChatDisplayType chatDisplayType, ChatRoomType chatRoomType, int chatRoomItemId, int commentsCount)
         {
             _items = new List<ChatListItem>();
             _chatDisplayType = chatDisplayType;
@@ -71,18 +71,18 @@ namespace Base.Droid
                     // The same cell style maps to a different holder and layout for Chat and
                     // Comments. Any other display type gets an empty view that OnBindViewHolder
                     // never binds.
-                    if (_chatDisplayType == ChatDispalyType.Chat)
+                    if (_chatDisplayType == ChatDisplayType.Chat)
                         holder = new ChatIncomingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(global::Base.Droid.Resource.Layout.ChatUnitIncoming, parent, false), OnClick, null);
-                    else if (_chatDisplayType == ChatDispalyType.Comments)
+                    else if (_chatDisplayType == ChatDisplayType.Comments)
                         holder = new ChatFeedIncomingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(global::Base.Droid.Resource.Layout.ChatUnitFeedIncoming, parent, false), OnClick, null, OnLikesClick);
                     else
                         holder = new DefaultEmptyViewHolder(new View(parent.Context));
 
                     return holder;
                 case ChatCellStyle.OutgoingMessage:
-                    if (_chatDisplayType == ChatDispalyType.Chat)
+                    if (_chatDisplayType == ChatDisplayType.Chat)
                         holder = new ChatOutgoingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(global::Base.Droid.Resource.Layout.ChatUnitOutgoing, parent, false));
-                    else if (_chatDisplayType == ChatDispalyType.Comments)
+                    else if (_chatDisplayType == ChatDisplayType.Comments)
                         holder = new ChatFeedOutgoingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(global::Base.Droid.Resource.Layout.ChatUnitFeedOutgoing, parent, false), OnClick);
                     else
                         holder = new DefaultEmptyViewHolder(new View(parent.Context));
@@ -122,7 +122,7 @@ namespace Base.Droid
                     // The holder cast assumes OnCreateViewHolder picked the holder from the same
                     // display type. Changing _chatDisplayType after holders exist would leave a
                     // null holder here.
-                    if (_chatDisplayType == ChatDispalyType.Chat)
+                    if (_chatDisplayType == ChatDisplayType.Chat)
                     {
                         var chatIncomingHolder = holder as ChatIncomingMessageViewHolder;
                         var chatIncomingEntity = item.Entity as ChatMessage;
@@ -130,7 +130,7 @@ namespace Base.Droid
                         chatIncomingHolder.Bind(chatIncomingEntity);
                         break;
                     }
-                    if (_chatDisplayType == ChatDispalyType.Comments)
+                    if (_chatDisplayType == ChatDisplayType.Comments)
                     {
                         var chatIncomingHolder = holder as ChatFeedIncomingMessageViewHolder;
                         var chatIncomingEntity = item.Entity as ChatMessage;
@@ -139,7 +139,7 @@ namespace Base.Droid
                     }
                     break;
                 case ChatCellStyle.OutgoingMessage:
-                    if (_chatDisplayType == ChatDispalyType.Chat)
+                    if (_chatDisplayType == ChatDisplayType.Chat)
                     {
                         var chatIncomingHolder = holder as ChatOutgoingMessageViewHolder;
                         var chatIncomingEntity = item.Entity as ChatMessage;
@@ -147,7 +147,7 @@ namespace Base.Droid
                         chatIncomingHolder.Bind(chatIncomingEntity);
                         break;
                     }
-                    if (_chatDisplayType == ChatDispalyType.Comments)
+                    if (_chatDisplayType == ChatDisplayType.Comments)
                     {
                         var chatIncomingHolder = holder as ChatFeedOutgoingMessageViewHolder;
                         var chatIncomingEntity = item.Entity as ChatMessage;

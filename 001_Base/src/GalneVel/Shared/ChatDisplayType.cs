@@ -1,6 +1,6 @@
 namespace GalneVel.Shared
 {
-	public enum ChatDispalyType
+	public enum ChatDisplayType
 	{
 		Chat,
 		Comments,
