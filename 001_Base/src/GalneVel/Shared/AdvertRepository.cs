@@ -75,7 +75,7 @@ namespace GalneVel.Shared
             return new List<Advert>();
         }
 
-        Random r = new Random();
+        Random random = new Random();
         /// <summary>
         /// Picks one advert uniformly at random among those of the fullscreen type for the device,
         /// tablet type only for Pad; returns null when none exist or the query fails.
@@ -94,7 +94,7 @@ namespace GalneVel.Shared
                 {
                     // Next(0, Count) excludes the upper bound, so with 3 rows n is 0, 1 or 2; with
                     // 0 rows n is 0 and FirstOrDefault yields null.
-                    int n = r.Next(0, list.Count);
+                    int n = random.Next(0, list.Count);
                     return list.Skip(n).FirstOrDefault();
                 }
             }
@@ -147,14 +147,14 @@ namespace GalneVel.Shared
             List<string> newKeys = apiItems.Select(i => i.HistoryCounter).ToList();
             // Deletion runs before insertion so an item whose counter changed but Id stayed the
             // same is removed and then written again.
-            List<Advert> toserv = dbItems.Where(i => !newKeys.Contains(i.HistoryCounter)).ToList();
-            foreach (var item in toserv)
+            List<Advert> itemsToDelete = dbItems.Where(i => !newKeys.Contains(i.HistoryCounter)).ToList();
+            foreach (var item in itemsToDelete)
                 await db.DeleteAsync(item);
 
             //Create new items (not in db items)
             List<string> existingKeys = dbItems.Select(i => i.HistoryCounter).ToList();
-            List<Advert> newsItems = apiItems.Where(i => !existingKeys.Contains(i.HistoryCounter)).ToList();
-            foreach (var newItem in newsItems)
+            List<Advert> itemsToAdd = apiItems.Where(i => !existingKeys.Contains(i.HistoryCounter)).ToList();
+            foreach (var newItem in itemsToAdd)
                 await db.InsertOrReplaceAsync(newItem);
         }
     }

@@ -114,16 +114,16 @@ namespace GalneVel.Shared
         {
             //Delete old items (not in api items)
             List<string> newKeys = apiItems.Select(i => i.HistoryCounter).ToList();
-            List<ContentPage> toserv = dbItems.Where(i => !newKeys.Contains(i.HistoryCounter)).ToList();
-            foreach (var item in toserv)
+            List<ContentPage> itemsToDelete = dbItems.Where(i => !newKeys.Contains(i.HistoryCounter)).ToList();
+            foreach (var item in itemsToDelete)
                 db.Delete(item);
 
             //Create new items (not in db items)
             List<string> existingKeys = dbItems.Select(i => i.HistoryCounter).ToList();
             // InsertOrReplace lets a new counter overwrite an existing row with the same primary
             // key Id.
-            List<ContentPage> newsItems = apiItems.Where(i => !existingKeys.Contains(i.HistoryCounter)).ToList();
-            foreach (var newItem in newsItems)
+            List<ContentPage> itemsToAdd = apiItems.Where(i => !existingKeys.Contains(i.HistoryCounter)).ToList();
+            foreach (var newItem in itemsToAdd)
                 db.InsertOrReplace(newItem);
         }
     }

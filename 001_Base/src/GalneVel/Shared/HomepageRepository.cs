@@ -85,9 +85,9 @@ namespace GalneVel.Shared
 		/// </summary>
 		private async Task DbSync(SQLiteAsyncConnection db, List<HomepageCard> apiItems, List<HomepageCard> dbItems)
 		{
-            var dbItemssCopy = new List<HomepageCard>(dbItems);
+            var dbItemsCopy = new List<HomepageCard>(dbItems);
 
-			foreach (HomepageCard deleteItem in dbItemssCopy)
+			foreach (HomepageCard deleteItem in dbItemsCopy)
 			{
 				await db.DeleteAsync(deleteItem);
 			}
