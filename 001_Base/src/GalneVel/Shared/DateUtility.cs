@@ -73,8 +73,7 @@ namespace GalneVel.Shared
         /// </summary>
         public static DateTime ConvertToLocalTimeZone (this DateTime date)
         {
-            var tz = Base.Droid.Device.Instance.TimeZone;
-            return ConvertToLocalTimeZone (date, tz);
+            return ConvertToLocalTimeZone (date, Base.Droid.Device.Instance.TimeZone);
         }
 
         /// <summary>
@@ -433,8 +432,8 @@ namespace GalneVel.Shared
         /// </summary>
         public static int GetLocalTimezoneOffsetHours()
         {
-            var t = Java.Util.Calendar.Instance;
-            var tz = t.TimeZone;
+            var calendar = Java.Util.Calendar.Instance;
+            var tz = calendar.TimeZone;
             var offset = tz.RawOffset;
             var offsetHours = Java.Util.Concurrent.TimeUnit.Hours.Convert(offset, Java.Util.Concurrent.TimeUnit.Milliseconds);
             return (int)offsetHours;

@@ -81,8 +81,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var result = await _db.Table<MatchBench>().Where(i => i.MatchId == matchId).ToListAsync();
-                return result;
+                return await _db.Table<MatchBench>().Where(i => i.MatchId == matchId).ToListAsync();
             }
             catch (Exception e)
             {

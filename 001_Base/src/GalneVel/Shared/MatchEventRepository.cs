@@ -80,8 +80,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var result = await _db.Table<MatchEvent>().Where(i => i.MatchId == matchId).ToListAsync();
-                return result;
+                return await _db.Table<MatchEvent>().Where(i => i.MatchId == matchId).ToListAsync();
             }
             catch (Exception e)
             {
