@@ -41,9 +41,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var list = await _db.Table<Match>().Where(i => i.SeasonId == seasonId).ToListAsync();
-
-                return list;
+                return await _db.Table<Match>().Where(i => i.SeasonId == seasonId).ToListAsync();
             }
             catch (Exception e)
             {
@@ -95,9 +93,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var list = await _db.Table<Match>().Where(i => i.SeasonId == seasonId && i.RoundId == roundId && i.Gameweek == gameweek).ToListAsync();
-
-                return list;
+                return await _db.Table<Match>().Where(i => i.SeasonId == seasonId && i.RoundId == roundId && i.Gameweek == gameweek).ToListAsync();
             }
             catch (Exception e)
             {
@@ -141,9 +137,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var list = await _db.Table<Match>().Where(i => i.SeasonId == seasonId && (i.Team1Id == teamId || i.Team2Id == teamId)).ToListAsync();
-
-                return list;
+                return await _db.Table<Match>().Where(i => i.SeasonId == seasonId && (i.Team1Id == teamId || i.Team2Id == teamId)).ToListAsync();
             }
             catch (Exception e)
             {
@@ -189,9 +183,7 @@ namespace GalneVel.Shared
             {
                 // FindAsync returns null when no row matches. Null is also returned after a logged
                 // exception.
-                var item = await _db.FindAsync<Match>(i => i.Id == matchId);
-
-                return item;
+                return await _db.FindAsync<Match>(i => i.Id == matchId);
             }
             catch (Exception e)
             {
@@ -221,8 +213,7 @@ namespace GalneVel.Shared
 
                 var apiItem = await Task.Run(() =>
                 {
-                    var c = JsonConvert.DeserializeObject<Match>(data);
-                    return c;
+                    return JsonConvert.DeserializeObject<Match>(data);
                 });
 
                 if (apiItem != null)
@@ -354,9 +345,7 @@ namespace GalneVel.Shared
                 // The filter compares each row with its own ApplicationTeamId column, not with a
                 // parameter, so only rows whose stored ApplicationTeamId equals Team1Id or Team2Id
                 // are returned.
-                var list = await _db.Table<Match>().Where(i => i.SeasonId == seasonId && (i.Team1Id == i.ApplicationTeamId || i.Team2Id == i.ApplicationTeamId)).ToListAsync();
-
-                return list;
+                return await _db.Table<Match>().Where(i => i.SeasonId == seasonId && (i.Team1Id == i.ApplicationTeamId || i.Team2Id == i.ApplicationTeamId)).ToListAsync();
             }
             catch (Exception e)
             {

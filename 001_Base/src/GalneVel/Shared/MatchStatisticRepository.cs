@@ -68,8 +68,7 @@ namespace GalneVel.Shared
         {
             try
             {
-                var result = await _db.Table<MatchStatistic>().Where(i => i.MatchId == matchId).ToListAsync();
-                return result;
+                return await _db.Table<MatchStatistic>().Where(i => i.MatchId == matchId).ToListAsync();
             }
             catch (Exception e)
             {

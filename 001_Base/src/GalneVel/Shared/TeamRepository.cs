@@ -91,8 +91,7 @@ namespace GalneVel.Shared
 			try
 			{
 				var getQuery = _db.Table<Team>().Where(i => i.Id == teamId);
-				var items = await getQuery.FirstOrDefaultAsync();
-				return items;
+				return await getQuery.FirstOrDefaultAsync();
 			}
 			catch (Exception ex)
 			{
@@ -105,8 +104,7 @@ namespace GalneVel.Shared
 			try
 			{
 				var getQuery = _db.Table<Team>().Where(i => aliases.Contains(i.Alias)).OrderBy(i => i.Name);
-				var items = await getQuery.ToListAsync();
-				return items;
+				return await getQuery.ToListAsync();
 			}
 			catch(Exception ex)
 			{
@@ -127,10 +125,10 @@ namespace GalneVel.Shared
 			// favourite order, not name order.
 			foreach (var faveTeam in favTeamAliases)
 			{
-				var match = allTeams.FirstOrDefault(i => i.Alias == faveTeam);
-				if (match != null)
+				var team = allTeams.FirstOrDefault(i => i.Alias == faveTeam);
+				if (team != null)
 				{
-					result.Add(match.Id);
+					result.Add(team.Id);
 				}
 			}
 			return result;
