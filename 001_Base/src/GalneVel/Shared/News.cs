@@ -65,7 +65,7 @@ namespace GalneVel.Shared
         /// </summary>
         public static string GetStyle(Color color, bool withEndSquare = true, bool disableHyphens = false, bool isRtl = false)
         {
-            string annotationBorderColor = string.Empty;
+            string endSquareStyle = string.Empty;
             string wrap = string.Empty;
             // When hyphens are disabled both the prefixed and standard properties are set, so
             // neither form can turn hyphenation back on; when enabled only the prefixed form is
@@ -80,7 +80,7 @@ namespace GalneVel.Shared
             {
                 // Color channels are treated as fractions from 0 to 1 and scaled to CSS 0–255,
                 // truncating: R = 0.5 gives (int)127.5 = 127.
-                annotationBorderColor = string.Format(CultureInfo.InvariantCulture, ".container:after {{display:block;content:\"\";position:absolute;bottom:25px;left:22px;height:8px;width:8px;background-color:rgb({0}, {1}, {2});}}", (int)(color.R * 255), (int)(color.G * 255), (int)(color.B * 255));
+                endSquareStyle = string.Format(CultureInfo.InvariantCulture, ".container:after {{display:block;content:\"\";position:absolute;bottom:25px;left:22px;height:8px;width:8px;background-color:rgb({0}, {1}, {2});}}", (int)(color.R * 255), (int)(color.G * 255), (int)(color.B * 255));
                 wrap = string.Format(CultureInfo.InvariantCulture, ".container{{font-size:16px;{0};color:#333;line-height:1.5;padding:10px 16px 40px 16px;position: relative;{1} }}", textAlign, hyphens);
             }
             else
@@ -122,7 +122,7 @@ namespace GalneVel.Shared
                     color: #666;
                     margin: 0.5em 0.5em 1em;
                     padding: 0.5em 0;
-                }", (int)(color.R * 255), (int)(color.G * 255), (int)(color.B * 255), wrap, annotationBorderColor);
+                }", (int)(color.R * 255), (int)(color.G * 255), (int)(color.B * 255), wrap, endSquareStyle);
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace GalneVel.Shared
         /// </summary>
         public static string GetStylePad(Color color, bool withEndSquare = true, bool disableHyphens = false, bool isRtl = false)
         {
-            string annotationBorderColor = string.Empty;
+            string endSquareStyle = string.Empty;
             string wrap = string.Empty;
             string hyphens = disableHyphens
                 ? "-webkit-hyphens: none;hyphens: none;"
@@ -139,7 +139,7 @@ namespace GalneVel.Shared
             string textAlign = isRtl ? "text-align:right;direction:rtl" : "text-align:left";
             if (withEndSquare)
             {
-                annotationBorderColor = string.Format(CultureInfo.InvariantCulture, ".container:after {{display:block;content:\"\";position:absolute;bottom:25px;left:22px;height:8px;width:8px;background-color:rgb({0}, {1}, {2});}}", (int)(color.R * 255), (int)(color.G * 255), (int)(color.B * 255));
+                endSquareStyle = string.Format(CultureInfo.InvariantCulture, ".container:after {{display:block;content:\"\";position:absolute;bottom:25px;left:22px;height:8px;width:8px;background-color:rgb({0}, {1}, {2});}}", (int)(color.R * 255), (int)(color.G * 255), (int)(color.B * 255));
                 wrap = string.Format(CultureInfo.InvariantCulture, ".container{{font-size:20px;{0};color:#333;line-height:1.5;padding:10px 20px 40px 20px;position: relative;{1} }}", textAlign, hyphens);
             }
             else
@@ -176,7 +176,7 @@ namespace GalneVel.Shared
                     color: #666;
                     margin: 0.5em 0.5em 1em;
                     padding: 0.5em 0;
-                }", (int)(color.R * 255), (int)(color.G * 255), (int)(color.B * 255), wrap, annotationBorderColor);
+                }", (int)(color.R * 255), (int)(color.G * 255), (int)(color.B * 255), wrap, endSquareStyle);
         }
     }
 }

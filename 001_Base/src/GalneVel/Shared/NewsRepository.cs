@@ -103,8 +103,7 @@ namespace GalneVel.Shared {
         /// </summary>
         public async Task<IList<News>> GetForMatchAllAsync(int matchId) {
             try {
-                var list = await _db.Table<News>().Where(i => i.MatchId == matchId).OrderByDescending(i => i.Date).ToListAsync();
-                return list;
+                return await _db.Table<News>().Where(i => i.MatchId == matchId).OrderByDescending(i => i.Date).ToListAsync();
             } catch (Exception e) {
                 ErrorLog.Log(e);
             }
@@ -151,13 +150,11 @@ namespace GalneVel.Shared {
                     takeCount = DefaultNewsReturnCount;
                 }
 
-                IList<News> news = await _db.Table<News>()
+                return await _db.Table<News>()
                     .Where(i => i.SeasonId == seasonId && i.Date < startDate)
                     .OrderByDescending(i => i.Date)
                     .Take(takeCount.Value)
                     .ToListAsync();
-
-                return news;
             } catch (Exception e) {
                 ErrorLog.Log(e);
             }
@@ -168,8 +165,7 @@ namespace GalneVel.Shared {
             try {
                 // FindAsync returns null when no row matches, so null means either not found or an
                 // error that was logged.
-                var news = await _db.FindAsync<News>(i => i.Id == id);
-                return news;
+                return await _db.FindAsync<News>(i => i.Id == id);
             } catch (Exception e) {
                 ErrorLog.Log(e);
             }
@@ -181,8 +177,7 @@ namespace GalneVel.Shared {
         /// number of rows updated, which is 0 when no row has item's primary key.
         /// </summary>
         public async Task<int> UpdateItemInDb(News item) {
-            var result = await _db.UpdateAsync(item);
-            return result;
+            return await _db.UpdateAsync(item);
         }
 
         /// <summary>
@@ -332,9 +327,7 @@ namespace GalneVel.Shared {
             var data = await webClient.DownloadStringTaskAsync(url);
 
             // The server answer is expected to be a bare JSON integer, the updated answer count.
-            var count = await Task.Run(() => JsonConvert.DeserializeObject<int>(data));
-
-            return count;
+            return await Task.Run(() => JsonConvert.DeserializeObject<int>(data));
         }
 
         /// <summary>
@@ -361,8 +354,8 @@ namespace GalneVel.Shared {
                     // refreshed by the save loop.
                     var differentNews = existingNews.Where(i => !newsIds.Contains(i.Id));
 
-                    foreach (var diffrenNews in differentNews) {
-                        await _db.DeleteAsync(diffrenNews);
+                    foreach (var differentNewsItem in differentNews) {
+                        await _db.DeleteAsync(differentNewsItem);
                     }
 
                     // Сохранение в БД:
@@ -395,9 +388,7 @@ namespace GalneVel.Shared {
                 var data = await webClient.DownloadStringTaskAsync(url);
 
                 // The downloaded item is returned only and is not written to the local database.
-                var news = await Task.Run(() => JsonConvert.DeserializeObject<News>(data));
-
-                return news;
+                return await Task.Run(() => JsonConvert.DeserializeObject<News>(data));
             } catch (Exception e) {
                 ErrorLog.Log(e);
             }

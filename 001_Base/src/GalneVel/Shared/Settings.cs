@@ -37,11 +37,11 @@ namespace GalneVel.Shared
         {
             // Key is "AdvertLastUse" followed by the id, e.g. advert 7 uses "AdvertLastUse7"; a
             // never-used advert reads as 0.
-            return AppSettings.GetValueOrDefault($"{"AdvertLastUse"}{advertId}", 0);
+            return AppSettings.GetValueOrDefault($"AdvertLastUse{advertId}", 0);
         }
         public static void SetAdvertLastUse(int advertId, int useId)
         {
-            AppSettings.AddOrUpdateValue($"{"AdvertLastUse"}{advertId}", useId);
+            AppSettings.AddOrUpdateValue($"AdvertLastUse{advertId}", useId);
         }
 
         public static int AppId

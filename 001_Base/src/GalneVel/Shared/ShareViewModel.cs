@@ -47,11 +47,11 @@ namespace GalneVel.Shared
                 // Poll answer id defaults to 0 for share types that are not polls.
                 var json = await webClient.DownloadStringTaskAsync($"{appOptions.ApiUrl}/share?payload={constants.GetRequestPayload()}&shareType={(int)shareType}&socialNetwork={(int)socialNetwork}&itemId={itemId}&answerId={pollAnswerId}");
                 // Deserialization runs off the calling thread.
-                var results = await Task.Run(() => JsonConvert.DeserializeObject<ShareViewModel>(json));
+                var result = await Task.Run(() => JsonConvert.DeserializeObject<ShareViewModel>(json));
 
-                if (results != null)
+                if (result != null)
                 {
-                    return results;
+                    return result;
                 }
             }
             catch (Exception exc)
