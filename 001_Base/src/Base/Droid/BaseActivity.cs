@@ -10,8 +10,6 @@ namespace Base.Droid
 {
     /// <summary>
     /// Base of the app's activities: sets the layout and keeps the fragment stack.
-    /// BaseActivity.cs already holds the match broadcast view holders, so this class lives in
-    /// BaseActivity.2.cs, as StandingsFragment does in StandingsFragment.2.cs.
     /// </summary>
     public abstract class BaseActivity : AppCompatActivity
     {
