@@ -215,7 +215,7 @@ namespace Base.Droid
                 // Dividing by Density converts pixels to dp, and the cast truncates. For example,
                 // 1080 px at density 3.0 gives 360 dp. This is read fresh each time, so it follows
                 // rotation, unlike the cached ScreenWidth.
-                return (int)(((float)displayMetrics.WidthPixels) / displayMetrics.Density);
+                return (int)(displayMetrics.WidthPixels / displayMetrics.Density);
             }
         }
 
@@ -224,7 +224,7 @@ namespace Base.Droid
             get
             {
                 var displayMetrics = Android.Content.Res.Resources.System.DisplayMetrics;
-                return (int)(((float)displayMetrics.HeightPixels) / displayMetrics.Density);
+                return (int)(displayMetrics.HeightPixels / displayMetrics.Density);
             }
         }
 
@@ -300,8 +300,7 @@ namespace Base.Droid
         {
             get
             {
-                var isRightToLeft = Application.Context.Resources.GetBoolean(Resource.Boolean.is_right_to_left);
-                return isRightToLeft;
+                return Application.Context.Resources.GetBoolean(Resource.Boolean.is_right_to_left);
             }
         }
 
@@ -309,8 +308,7 @@ namespace Base.Droid
         {
             get
             {
-                var token = CrossSettings.Current.GetValueOrDefault("PushNotificationsTokenKey", string.Empty);
-                return token;
+                return CrossSettings.Current.GetValueOrDefault("PushNotificationsTokenKey", string.Empty);
             }
             set
             {
@@ -322,8 +320,7 @@ namespace Base.Droid
         {
             get
             {
-                var token = CrossSettings.Current.GetValueOrDefault("ApiAccessTokenKey", string.Empty);
-                return token;
+                return CrossSettings.Current.GetValueOrDefault("ApiAccessTokenKey", string.Empty);
             }
             set
             {
@@ -336,8 +333,7 @@ namespace Base.Droid
             get
             {
                 // Zero means no creation time has been stored yet.
-                var ticks = CrossSettings.Current.GetValueOrDefault("ApiAccessTokenCreationDateTicksKey", 0L);
-                return ticks;
+                return CrossSettings.Current.GetValueOrDefault("ApiAccessTokenCreationDateTicksKey", 0L);
             }
             set
             {
@@ -351,8 +347,7 @@ namespace Base.Droid
             {
                 // Zero until first stored. Callers increment through the setter. The read and the
                 // write are separate, so the increment is not atomic.
-                var count = CrossSettings.Current.GetValueOrDefault("LaunchesCount", 0);
-                return count;
+                return CrossSettings.Current.GetValueOrDefault("LaunchesCount", 0);
             }
             set
             {
@@ -364,8 +359,7 @@ namespace Base.Droid
         {
             get
             {
-                var count = CrossSettings.Current.GetValueOrDefault("IsOpenedFavoriteTeamsSelection", false);
-                return count;
+                return CrossSettings.Current.GetValueOrDefault("IsOpenedFavoriteTeamsSelection", false);
             }
             set
             {
