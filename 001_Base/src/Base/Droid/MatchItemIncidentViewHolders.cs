@@ -303,7 +303,7 @@ namespace Base.Droid
 						Title.Text = Localization.Get("yellow_card");
 						// Colours are given as packed RGB integers and converted to an Android
 						// colour.
-						Title.SetTextColor((Android.Graphics.Color)GalneVel.Shared.Color.FromHex(16763904));
+						Title.SetTextColor(GalneVel.Shared.Color.FromHex(0xFFCC00));
 						break;
 					}
 
@@ -313,7 +313,7 @@ namespace Base.Droid
 						// A second yellow is shown with the red-card title and colour, differing
 						// only in its icon.
 						Title.Text = Localization.Get("red_card");
-						Title.SetTextColor((Android.Graphics.Color)GalneVel.Shared.Color.FromHex(16726832));
+						Title.SetTextColor(GalneVel.Shared.Color.FromHex(0xFF3B30));
 						break;
 					}
 
@@ -321,7 +321,7 @@ namespace Base.Droid
 					{
 						Icon.SetImageResource(Resource.Drawable.match_red_card);
 						Title.Text = Localization.Get("red_card");
-						Title.SetTextColor((Android.Graphics.Color)GalneVel.Shared.Color.FromHex(16726832));
+						Title.SetTextColor(GalneVel.Shared.Color.FromHex(0xFF3B30));
 						break;
 					}
 			}
