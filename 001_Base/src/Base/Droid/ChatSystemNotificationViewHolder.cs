@@ -98,23 +98,23 @@ namespace Base.Droid
 				// A second yellow reuses the red card label and colour but keeps its own icon.
 				case ChatSystemDataType.SecondYellowCard:
 					Icon.SetImageResource(Resource.Drawable.match_comment_second_yellow_card);
-					string redCard3 = Localization.Get("red_card").ToUpper();
-					string redCard3Minutes = item.Data.MinuteExtra > 0 ? $"{item.Data.Minute}+{item.Data.MinuteExtra}'" : $"{item.Data.Minute}'";
-					string redCard3ext = redCard3 + " " + redCard3Minutes;
-					var redCard3Spannable = new Android.Text.SpannableString(redCard3ext);
-					redCard3Spannable.SetSpan(new Android.Text.Style.ForegroundColorSpan(Color.Rgb(255, 59, 48)), 0, redCard3.Length, Android.Text.SpanTypes.ExclusiveExclusive);
-					redCard3Spannable.SetSpan(new CustomTypefaceSpan(Font.RobotoMedium), 0, redCard3.Length, Android.Text.SpanTypes.ExclusiveExclusive);
-					redCard3Spannable.SetSpan(new Android.Text.Style.ForegroundColorSpan(Color.Rgb(128, 128, 128)), redCard3.Length + 1, redCard3ext.Length, Android.Text.SpanTypes.ExclusiveExclusive);
-					FirstLine.SetText(redCard3Spannable, TextView.BufferType.Spannable);
+					string secondYellowCard = Localization.Get("red_card").ToUpper();
+					string secondYellowCardMinutes = item.Data.MinuteExtra > 0 ? $"{item.Data.Minute}+{item.Data.MinuteExtra}'" : $"{item.Data.Minute}'";
+					string secondYellowCardText = secondYellowCard + " " + secondYellowCardMinutes;
+					var secondYellowCardSpannable = new Android.Text.SpannableString(secondYellowCardText);
+					secondYellowCardSpannable.SetSpan(new Android.Text.Style.ForegroundColorSpan(Color.Rgb(255, 59, 48)), 0, secondYellowCard.Length, Android.Text.SpanTypes.ExclusiveExclusive);
+					secondYellowCardSpannable.SetSpan(new CustomTypefaceSpan(Font.RobotoMedium), 0, secondYellowCard.Length, Android.Text.SpanTypes.ExclusiveExclusive);
+					secondYellowCardSpannable.SetSpan(new Android.Text.Style.ForegroundColorSpan(Color.Rgb(128, 128, 128)), secondYellowCard.Length + 1, secondYellowCardText.Length, Android.Text.SpanTypes.ExclusiveExclusive);
+					FirstLine.SetText(secondYellowCardSpannable, TextView.BufferType.Spannable);
 
-					string redCard3ByPlayerName = item.Data.PlayerName;
-					string redCard3ByTeamName = string.Format("({0})", item.Data.TeamName);
-					string redCard3ByText = redCard3ByPlayerName + " " + redCard3ByTeamName;
-					var redCard3ByTextSpannable = new Android.Text.SpannableString(redCard3ByText);
-					redCard3ByTextSpannable.SetSpan(new Android.Text.Style.ForegroundColorSpan(Color.Rgb(0, 0, 0)), 0, redCard3ByPlayerName.Length, Android.Text.SpanTypes.ExclusiveExclusive);
-					redCard3ByTextSpannable.SetSpan(new CustomTypefaceSpan(Font.RobotoMedium), 0, redCard3ByPlayerName.Length, Android.Text.SpanTypes.ExclusiveExclusive);
-					redCard3ByTextSpannable.SetSpan(new Android.Text.Style.ForegroundColorSpan(Color.Rgb(178, 178, 178)), redCard3ByPlayerName.Length + 1, redCard3ByText.Length, Android.Text.SpanTypes.ExclusiveExclusive);
-					SecondLine.SetText(redCard3ByTextSpannable, TextView.BufferType.Spannable);
+					string secondYellowCardByPlayerName = item.Data.PlayerName;
+					string secondYellowCardByTeamName = string.Format("({0})", item.Data.TeamName);
+					string secondYellowCardByText = secondYellowCardByPlayerName + " " + secondYellowCardByTeamName;
+					var secondYellowCardByTextSpannable = new Android.Text.SpannableString(secondYellowCardByText);
+					secondYellowCardByTextSpannable.SetSpan(new Android.Text.Style.ForegroundColorSpan(Color.Rgb(0, 0, 0)), 0, secondYellowCardByPlayerName.Length, Android.Text.SpanTypes.ExclusiveExclusive);
+					secondYellowCardByTextSpannable.SetSpan(new CustomTypefaceSpan(Font.RobotoMedium), 0, secondYellowCardByPlayerName.Length, Android.Text.SpanTypes.ExclusiveExclusive);
+					secondYellowCardByTextSpannable.SetSpan(new Android.Text.Style.ForegroundColorSpan(Color.Rgb(178, 178, 178)), secondYellowCardByPlayerName.Length + 1, secondYellowCardByText.Length, Android.Text.SpanTypes.ExclusiveExclusive);
+					SecondLine.SetText(secondYellowCardByTextSpannable, TextView.BufferType.Spannable);
 					break;
 				case ChatSystemDataType.RedCard:
 					Icon.SetImageResource(Resource.Drawable.match_comment_red_card);

@@ -126,7 +126,7 @@ namespace Base.Droid
 
             if (season != null)
             {
-                if (Activity is MainActivity mainActivity)
+                if (Activity is MainActivity)
                 {
                     this._seasonId = season.SeasonId;
                     // Runs fire-and-forget. If a load is already running, the guard in LoadSeasons
@@ -310,9 +310,9 @@ namespace Base.Droid
 
                 // Statistics is always the last page. Its index is 1 plus the count of the
                 // optional first tab and the standings tab.
-                var tabAfterStatistics = tabLayout.GetTabAt(isFirstFragmentTeamMatches ? (season.HasTable ? 3 : 2) : (season.HasTable ? 2 : 1));
-                tabAfterStatistics.SetCustomView(new TabViewWithBadge(Context));
-                tabAfterStatistics.SetIcon(Resource.Drawable.ic_stats_44dp);
+                var statisticsTab = tabLayout.GetTabAt(isFirstFragmentTeamMatches ? (season.HasTable ? 3 : 2) : (season.HasTable ? 2 : 1));
+                statisticsTab.SetCustomView(new TabViewWithBadge(Context));
+                statisticsTab.SetIcon(Resource.Drawable.ic_stats_44dp);
             }
         }
 

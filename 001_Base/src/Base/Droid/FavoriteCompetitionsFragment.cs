@@ -94,14 +94,14 @@ namespace Base.Droid
 
 			menu.Clear();
 
-			var edit = menu.Add(
+			var ready = menu.Add(
 				groupId: 1,
 				itemId: 1,
 				order: 1,
 				titleRes: Resource.String.ready);
 
-			edit.SetShowAsAction(ShowAsAction.Always | ShowAsAction.WithText);
-			edit.SetEnabled(true);
+			ready.SetShowAsAction(ShowAsAction.Always | ShowAsAction.WithText);
+			ready.SetEnabled(true);
 		}
 
 		public override bool OnOptionsItemSelected(IMenuItem item)
