@@ -23,15 +23,15 @@ namespace Base.Droid
 		{
 			// Creates these calendar types so that they are referenced in the app. The GetType
 			// calls only touch the instances.
-			var c1 = new ThaiBuddhistCalendar();
-			var c2 = new PersianCalendar();
-			var c3 = new HijriCalendar();
-			var c4 = new UmAlQuraCalendar();
+			var thaiBuddhistCalendar = new ThaiBuddhistCalendar();
+			var persianCalendar = new PersianCalendar();
+			var hijriCalendar = new HijriCalendar();
+			var umAlQuraCalendar = new UmAlQuraCalendar();
 
-			c1.GetType();
-			c2.GetType();
-			c3.GetType();
-			c4.GetType();
+			thaiBuddhistCalendar.GetType();
+			persianCalendar.GetType();
+			hijriCalendar.GetType();
+			umAlQuraCalendar.GetType();
 		}
 
 		/// <summary>
@@ -98,7 +98,7 @@ namespace Base.Droid
 			}
 			
 			// загрузка данных приложения
-			var app = await AppRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance).DownloadAsync(ApplicationOptions.Current.ClubAlias);
+			await AppRepository.Create(ApplicationOptions.Current, Device.Instance, C.Instance).DownloadAsync(ApplicationOptions.Current.ClubAlias);
 
 			// инициализация рекламного менеджера
 			if (ApplicationOptions.Current.IsAdvertsActive)
@@ -120,7 +120,7 @@ namespace Base.Droid
 			}
 
 			// идентификатор новости из ссылки
-			int pushCount = CheckIntentForNewsId(Intent);
+			int newsId = CheckIntentForNewsId(Intent);
 
 			// providing extra for the new intent, if it has them
 			var extras = Intent.Extras;
@@ -132,11 +132,11 @@ namespace Base.Droid
 				newIntent.PutExtras(extras);
 			}
 
-			if (pushCount > 0)
+			if (newsId > 0)
 			{
 				// A news id from a link is put in after the copied extras, so it replaces any
 				// NewsId already among them.
-				newIntent.PutExtra("NewsId", pushCount);
+				newIntent.PutExtra("NewsId", newsId);
 			}
 			
 			// переключение на основное Activity
@@ -150,7 +150,7 @@ namespace Base.Droid
 			base.OnNewIntent(intent);
 
 			// идентификатор новости из ссылки
-			int pushCount = CheckIntentForNewsId(intent);
+			int newsId = CheckIntentForNewsId(intent);
 
 			var extras = intent.Extras;
 			var newIntent = new Intent(this, typeof(MainActivity));
@@ -159,9 +159,9 @@ namespace Base.Droid
 				newIntent.PutExtras(extras);
 			}
 
-			if (pushCount > 0)
+			if (newsId > 0)
 			{
-				newIntent.PutExtra("NewsId", pushCount);
+				newIntent.PutExtra("NewsId", newsId);
 			}
 
 			// переключение на основное Activity

@@ -16,8 +16,8 @@ namespace Base.Droid
     {
         public static Context AppContext { get; private set; }
 
-        public SportApplication(IntPtr handle, JniHandleOwnership transer)
-            : base(handle, transer)
+        public SportApplication(IntPtr handle, JniHandleOwnership transfer)
+            : base(handle, transfer)
         {
         }
 
