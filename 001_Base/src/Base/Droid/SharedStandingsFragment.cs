@@ -195,8 +195,8 @@ namespace Base.Droid
 			// Only Complex apps open the team page; other app types ignore row taps.
 			if(ApplicationOptions.Current.AppType != AppTypes.Complex) return;
 
-			var mah = Activity as MainActivity;
-			if(mah != null && _adapter != null) {
+			var mainActivity = Activity as MainActivity;
+			if(mainActivity != null && _adapter != null) {
 				var entity = _adapter.Find(clickParameters.Position);
 				// Header rows carry a group name string, not a Standing, so only Standing cells
 				// are cast.
@@ -204,7 +204,7 @@ namespace Base.Droid
 					var standing = (Standing)entity.Entity;
 					var fragment = TeamItemFragment.NewInstance(standing.TeamId);
 					var tag = BaseActivity.GenerateFragmentTag(fragment, standing.TeamId.ToString());
-					mah.PushFragment(fragment, tag, false, false, true);
+					mainActivity.PushFragment(fragment, tag, false, false, true);
 				}
 			}
 		}
@@ -215,7 +215,7 @@ namespace Base.Droid
 		}
 	}
 
-	public class StandindListItem
+	public class StandingListItem
 	{
 		public StandingCellStyle CellStyle { get; set; }
 		public object Entity { get; set; }
@@ -229,7 +229,7 @@ namespace Base.Droid
 	{
 		public event EventHandler<ClickParameters> ItemClick;
 
-		private List<StandindListItem> _items;
+		private List<StandingListItem> _items;
 		private List<string> _favoriteTeams;
 
 		public SharedStandingsAdapter(IList<Standing> standings)
@@ -237,14 +237,14 @@ namespace Base.Droid
 			// Sorting by rank before grouping keeps each group's rows in rank order, because Where
 			// below keeps sequence order.
 			standings = standings.OrderBy(i => i.Rank).ToList();
-			_items = new List<StandindListItem>();
+			_items = new List<StandingListItem>();
             var groups = new List<string>();
 			// The club's own team is the row whose TeamId equals a positive ApplicationTeamId. Its
 			// group goes first and the rest follow alphabetically: with groups A, B and C and the
 			// club in B, the order is B, A, C.
-			var topGroup = standings.FirstOrDefault(i => i.ApplicationTeamId > 0 && i.TeamId == i.ApplicationTeamId);
-            if(topGroup != null && !String.IsNullOrEmpty(topGroup.GroupName)) {
-				var topGroupId = topGroup.GroupName;
+			var clubStanding = standings.FirstOrDefault(i => i.ApplicationTeamId > 0 && i.TeamId == i.ApplicationTeamId);
+            if(clubStanding != null && !String.IsNullOrEmpty(clubStanding.GroupName)) {
+				var topGroupId = clubStanding.GroupName;
                 // Null or empty group names form groups of their own; the header then shows the
                 // localized "team" text in place of a name.
                 groups = standings.Select(i => i.GroupName).Distinct().Where(i => i != topGroupId).OrderBy(i => i).ToList();
@@ -253,12 +253,12 @@ namespace Base.Droid
                 groups = standings.Select(i => i.GroupName).Distinct().OrderBy(i => i).ToList();
 			}
             foreach(var groupId in groups) {
-				_items.Add(new StandindListItem {
+				_items.Add(new StandingListItem {
                     CellStyle = StandingCellStyle.Header,
 					Entity = groupId
 				});
                 foreach(var standing in standings.Where(i => i.GroupName == groupId)) {
-					_items.Add(new StandindListItem {
+					_items.Add(new StandingListItem {
                         CellStyle = StandingCellStyle.Standing,
 						Entity = standing
 					});
@@ -387,7 +387,7 @@ namespace Base.Droid
             get { return _items.Count; }
         }
 
-		public StandindListItem Find(int position) 
+		public StandingListItem Find(int position) 
 		{
 			// Returns null past the end, which GetItemViewType maps to Unknown.
 			return _items.Skip(position).FirstOrDefault();
