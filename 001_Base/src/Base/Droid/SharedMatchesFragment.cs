@@ -177,8 +177,7 @@ namespace Base.Droid
         
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            var fragmentView = inflater.Inflate(Resource.Layout.SwipeRefreshRecyclerView, container, false);
-            return fragmentView;
+            return inflater.Inflate(Resource.Layout.SwipeRefreshRecyclerView, container, false);
         }
 		
 		public override void OnViewCreated(View view, Bundle savedInstanceState)

@@ -120,8 +120,8 @@ namespace Base.Droid
 
             if (savedInstanceState != null)
             {
-                var updateLong = savedInstanceState.GetLong(UPDATE_DATE_BUNDLE_KEY);
-                lastDataUpdate = new DateTime(updateLong);
+                var updateTicks = savedInstanceState.GetLong(UPDATE_DATE_BUNDLE_KEY);
+                lastDataUpdate = new DateTime(updateTicks);
             }
         }
 
@@ -313,9 +313,9 @@ namespace Base.Droid
         {
             // The inverse of the mapping above: position 2 maps to type 3. The "bookings" entry
             // therefore always selects whichever type has value 3.
-            var selectedTypePrev = (PlayerStatisticType)(e.Position + 1);
-            var typeChanged = selectedTypePrev != _type;
-            _type = selectedTypePrev;
+            var selectedType = (PlayerStatisticType)(e.Position + 1);
+            var typeChanged = selectedType != _type;
+            _type = selectedType;
             // Another type takes the previous type's rows off at once: its empty list shows until
             // its own rows are drawn.
             if (typeChanged)

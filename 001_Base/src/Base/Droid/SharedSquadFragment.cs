@@ -89,8 +89,8 @@ namespace Base.Droid
             // always counts as stale.
             if (savedInstanceState != null)
             {
-                var lastupdateDate = savedInstanceState.GetLong(UPDATE_DATE_BUNDLE_KEY);
-                _lastDataUpdate = new DateTime(lastupdateDate);
+                var lastUpdateTicks = savedInstanceState.GetLong(UPDATE_DATE_BUNDLE_KEY);
+                _lastDataUpdate = new DateTime(lastUpdateTicks);
             }
         }
 

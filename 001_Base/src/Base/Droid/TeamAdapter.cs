@@ -65,14 +65,14 @@ namespace Base.Droid
 
         public override int GetItemViewType(int position)
 		{
-			var field = Find(position);
-			if (field == null)
+			var item = Find(position);
+			if (item == null)
 			{
                 // A position past the end gets the Default style, which makes an empty placeholder
                 // view.
                 return (int)TeamCellStyle.Default;
 			}
-			return (int)field.CellStyle;
+			return (int)item.CellStyle;
 		}
         
 		public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
@@ -96,16 +96,16 @@ namespace Base.Droid
 				switch (item.CellStyle)
 				{
 					case TeamCellStyle.Header:
-						var viewHolder1 = holder as TeamHeaderViewHolder;
+						var headerHolder = holder as TeamHeaderViewHolder;
 						// A header's Entity is a boxed int; it is unboxed straight into
 						// TeamMemberType, which needs that enum to be backed by int.
 						var headerValue = (TeamMemberType)item.Entity;
-						viewHolder1.Bind(headerValue);
+						headerHolder.Bind(headerValue);
 						break;
                     case TeamCellStyle.Player:
-                        var viewHolder2 = holder as TeamPlayerViewHolder;
+                        var playerHolder = holder as TeamPlayerViewHolder;
 						var teamMember = (TeamMember)item.Entity;
-						viewHolder2.Bind(teamMember);
+						playerHolder.Bind(teamMember);
 						break;
 				}
 			}

@@ -76,8 +76,7 @@ namespace Base.Droid
                         var teamItemHolder = holder as TeamItemViewHolder;
                         // The cast assumes the view type from GetItemViewType matches the stored
                         // style; a holder of another type would make the Bind call throw.
-                        var department = (Team)item.Entity;
-                        teamItemHolder.Bind(department);
+                        teamItemHolder.Bind((Team)item.Entity);
                         break;
                     case TeamsCellStyle.TeamSelector:
                         var teamSelectorItemHolder = holder as TeamSelectorItemViewHolder;

@@ -83,8 +83,7 @@ namespace Base.Droid
                 Activity.SetTitle(Resource.String.teams);
             }
 
-            var view = inflater.Inflate(Resource.Layout.SmallToolbarRecyclerViewFragment, container, false);
-			return view;
+            return inflater.Inflate(Resource.Layout.SmallToolbarRecyclerViewFragment, container, false);
 		}
 
 		public override void OnViewCreated(View view, Bundle savedInstanceState)

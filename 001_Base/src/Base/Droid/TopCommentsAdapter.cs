@@ -72,18 +72,18 @@ namespace Base.Droid
                     // Comments. Any other display type gets an empty view that OnBindViewHolder
                     // never binds.
                     if (_chatDisplayType == ChatDisplayType.Chat)
-                        holder = new ChatIncomingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(global::Base.Droid.Resource.Layout.ChatUnitIncoming, parent, false), OnClick, null);
+                        holder = new ChatIncomingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.ChatUnitIncoming, parent, false), OnClick, null);
                     else if (_chatDisplayType == ChatDisplayType.Comments)
-                        holder = new ChatFeedIncomingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(global::Base.Droid.Resource.Layout.ChatUnitFeedIncoming, parent, false), OnClick, null, OnLikesClick);
+                        holder = new ChatFeedIncomingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.ChatUnitFeedIncoming, parent, false), OnClick, null, OnLikesClick);
                     else
                         holder = new DefaultEmptyViewHolder(new View(parent.Context));
 
                     return holder;
                 case ChatCellStyle.OutgoingMessage:
                     if (_chatDisplayType == ChatDisplayType.Chat)
-                        holder = new ChatOutgoingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(global::Base.Droid.Resource.Layout.ChatUnitOutgoing, parent, false));
+                        holder = new ChatOutgoingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.ChatUnitOutgoing, parent, false));
                     else if (_chatDisplayType == ChatDisplayType.Comments)
-                        holder = new ChatFeedOutgoingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(global::Base.Droid.Resource.Layout.ChatUnitFeedOutgoing, parent, false), OnClick);
+                        holder = new ChatFeedOutgoingMessageViewHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.ChatUnitFeedOutgoing, parent, false), OnClick);
                     else
                         holder = new DefaultEmptyViewHolder(new View(parent.Context));
 
@@ -141,18 +141,18 @@ namespace Base.Droid
                 case ChatCellStyle.OutgoingMessage:
                     if (_chatDisplayType == ChatDisplayType.Chat)
                     {
-                        var chatIncomingHolder = holder as ChatOutgoingMessageViewHolder;
-                        var chatIncomingEntity = item.Entity as ChatMessage;
-                        if (chatIncomingEntity == null) break;
-                        chatIncomingHolder.Bind(chatIncomingEntity);
+                        var chatOutgoingHolder = holder as ChatOutgoingMessageViewHolder;
+                        var chatOutgoingEntity = item.Entity as ChatMessage;
+                        if (chatOutgoingEntity == null) break;
+                        chatOutgoingHolder.Bind(chatOutgoingEntity);
                         break;
                     }
                     if (_chatDisplayType == ChatDisplayType.Comments)
                     {
-                        var chatIncomingHolder = holder as ChatFeedOutgoingMessageViewHolder;
-                        var chatIncomingEntity = item.Entity as ChatMessage;
-                        if (chatIncomingEntity == null) break;
-                        chatIncomingHolder.Bind(chatIncomingEntity);
+                        var chatOutgoingHolder = holder as ChatFeedOutgoingMessageViewHolder;
+                        var chatOutgoingEntity = item.Entity as ChatMessage;
+                        if (chatOutgoingEntity == null) break;
+                        chatOutgoingHolder.Bind(chatOutgoingEntity);
                     }
                     break;
                 case ChatCellStyle.TopCommentsHeader:
