@@ -70,9 +70,8 @@ namespace Base.Droid
 
 			if (this.Arguments != null)
 			{
-				// With no stored share type the value falls back to the raw number 40 cast to
-				// ShareType.
-				this._shareType = (ShareType)this.Arguments.GetInt(ShareDialogFragment.SHARE_TYPE_BUNDLE_KEY, 40);
+				// With no stored share type the value falls back to ShareType.App.
+				this._shareType = (ShareType)this.Arguments.GetInt(ShareDialogFragment.SHARE_TYPE_BUNDLE_KEY, (int)ShareType.App);
 				this._itemId = this.Arguments.GetInt(ShareDialogFragment.ITEM_ID_BUNDLE_KEY, 0);
 				this._pollAnswerId = this.Arguments.GetInt(ShareDialogFragment.POLL_ANSWER_ID_BUNDLE_KEY, 0);
 				this._screenName = this.Arguments.GetString(ShareDialogFragment.SCREEN_NAME_BUNDLE_KEY, "");
@@ -142,23 +141,21 @@ namespace Base.Droid
 						var image = BitmapFactory.DecodeByteArray(shareViewModel.ImageData, 0, shareViewModel.ImageData.Length);
 						if (image != null)
 						{
-							var shareData = new ShareData
+							return new ShareData
 							{
 								Image = image,
 								Data = shareViewModel
 							};
-							return shareData;
 						}
 					}
 					else
 					{
 						// No image bytes is a valid result that still carries the view model.
-						var shareData = new ShareData
+						return new ShareData
 						{
 							Image = null,
 							Data = shareViewModel
 						};
-						return shareData;
 					}
 				}
 			}

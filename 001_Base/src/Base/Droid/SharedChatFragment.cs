@@ -216,8 +216,8 @@ namespace Base.Droid
 
             if (savedInstanceState != null)
             {
-                var date = savedInstanceState.GetLong(UPDATE_DATE);
-                _lastDataUpdate = new DateTime(date);
+                var ticks = savedInstanceState.GetLong(UPDATE_DATE);
+                _lastDataUpdate = new DateTime(ticks);
             }
         }
 
@@ -784,7 +784,7 @@ namespace Base.Droid
             if (user != null)
             {
                 var message = new ChatMessage();
-                message.Type = 0;
+                message.Type = ChatMessageType.Default;
                 message.UniqueKey = Guid.NewGuid().ToString();
                 message.Date = DateUtility.NSNow;
                 message.Text = text;

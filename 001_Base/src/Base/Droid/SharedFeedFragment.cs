@@ -109,8 +109,7 @@ namespace Base.Droid
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            var view = inflater.Inflate(Resource.Layout.SwipeRefreshRecyclerView, container, false);
-            return view;
+            return inflater.Inflate(Resource.Layout.SwipeRefreshRecyclerView, container, false);
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)
@@ -535,7 +534,7 @@ namespace Base.Droid
 
             // ItemId 2 marks a tap on the comments control; match cells have no comments, so for
             // them the tap falls through to the cell handling.
-            if (clickParameters.ItemId == 2 && item.CellStyle != FeedCellStyle.Match && item.CellStyle != FeedCellStyle.HotMatches)
+            if (clickParameters.ItemId == (int)FeedAdapter.ClickedItem.CommentsCount && item.CellStyle != FeedCellStyle.Match && item.CellStyle != FeedCellStyle.HotMatches)
             {
                 var itemNews = item.Entity as News;
                 if (itemNews != null)
@@ -570,18 +569,18 @@ namespace Base.Droid
                     }
 
                     //картинка новости кликалась
-                    if (item.CellStyle == FeedCellStyle.Briefly && clickParameters.ItemId == 1)
+                    if (item.CellStyle == FeedCellStyle.Briefly && clickParameters.ItemId == (int)FeedAdapter.ClickedItem.Image)
                     {
-                        var galleryPhotos = Photo.ParseOne(news.TitlePhoto);
-                        if (galleryPhotos != null)
+                        var galleryPhoto = Photo.ParseOne(news.TitlePhoto);
+                        if (galleryPhoto != null)
                         {
-                            mainActivity.StartGalleryActivity(new List<Photo>{ galleryPhotos });
+                            mainActivity.StartGalleryActivity(new List<Photo>{ galleryPhoto });
                             return;
                         }
                     }
 
                     //картинка в фотоновости кликалась
-                    if (item.CellStyle == FeedCellStyle.Photo && clickParameters.ItemId == 1)
+                    if (item.CellStyle == FeedCellStyle.Photo && clickParameters.ItemId == (int)FeedAdapter.ClickedItem.Image)
                     {
                         var galleryPhotos = Photo.ParseList(news.Photos);
                         mainActivity.StartGalleryActivity(galleryPhotos);
@@ -655,7 +654,7 @@ namespace Base.Droid
             {
                 // Pull-to-refresh is off while the horizontal hot-match strip scrolls, so a
                 // sideways swipe does not trigger a refresh; state 0 means idle.
-                _swipeRefreshLayout.Enabled = (state == 0);
+                _swipeRefreshLayout.Enabled = (state == RecyclerView.ScrollStateIdle);
             }
         }
 
