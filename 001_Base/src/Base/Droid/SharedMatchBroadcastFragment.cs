@@ -194,8 +194,8 @@ namespace Base.Droid
                 // cutoff to choose the order of the list.
                 if (match.Status == MatchStatus.Played)
                 {
-                    var matchTimeSpen = DateUtility.NSNow - DateUtility.ConvertToLocalTimeZone(match.Date);
-                    if (matchTimeSpen <= TimeSpan.FromMinutes(180))
+                    var matchTimeSpan = DateUtility.NSNow - DateUtility.ConvertToLocalTimeZone(match.Date);
+                    if (matchTimeSpan <= TimeSpan.FromMinutes(180))
                         return true;
                 }
                 else if (match.Status == MatchStatus.Live)
@@ -235,12 +235,12 @@ namespace Base.Droid
                         // Fraction of the interval elapsed, as a percentage. For example, with 45
                         // seconds left, (60 - 45) / 60 * 100 = 25.
                         int targetProgress = (int)((AUTO_UPDATE_INTERVAL - _currentSecond) / AUTO_UPDATE_INTERVAL * 100);
-                        var option = ObjectAnimator.OfInt(_autoUpdateProgressBar, "progress", targetProgress);
+                        var animator = ObjectAnimator.OfInt(_autoUpdateProgressBar, "progress", targetProgress);
                         // 300 ms is shorter than the 1 s tick, so each animation ends before the
                         // next one starts.
-                        option.SetDuration(300);
-                        option.SetInterpolator(new LinearInterpolator());
-                        option.Start();
+                        animator.SetDuration(300);
+                        animator.SetInterpolator(new LinearInterpolator());
+                        animator.Start();
                     }
                 });
             }

@@ -238,7 +238,7 @@ namespace Base.Droid
 																		// The bar fills as the countdown runs. At
 																		// _currentSecond 15 it shows (20 - 15) / 20 * 100 =
 																		// 25 percent, at 0 it shows 100.
-																		var progressCurrentValue = (int)((AUTO_UPDATE_INTERVAL - _currentSecond) / (float)AUTO_UPDATE_INTERVAL * 100);
+																		var progressCurrentValue = (int)((AUTO_UPDATE_INTERVAL - _currentSecond) / AUTO_UPDATE_INTERVAL * 100);
 																		var objectAnimator = ObjectAnimator.OfInt(_autoUpdateProgressBar, "progress", progressCurrentValue);
 																		objectAnimator.SetDuration(300);
 																		objectAnimator.SetInterpolator(new LinearInterpolator());
@@ -447,19 +447,19 @@ namespace Base.Droid
             switch ((MatchEventCellStyle)viewType)
             {
 				case MatchEventCellStyle.Match:
-					var btitemView = LayoutInflater.From(parent.Context).
+					var matchItemView = LayoutInflater.From(parent.Context).
 						Inflate(Resource.Layout.MatchUnitItem, parent, false);
-					return new MatchUnitItemViewHolder(btitemView, OnClick);
+					return new MatchUnitItemViewHolder(matchItemView, OnClick);
 
 				case MatchEventCellStyle.MatchEvent:
-					var bitemView = LayoutInflater.From(parent.Context).
+					var eventItemView = LayoutInflater.From(parent.Context).
 						Inflate(Resource.Layout.MatchEventUnit, parent, false);
-					return new MatchEventItemViewHolder(bitemView);
+					return new MatchEventItemViewHolder(eventItemView);
 
 				case MatchEventCellStyle.MoPubAdvertSmall:
-					var agitemView = LayoutInflater.From(parent.Context).
+					var adItemView = LayoutInflater.From(parent.Context).
 						Inflate(Resource.Layout.MoPubSmallNativeAd, parent, false);
-					return new MoPubSmallNativeViewHolder(agitemView);
+					return new MoPubSmallNativeViewHolder(adItemView);
 				case MatchEventCellStyle.MatchPrediction:
 					var predictItemView = LayoutInflater.From(parent.Context).
 						Inflate(Resource.Layout.MatchPredictionUnit, parent, false);

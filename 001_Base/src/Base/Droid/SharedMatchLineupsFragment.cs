@@ -86,11 +86,11 @@ namespace Base.Droid
 
         public static SharedMatchLineupsFragment NewInstance(int matchId)
         {
-            var menu = new SharedMatchLineupsFragment();
+            var fragment = new SharedMatchLineupsFragment();
             var bundle = new Bundle();
             bundle.PutInt(MATCH_ID_BUNDLE_KEY, matchId);
-            menu.Arguments = bundle;
-            return menu;
+            fragment.Arguments = bundle;
+            return fragment;
         }
 
         public override void OnPause()
@@ -291,7 +291,7 @@ namespace Base.Droid
                 {
                     if (_autoUpdateProgressBar != null)
                     {
-                        var progress = (int)(((float)AUTO_UPDATE_INTERVAL - _currentSecond) / AUTO_UPDATE_INTERVAL * 100);
+                        var progress = (int)((AUTO_UPDATE_INTERVAL - _currentSecond) / AUTO_UPDATE_INTERVAL * 100);
 
                         var animator = ObjectAnimator.OfInt(_autoUpdateProgressBar, "progress", progress);
                         animator.SetDuration(300);
@@ -475,8 +475,8 @@ namespace Base.Droid
 
                             // Only the first player with a given (X, Y) is drawn; duplicates at
                             // the same spot are skipped.
-                            var match = lineupItemsWithSameX.FirstOrDefault(i => i.PositionY == yPosition);
-                            if (match != null)
+                            var lineupItem = lineupItemsWithSameX.FirstOrDefault(i => i.PositionY == yPosition);
+                            if (lineupItem != null)
                             {
                                 int left = 20 + columnIndex * playerAreaWidth;
                                 int top = topPadding + rowIndex * playerAreaHeight;
@@ -502,7 +502,7 @@ namespace Base.Droid
                                 }
 
                                 _fieldContainer.AddView(item);
-                                item.BindData(match, rect);
+                                item.BindData(lineupItem, rect);
 
                                 _lineupUnitCounter++;
                             }

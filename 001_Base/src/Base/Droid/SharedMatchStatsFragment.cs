@@ -118,8 +118,8 @@ namespace Base.Droid
             }
             if (savedInstanceState != null)
             {
-                var updateDateUnit = savedInstanceState.GetLong(UPDATE_DATE_BUNDLE_KEY);
-                _lastDataUpdate = new DateTime(updateDateUnit);
+                var updateDateTicks = savedInstanceState.GetLong(UPDATE_DATE_BUNDLE_KEY);
+                _lastDataUpdate = new DateTime(updateDateTicks);
             }
         }
 
