@@ -54,7 +54,7 @@ namespace Base.Droid
 
             // On API 21 and above the layout extends under the status bar while keeping a stable
             // inset size; older versions keep the default window layout.
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 Window.DecorView.SystemUiVisibility = (StatusBarVisibility)(SystemUiFlags.LayoutStable | SystemUiFlags.LayoutFullscreen);
             }
@@ -275,7 +275,6 @@ namespace Base.Droid
                         _mpInterstitial = new global::Com.Mopub.Mobileads.MoPubInterstitial(this, mopubAdvert.MoPubAdUnitId);
                         _mpInterstitial.InterstitialFailed += (object sender, MoPubInterstitial.InterstitialFailedEventArgs e) =>
                         {
-                            var isSuccessfull = e.P1 == null;
                         };
                         _mpInterstitial.InterstitialLoaded += (object sender, MoPubInterstitial.InterstitialLoadedEventArgs e) =>
                         {
@@ -378,7 +377,7 @@ namespace Base.Droid
         {
             // The click is only stored here; OnDrawerClosed turns it into navigation once the
             // drawer has finished closing.
-            _menuItemSeletected = menuItem;
+            _menuItemSelected = menuItem;
 
             if (_drawer != null)
             {
@@ -498,37 +497,37 @@ namespace Base.Droid
 
         private void OnDrawerClosed(object sender, DrawerLayout.DrawerClosedEventArgs e)
         {
-            if (_menuItemSeletected != null)
+            if (_menuItemSelected != null)
             {
                 Fragment fragment = null;
                 var fragmentTag = string.Empty;
                 var addToBackStack = true;
                 bool animate = true;
-                switch (_menuItemSeletected.Type)
+                switch (_menuItemSelected.Type)
                 {
                     case MenuItem.Match:
                         fragment = new FeedFragment();
                         fragmentTag = GenerateFragmentTag(fragment);
                         break;
                     case MenuItem.Season:
-                        var seasonId = _menuItemSeletected.EntityId;
+                        var seasonId = _menuItemSelected.EntityId;
                         fragment = new SeasonAllMatchesFragment(seasonId);
                         // Season and standings tags include the season id, so fragments for
                         // different seasons get different tags.
                         fragmentTag = GenerateFragmentTag(fragment, seasonId.ToString());
                         break;
                     case MenuItem.Result:
-                        var seasonIdStandings = _menuItemSeletected.EntityId;
+                        var seasonIdStandings = _menuItemSelected.EntityId;
                         fragment = StandingsFragment.NewInstance(seasonIdStandings);
                         fragmentTag = GenerateFragmentTag(fragment, seasonIdStandings.ToString());
                         break;
                     case MenuItem.Team:
-                        var teamsSeasonId = _menuItemSeletected.EntityId;
+                        var teamsSeasonId = _menuItemSelected.EntityId;
                         fragment = TeamsFragment.NewInstance(teamsSeasonId);
                         fragmentTag = GenerateFragmentTag(fragment);
                         break;
                     case MenuItem.Competition:
-                        var competitionId = _menuItemSeletected.EntityId;
+                        var competitionId = _menuItemSelected.EntityId;
                         fragment = CompetitionFragment.NewInstance(competitionId);
                         fragmentTag = GenerateFragmentTag(fragment);
                         break;
@@ -541,11 +540,11 @@ namespace Base.Droid
                         fragmentTag = GenerateFragmentTag(fragment);
                         break;
                     case MenuItem.PlayerStats:
-                        fragment = new PlayerStatsFragment(_menuItemSeletected.EntityId);
+                        fragment = new PlayerStatsFragment(_menuItemSelected.EntityId);
                         fragmentTag = GenerateFragmentTag(fragment);
                         break;
                     case MenuItem.InternalTeam:
-                        fragment = TeamItemFragment.NewInstance(_menuItemSeletected.EntityId);
+                        fragment = TeamItemFragment.NewInstance(_menuItemSelected.EntityId);
                         fragmentTag = GenerateFragmentTag(fragment);
                         // The internal team screen is not added to the back stack.
                         addToBackStack = false;
@@ -569,7 +568,7 @@ namespace Base.Droid
                         fragmentTag = GenerateFragmentTag(fragment);
                         break;
                     case MenuItem.Link:
-                        fragment = LinkWebItemFragment.NewInstance(_menuItemSeletected.HttpUrl);
+                        fragment = LinkWebItemFragment.NewInstance(_menuItemSelected.HttpUrl);
                         fragmentTag = GenerateFragmentTag(fragment);
                         break;
                     case MenuItem.UserProfile:
@@ -589,7 +588,7 @@ namespace Base.Droid
 
                 // The selection is cleared before pushing, so a later drawer close without a new
                 // click does nothing.
-                _menuItemSeletected = null;
+                _menuItemSelected = null;
                 if (fragment != null)
                 {
                     PushFragment(fragment, fragmentTag, addToBackStack, false, animate);
@@ -662,7 +661,7 @@ namespace Base.Droid
 
         #region "Helpers"
 
-        private MenuItem _menuItemSeletected;
+        private MenuItem _menuItemSelected;
 
         private class FacebookCallback<TResult> : Java.Lang.Object, IFacebookCallback where TResult : Java.Lang.Object
         {

@@ -178,22 +178,22 @@ namespace Base.Droid
 			{
 				// On any failure here, including a missing launch intent, the notification is not
 				// shown and only the error is logged.
-				Intent i = context.PackageManager.GetLaunchIntentForPackage(context.PackageName);
+				Intent intent = context.PackageManager.GetLaunchIntentForPackage(context.PackageName);
 				if (newsId > 0)
 				{
-					i.PutExtra("NewsId", newsId);
+					intent.PutExtra("NewsId", newsId);
 				}
 				if (matchId > 0)
 				{
-					i.PutExtra("MatchId", matchId);
+					intent.PutExtra("MatchId", matchId);
 				}
 
                 // Room type and item id are sent only together with a valid chat message id.
                 if (chatMessageId > 0)
                 {
-                    i.PutExtra("ChatMessageId", chatMessageId);
-                    i.PutExtra("ChatRoomType", chatRoomType);
-                    i.PutExtra("ChatRoomItemId", chatRoomItemId);
+                    intent.PutExtra("ChatMessageId", chatMessageId);
+                    intent.PutExtra("ChatRoomType", chatRoomType);
+                    intent.PutExtra("ChatRoomItemId", chatRoomItemId);
                 }
 
                 // Digits of day and time down to tenths, e.g. day 25 at 14:03:07.4 gives
@@ -202,7 +202,7 @@ namespace Base.Droid
                 // within the same tenth of a second.
                 int requestCode = Convert.ToInt32(DateTime.UtcNow.ToString("ddHHmmssf"));
 				// OneShot: the intent can be used only once, on the first tap.
-				PendingIntent pendingIntent = PendingIntent.GetActivity(context, requestCode, i, PendingIntentFlags.OneShot);
+				PendingIntent pendingIntent = PendingIntent.GetActivity(context, requestCode, intent, PendingIntentFlags.OneShot);
 
 				var builder = new NotificationCompat.Builder(context)
 								.SetContentTitle(title)

@@ -140,8 +140,8 @@ namespace Base.Droid {
             }
             _adapter = new ViewPagerAdapter(ChildFragmentManager);
             for(var i = 0; i < allRounds.Count; i++) {
-                var round = SharedMatchesFragment.NewInstance(true, _seasonId, 0, allRounds[i].RoundId, allRounds[i].Gameweek, false);
-                _adapter.AddFragment(round, allRounds[i].Name);
+                var roundFragment = SharedMatchesFragment.NewInstance(true, _seasonId, 0, allRounds[i].RoundId, allRounds[i].Gameweek, false);
+                _adapter.AddFragment(roundFragment, allRounds[i].Name);
                 // Compares by reference, which holds because current was taken from this same
                 // list.
                 if(allRounds[i] == current) {
