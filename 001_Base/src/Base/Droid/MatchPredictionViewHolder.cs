@@ -40,7 +40,7 @@ namespace Base.Droid
         private const int answer2Id = 2;
         private const int answer3Id = 3;
 
-        private bool isConsistRequireAnswerCount = false;
+        private bool hasRequiredAnswerCount = false;
 
         private Match _match = null;
         private PollType _pollType;
@@ -65,9 +65,9 @@ namespace Base.Droid
             PredictionButtonCenter.SetImageResource(Resource.Drawable.ic_predict_draw);
             PredictionButtonRight.SetImageResource(Resource.Drawable.ic_predict_vote);
 
-            PredictionButtonLeft.Click += (sender, e) => OnCLickPredictionButton(answer1Id);
-            PredictionButtonCenter.Click += (sender, e) => OnCLickPredictionButton(answer2Id);
-            PredictionButtonRight.Click += (sender, e) => OnCLickPredictionButton(answer3Id);
+            PredictionButtonLeft.Click += (sender, e) => OnClickPredictionButton(answer1Id);
+            PredictionButtonCenter.Click += (sender, e) => OnClickPredictionButton(answer2Id);
+            PredictionButtonRight.Click += (sender, e) => OnClickPredictionButton(answer3Id);
         }
         public void Bind(Match item)
         {
@@ -75,24 +75,24 @@ namespace Base.Droid
             _pollType = PollType.MatchPrediction;
             _poll = PollViewModel.Get(item.ResultPredictionPoll);
             // Status 2 is the only status for which the question itself can be shown.
-            bool PredictionCameFromWS = item.Status == MatchStatus.Fixture;
+            bool isFixture = item.Status == MatchStatus.Fixture;
             // A recycled row may still show another match's result; only the result branch below
             // shows it again.
             PredictionResult.Visibility = ViewStates.Gone;
 
             // Voting and results need exactly three answers; any other count hides the question on
             // click.
-            isConsistRequireAnswerCount = (_poll.Answers.Count == 3) ? true : false;
-            if (isConsistRequireAnswerCount && !string.IsNullOrEmpty(item.Team1Name) && !string.IsNullOrEmpty(item.Team2Name))
+            hasRequiredAnswerCount = _poll.Answers.Count == 3;
+            if (hasRequiredAnswerCount && !string.IsNullOrEmpty(item.Team1Name) && !string.IsNullOrEmpty(item.Team2Name))
             {
                 // With no votes cast and a status other than 2, there is nothing to show or ask,
                 // so the question stays hidden.
-                if (_poll.Answers.Sum((i) => i.Count) == 0 && !PredictionCameFromWS) QuestionContainer.Visibility = ViewStates.Gone;
+                if (_poll.Answers.Sum((i) => i.Count) == 0 && !isFixture) QuestionContainer.Visibility = ViewStates.Gone;
                 else
                 {
                     // Non-short-circuit AND: both sides are always evaluated, which here only
                     // costs an extra settings lookup.
-                    if (!PollViewModel.IsPollAnswered(_pollType, _match.Id) & PredictionCameFromWS)
+                    if (!PollViewModel.IsPollAnswered(_pollType, _match.Id) & isFixture)
                     {
                         QuestionContainer.Visibility = ViewStates.Visible;
 
@@ -105,7 +105,7 @@ namespace Base.Droid
                     {
                         // Always true at this point, since the outer branch already required three
                         // answers.
-                        if (isConsistRequireAnswerCount)
+                        if (hasRequiredAnswerCount)
                         {
                             string predictAlias = $"match/{item.Id}/info";
                             PredictionResult.Initialize(predictAlias);
@@ -129,9 +129,9 @@ namespace Base.Droid
             }
         }
 
-        public void OnCLickPredictionButton(int answerId)
+        public void OnClickPredictionButton(int answerId)
         {
-            if (isConsistRequireAnswerCount)
+            if (hasRequiredAnswerCount)
             {
                 var answerType = "";
                 // The metrics label is relative to the app's own team: answer 1 is "win" only when

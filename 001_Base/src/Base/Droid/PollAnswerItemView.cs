@@ -119,7 +119,7 @@ namespace Base.Droid
                 // With no votes every share stays at 0, which avoids dividing by zero.
                 if (totalCount > 0)
                 {
-                    answerPercent = (float)answer.Count / (float)totalCount;
+                    answerPercent = (float)answer.Count / totalCount;
                 }
 
                 // This call sets _roundedValue, which the bar width below reads, so it has to come
@@ -131,11 +131,11 @@ namespace Base.Droid
                     // WidthPercent is a fraction from 0 to 1, and reassigning LayoutParameters
                     // makes the new width take effect.
                     var anim = Android.Animation.ValueAnimator.OfFloat(0, _roundedValue);
-                    anim.Update += (sender2, e2) =>
+                    anim.Update += (sender, e) =>
                     {
-                        var param2 = (PercentFrameLayout.LayoutParams)_resultBg.LayoutParameters;
-                        param2.PercentLayoutInfo.WidthPercent = (float)e2.Animation.AnimatedValue;
-                        _resultBg.LayoutParameters = param2;
+                        var param = (PercentFrameLayout.LayoutParams)_resultBg.LayoutParameters;
+                        param.PercentLayoutInfo.WidthPercent = (float)e.Animation.AnimatedValue;
+                        _resultBg.LayoutParameters = param;
                     };
                     anim.SetDuration(700);
                     anim.Start();

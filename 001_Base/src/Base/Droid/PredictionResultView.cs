@@ -104,8 +104,8 @@ namespace Base.Droid
 					// before BindData or without an answer.
 					if (activity != null && _match != null && _answerId > 0)
 					{
-						var f1 = ShareDialogFragment.NewInstance(ShareType.Prediction, _match.Id, _answerId, screenName);
-						f1.Show(activity.SupportFragmentManager, BaseActivity.GenerateFragmentTag(f1));
+						var fragment = ShareDialogFragment.NewInstance(ShareType.Prediction, _match.Id, _answerId, screenName);
+						fragment.Show(activity.SupportFragmentManager, BaseActivity.GenerateFragmentTag(fragment));
 					}
 				};
 				_isInitialized = true;
@@ -126,8 +126,7 @@ namespace Base.Droid
 			{
 				for (int i = 0; i < poll.Answers.Count; i++)
 				{
-					var a = (float)poll.Answers[i].Count / (float)allAnswerCount;
-					answers[i] = a;
+					answers[i] = (float)poll.Answers[i].Count / allAnswerCount;
 				}
 
 				// This assumes at least three poll answers, with index 0 for home, 1 for draw and
@@ -135,10 +134,6 @@ namespace Base.Droid
 				float answer1F = answers[0];
 				float answer2F = answers[1];
 				float answer3F = answers[2];
-
-				int answer1 = poll.Answers[0].Count;
-				int answer2 = poll.Answers[1].Count;
-				int answer3 = poll.Answers[2].Count;
 
 				// Ring progress is truncated with an int cast, while the label is rounded and
 				// corrected. The three rings can therefore total less than 100 even though the
@@ -210,15 +205,15 @@ namespace Base.Droid
 		{
 			_cnt++;
 
-			var correctedValueShowningInPercent = Math.Round(answerOfFloat, 2);
-			var correctedValueShowningInPercentString = string.Format("{0:0}", (correctedValueShowningInPercent * 100));
-			_totalSum += (float)correctedValueShowningInPercent;
+			var correctedValueShowingInPercent = Math.Round(answerOfFloat, 2);
+			var correctedValueShowingInPercentString = string.Format("{0:0}", (correctedValueShowingInPercent * 100));
+			_totalSum += (float)correctedValueShowingInPercent;
 
 			// Counter and sum are reset here, so the next binding starts fresh. A binding that
 			// stops after fewer than three calls would carry its count into the next one.
 			if (_cnt == 3)
 			{
-				_remain = (float)1 - _totalSum;
+				_remain = 1 - _totalSum;
 				_totalSum = 0;
 				_cnt = 0;
 				// This is an exact float comparison. When the rounded parts already sum to 1, the
@@ -233,8 +228,7 @@ namespace Base.Droid
 				}
 			}
 
-			var result = string.Format("{0}%", correctedValueShowningInPercentString);
-			return result;
+			return string.Format("{0}%", correctedValueShowingInPercentString);
 		}
 	}
 }
