@@ -139,23 +139,17 @@ namespace Base.Droid
             switch ((BroadcastCellStyle)viewType)
             {
                 case BroadcastCellStyle.MoPubSmallAdvert:
-                    var moPubSmallNativeVH = new MatchItemMoPubSmallNativeViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MoPubSmallNativeAd, parent, false), OnClick);
-                    return moPubSmallNativeVH;
+                    return new MatchItemMoPubSmallNativeViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MoPubSmallNativeAd, parent, false), OnClick);
                 case BroadcastCellStyle.Goal:
-                    var vhGoal = new MatchItemIncidentGoalViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchItemIncidentUnitGoal, parent, false), OnClick);
-                    return vhGoal;
+                    return new MatchItemIncidentGoalViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchItemIncidentUnitGoal, parent, false), OnClick);
                 case BroadcastCellStyle.Card:
-                    var vhCard = new MatchItemIncidentCardViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchItemIncidentUnitCard, parent, false), OnClick);
-                    return vhCard;
+                    return new MatchItemIncidentCardViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchItemIncidentUnitCard, parent, false), OnClick);
                 case BroadcastCellStyle.Substitution:
-                    var vhSubstitution = new MatchItemIncidentSubstitutionViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchItemIncidentUnitSubstitution, parent, false), OnClick);
-                    return vhSubstitution;
+                    return new MatchItemIncidentSubstitutionViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchItemIncidentUnitSubstitution, parent, false), OnClick);
                 case BroadcastCellStyle.Comment:
-                    var vhComment = new MatchItemIncidentCommentViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchItemIncidentUnitComment, parent, false), OnClick);
-                    return vhComment;
+                    return new MatchItemIncidentCommentViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchItemIncidentUnitComment, parent, false), OnClick);
                 case BroadcastCellStyle.StartEnd:
-                    var vhStart = new MatchItemIncidentStartViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchItemIncidentUnitStart, parent, false), OnClick);
-                    return vhStart;
+                    return new MatchItemIncidentStartViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchItemIncidentUnitStart, parent, false), OnClick);
                 case BroadcastCellStyle.Countdown:
                     var vhCountdown = new MatchItemIncidentCountdownViewHolder(Android.Views.LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchItemIncidentUnitCountdown, parent, false), OnClick);
                     // The handler goes on the holder's timer once, when the holder is made, so
@@ -221,8 +215,8 @@ namespace Base.Droid
                                 break;
                             case BroadcastCellStyle.Comment:
                                 var vhComment = holder as MatchItemIncidentCommentViewHolder;
-                                var minuteCoom = FormatMinute(matchBroadcast);
-                                vhComment.Bind(matchBroadcast, minuteCoom, _match);
+                                var minuteComment = FormatMinute(matchBroadcast);
+                                vhComment.Bind(matchBroadcast, minuteComment, _match);
                                 break;
                             case BroadcastCellStyle.StartEnd:
                                 var vhStart = holder as MatchItemIncidentStartViewHolder;

@@ -140,7 +140,7 @@ namespace Base.Droid
             // The grey is restored here because the live branch switches the status colour to the
             // primary colour, and that would otherwise carry over to recycled rows.
             Status.Visibility = ViewStates.Gone;
-            Status.SetTextColor((Android.Graphics.Color)Color.FromHex(0xb2b2b2));
+            Status.SetTextColor(Color.FromHex(0xb2b2b2));
 
             Countdown.Visibility = ViewStates.Gone;
 
@@ -248,7 +248,7 @@ namespace Base.Droid
                 // Type 3 is the own-goal type, and it counts for the opponent of the team in the
                 // event. For example, an own goal with TeamId equal to Team2Id is listed under
                 // team 1.
-                var ownGoalTypes = new List<int> { 3 };
+                var ownGoalTypes = new List<int> { (int)MatchEventType.OwnGoal };
 
                 // Grouping by Title1 gives one line per scorer, listing all of that player's
                 // minutes.
@@ -307,17 +307,17 @@ namespace Base.Droid
                     var text = new SpannableStringBuilder();
 
                     //add minutes
-                    var spannableString1 = new SpannableString(minutes);
-                    spannableString1.SetSpan(new ForegroundColorSpan(Color.FromResource(Resource.Color.ColorPrimary)), 0, minutes.Length, 0);
-                    text.Append(spannableString1);
+                    var minutesSpan = new SpannableString(minutes);
+                    minutesSpan.SetSpan(new ForegroundColorSpan(Color.FromResource(Resource.Color.ColorPrimary)), 0, minutes.Length, 0);
+                    text.Append(minutesSpan);
 
 
                     text.Append(" ");
 
                     //add player(s) name
-                    var spannableString0 = new SpannableString(team1Goal.Key);
-                    spannableString0.SetSpan(new ForegroundColorSpan(black), 0, team1Goal.Key.Length, 0);
-                    text.Append(spannableString0);
+                    var nameSpan = new SpannableString(team1Goal.Key);
+                    nameSpan.SetSpan(new ForegroundColorSpan(black), 0, team1Goal.Key.Length, 0);
+                    text.Append(nameSpan);
 
                     textView.SetText(text, TextView.BufferType.Spannable);
                     Team1ScorersContainer.AddView(textView);
@@ -365,16 +365,16 @@ namespace Base.Droid
                     var text = new SpannableStringBuilder();
                     
                     //add player(s) name
-                    var spannableString0 = new SpannableString(team2Goal.Key);
-                    spannableString0.SetSpan(new ForegroundColorSpan(black), 0, team2Goal.Key.Length, 0);
-                    text.Append(spannableString0);
+                    var nameSpan = new SpannableString(team2Goal.Key);
+                    nameSpan.SetSpan(new ForegroundColorSpan(black), 0, team2Goal.Key.Length, 0);
+                    text.Append(nameSpan);
 
                     text.Append(" ");
 
                     //add minutes
-                    var spannableString1 = new SpannableString(minutes);
-                    spannableString1.SetSpan(new ForegroundColorSpan(Color.FromResource(Resource.Color.ColorPrimary)), 0, minutes.Length, 0);
-                    text.Append(spannableString1);
+                    var minutesSpan = new SpannableString(minutes);
+                    minutesSpan.SetSpan(new ForegroundColorSpan(Color.FromResource(Resource.Color.ColorPrimary)), 0, minutes.Length, 0);
+                    text.Append(minutesSpan);
 
                     textView.SetText(text, TextView.BufferType.Spannable);
                     Team2ScorersContainer.AddView(textView);

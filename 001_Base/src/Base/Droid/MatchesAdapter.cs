@@ -150,28 +150,28 @@ namespace Base.Droid
 			{
 				case MatchCellStyle.Header:
 					var viewHolder = holder as MatchUnitHeaderViewHolder;
-					var dateTime0 = (DateTime)item.Entity;
+					var headerDate = (DateTime)item.Entity;
 					// Header rows are never built by this adapter, so this branch runs only if
 					// such items are added some other way.
-					viewHolder.Title.Text = dateTime0.Format(DateUtility.DateFormat.MatchListHeader);
+					viewHolder.Title.Text = headerDate.Format(DateUtility.DateFormat.MatchListHeader);
 					break;
 
 				case MatchCellStyle.Match:
-					var viewHolder1 = holder as MatchUnitItemViewHolder;
+					var itemViewHolder = holder as MatchUnitItemViewHolder;
 					var match = (Match)item.Entity;
-					viewHolder1.Bind(match);
+					itemViewHolder.Bind(match);
 					break;
 
 				case MatchCellStyle.HeaderSimple:
-					var viewHolder2 = holder as MatchUnitSimpleHeaderViewHolder;
+					var simpleHeaderViewHolder = holder as MatchUnitSimpleHeaderViewHolder;
 					var dateTime = (DateTime)item.Entity;
-					viewHolder2.Title.Text = dateTime.Format(DateUtility.DateFormat.MatchResultsHeader);
+					simpleHeaderViewHolder.Title.Text = dateTime.Format(DateUtility.DateFormat.MatchResultsHeader);
 					break;
 
 				case MatchCellStyle.MatchSimple:
-					var viewHolder3 = holder as MatchUnitSimpleItemViewHolder;
-					var match1 = (Match)item.Entity;
-					viewHolder3.Bind(match1);
+					var simpleItemViewHolder = holder as MatchUnitSimpleItemViewHolder;
+					var simpleMatch = (Match)item.Entity;
+					simpleItemViewHolder.Bind(simpleMatch);
 					break;
 			}
 		}
