@@ -181,17 +181,17 @@ namespace Base.Droid
                         break;
 
                     case FavoritesCellStyle.Competition:
-                        var competionViewHolder = holder as FavoritesCompetitionViewHolder;
+                        var competitionViewHolder = holder as FavoritesCompetitionViewHolder;
                         Competition competition = (Competition)item.Entity;
-                        competionViewHolder.Bind(competition, _pageType);
+                        competitionViewHolder.Bind(competition, _pageType);
                         break;
 
                     case FavoritesCellStyle.CompetitionInitial:
-                        var competionInitialViewHolder = holder as FavoritesCompetitionInitialViewHolder;
+                        var competitionInitialViewHolder = holder as FavoritesCompetitionInitialViewHolder;
                         Competition competitionInitial = (Competition)item.Entity;
                         // Tournament rows get favourite check marks only on the Teams list;
                         // elsewhere they show a navigation arrow.
-                        competionInitialViewHolder.Bind(competitionInitial, _pageType == FavoritesPageType.TeamsList);
+                        competitionInitialViewHolder.Bind(competitionInitial, _pageType == FavoritesPageType.TeamsList);
                         break;
 
                     case FavoritesCellStyle.Header:

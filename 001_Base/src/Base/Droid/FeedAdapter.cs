@@ -72,40 +72,34 @@ namespace Base.Droid
                 case FeedCellStyle.AutoYoutube:
                     {
                         var view = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.FeedUnitNews, parent, false);
-                        var holder = new FeedNewsViewHolder(view, OnClick);
-                        return holder;
+                        return new FeedNewsViewHolder(view, OnClick);
                     }
                 case FeedCellStyle.Poll:
                     {
                         var view = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.FeedUnitPoll, parent, false);
-                        var holder = new FeedPollViewHolder(view, OnClick);
-                        return holder;
+                        return new FeedPollViewHolder(view, OnClick);
                     }
                 case FeedCellStyle.Match:
                     {
                         var view = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchUnitItem, parent, false);
-                        var holder = new MatchUnitItemViewHolder(view, OnClick);
-                        return holder;
+                        return new MatchUnitItemViewHolder(view, OnClick);
                     }
                 case FeedCellStyle.HotMatches:
                     {
                         var view = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.FeedUnitMatches, parent, false);
-                        var holder = new FeedMatchesViewHolder(view);
-                        return holder;
+                        return new FeedMatchesViewHolder(view);
                     }
                 case FeedCellStyle.MoPubAdvertBig:
                     {
                         var view = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MoPubBigNativeAd, parent, false);
-                        var holder = new FeedMoPubBigNativeViewHolder(view);
-                        return holder;
+                        return new FeedMoPubBigNativeViewHolder(view);
                     }
                 // Unknown styles get an empty View so the list never fails on a new cell type;
                 // OnBindViewHolder leaves these unbound.
                 default:
                     {
                         var view = new View(parent.Context);
-                        var holder = new DefaultEmptyViewHolder(view);
-                        return holder;
+                        return new DefaultEmptyViewHolder(view);
                     }
             }
         }
@@ -202,8 +196,7 @@ namespace Base.Droid
         /// </summary>
         public FeedItem Find(int position)
         {
-            var item = _items.Skip(position).FirstOrDefault();
-            return item;
+            return _items.Skip(position).FirstOrDefault();
         }
 
         private void OnClick(ClickParameters clickParameters)

@@ -24,8 +24,7 @@ namespace Base.Droid
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
             var view = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.MatchUnitItem, parent, false);
-            var holder = new MatchUnitItemViewHolder(view, OnClick);
-            return holder;
+            return new MatchUnitItemViewHolder(view, OnClick);
         }
 
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
@@ -45,8 +44,7 @@ namespace Base.Droid
         /// </summary>
         private Match Find(int position)
         {
-            var item = _hotMatches.Skip(position).FirstOrDefault();
-            return item;
+            return _hotMatches.Skip(position).FirstOrDefault();
         }
 
         private void OnClick(ClickParameters clickParameters)
