@@ -255,13 +255,13 @@ namespace Base.Droid
                 {
                     var photosCountText = string.Format("   {0} {1}", photosList.Count, Localization.Get("photos"));
                     var icon = new ImageSpan(textViewPhotosCount.Context, Resource.Drawable.ic_news_gallery_22dp);
-                    var photosCountTest = new Android.Text.SpannableString(photosCountText);
+                    var photosCountSpannable = new Android.Text.SpannableString(photosCountText);
                     // The span covers only index 0, so the first of the three leading spaces is
                     // drawn as the gallery icon and the other two stay as a gap before the count.
                     // With 5 photos the text is "   5 " plus the localized word, and the icon
                     // takes the place of the first space.
-                    photosCountTest.SetSpan(icon, 0, 1, default(Android.Text.SpanTypes));
-                    textViewPhotosCount.TextFormatted = photosCountTest;
+                    photosCountSpannable.SetSpan(icon, 0, 1, default(Android.Text.SpanTypes));
+                    textViewPhotosCount.TextFormatted = photosCountSpannable;
                     textViewPhotosCount.Visibility = ViewStates.Visible;
                 }
                 else
@@ -310,13 +310,13 @@ namespace Base.Droid
             var color = new Android.Graphics.Color(Android.Support.V4.Content.ContextCompat.GetColor(Context, Resource.Color.ColorPrimary));
             // Android colour channels run from 0 to 255, and the shared colour type is built from
             // 0..1 floats, so each channel is scaled down before it is passed to the page style.
-            var backgroundColorHex = GalneVel.Shared.Color.FromRgb(color.R / 255.0f, color.G / 255.0f, color.B / 255.0f);
+            var linkColor = GalneVel.Shared.Color.FromRgb(color.R / 255.0f, color.G / 255.0f, color.B / 255.0f);
 
             // The style block, annotation and body are wrapped in one HTML fragment. The style
             // depends on the primary colour, on Spanish as the device language and on
             // right-to-left layout.
             var htmlData = string.Format("<div id=\"description\">{0}<div class=\"container\">{1}{2}</div></div>",
-                News.GetStyle(backgroundColorHex, false, Device.Instance.Language == "es", Device.Instance.IsRightToLeft),
+                News.GetStyle(linkColor, false, Device.Instance.Language == "es", Device.Instance.IsRightToLeft),
                 annotation,
                 newsItem.Text);
 

@@ -308,9 +308,9 @@ namespace Base.Droid
 					break;
 				case ChatCellStyle.TopCommentsHeader:
 				case ChatCellStyle.TopCommentsFooter:
-					var fragment2 = FeedChatFragment.NewInstance(this._newsId, 0);
-					var tag2 = BaseActivity.GenerateFragmentTag(fragment2, this._newsId.ToString());
-					((BaseActivity)this.Activity).PushFragment(fragment2, tag2, false, false, true);
+					var allCommentsFragment = FeedChatFragment.NewInstance(this._newsId, 0);
+					var allCommentsTag = BaseActivity.GenerateFragmentTag(allCommentsFragment, this._newsId.ToString());
+					((BaseActivity)this.Activity).PushFragment(allCommentsFragment, allCommentsTag, false, false, true);
 					break;
 			}
 		}

@@ -68,7 +68,7 @@ namespace Base.Droid
             _scrollStateChangedHandler = (sender, state) =>
             {
                 scrollStateChangedListener(state);
-                if (state == 0) //RecyclerView.ScrollStateIdle
+                if (state == RecyclerView.ScrollStateIdle)
                 {
                     var scrollOffset = PagerRecyclerView.ComputeHorizontalScrollOffset();
                     var width = Device.Instance.ScreenWidth;

@@ -108,8 +108,7 @@ namespace Base.Droid
             CommentsCount.Text = StringUtil.FormatCommentsCount(item.CommentsCount);
 
             var date = item.Date.ConvertToLocalTimeZone();
-            string dateString = DateUtility.Format(date, DateUtility.DateFormat.NewsDateTime);
-            Date.Text = dateString;
+            Date.Text = DateUtility.Format(date, DateUtility.DateFormat.NewsDateTime);
 
             ViewHelper.DisplayNewsSource(Source, item);
 
@@ -158,9 +157,9 @@ namespace Base.Droid
                     {
                         // The leading spaces reserve room: the first character is replaced by the
                         // gallery icon span.
-                        string string1 = $"   {list.Count} {Localization.Get("photos")}";
+                        string photosCountText = $"   {list.Count} {Localization.Get("photos")}";
                         var imageSpan = new ImageSpan(PhotosCount.Context, Resource.Drawable.ic_news_gallery_22dp);
-                        SpannableString spannableString = new SpannableString(string1);
+                        SpannableString spannableString = new SpannableString(photosCountText);
                         spannableString.SetSpan(imageSpan, 0, 1, 0);
                         PhotosCount.TextFormatted = spannableString;
                         PhotosCount.Visibility = ViewStates.Visible;

@@ -105,8 +105,7 @@ namespace Base.Droid
             }
 
             var date = item.Date.ConvertToLocalTimeZone();
-            string dateString = DateUtility.Format(date, DateUtility.DateFormat.NewsDateTime);
-            Date.Text = dateString;
+            Date.Text = DateUtility.Format(date, DateUtility.DateFormat.NewsDateTime);
 
             ViewHelper.DisplayNewsSource(Source, item);
 

@@ -144,8 +144,7 @@ namespace Base.Droid
 		{
 			base.OnResume();
 
-			var pageNameForGa = "gallery";
-			GAnalytics.Instance.TrackAppPage(pageNameForGa);
+			GAnalytics.Instance.TrackAppPage("gallery");
 		}
 
 		public override bool OnCreateOptionsMenu(IMenu menu)

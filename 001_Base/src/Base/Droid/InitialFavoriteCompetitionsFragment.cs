@@ -62,7 +62,7 @@ namespace Base.Droid
         public override View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             if (Activity != null) {
-                (Activity as Activity).Title = Localization.Get("initial_favorites_title");
+                Activity.Title = Localization.Get("initial_favorites_title");
             }
 
             return inflater.Inflate (Resource.Layout.InitialFavoritesListFragment, container, false);
